@@ -1,0 +1,11 @@
+using System;
+
+namespace SevenZip
+{
+	internal class InvalidParamException : ApplicationException
+	{
+		public InvalidParamException() : base("Invalid Parameter")
+		{
+		}
+	}
+}

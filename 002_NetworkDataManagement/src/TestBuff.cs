@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// The button handler is empty.
+/// </summary>
+public class TestBuff : MonoBehaviour {
+
+    public void TestBuffButton()
+    {
+    }
+}
