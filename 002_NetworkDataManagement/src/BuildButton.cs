@@ -32,7 +32,7 @@ public class BuildButton : MonoBehaviour
 	private void Start()
 	{
 		// In network games Init is delayed until Update sees a parent spawn point.
-		if (GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Standalone)
+		if (GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single)
 		{
 			this.Init();
 		}

@@ -48,7 +48,7 @@ public class GameOverPanel : MonoBehaviour
 			gameObject2.transform.localPosition = new Vector3(0f, 0f, 20f);
 			gameObject2.transform.localRotation = Camera.main.transform.rotation;
 			gameObject2.transform.localScale = Vector3.one;
-			if (GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Standalone)
+			if (GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single)
 			{
 				this.gameoverText_sub.text = multiLanguageText.instance.Get("MENU_MISSION_COMPLETE");
 			}
@@ -58,7 +58,7 @@ public class GameOverPanel : MonoBehaviour
 			}
 			// Standalone missions other than "CH000XA" take their reward from the task data;
 			// "CH000XA" and network wins use fixed values.
-			if (TaskDataManage.instance.Mission != "CH000XA" && GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Standalone)
+			if (TaskDataManage.instance.Mission != "CH000XA" && GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single)
 			{
 				array = TaskDataManage.instance.getAdditional();
 			}
@@ -79,7 +79,7 @@ public class GameOverPanel : MonoBehaviour
 		{
 			this._isvictory = "DEFEAT";
 			this.victoryEffectObj.SetActive(false);
-			if (GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Standalone)
+			if (GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single)
 			{
 				this.gameoverText_sub.text = multiLanguageText.instance.Get("MENU_MISSION_FAILED");
 			}

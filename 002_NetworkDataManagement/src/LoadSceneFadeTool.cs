@@ -15,7 +15,7 @@ public class LoadSceneFadeTool : MonoBehaviour
         _isActive = true;
         _starTime = noticeChangeTime;
         if (TaskDataManage.instance.Mission != "CH000XA") {
-            if (GameNetworkType.instance.gameType == gameNetWorkType.PVE) {
+            if (GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single) {
                 sceneNameText.text = multiLanguageText.instance.GetLATName(TaskDataManage.instance.Mission);
             }
             else {

@@ -44,7 +44,7 @@ public class ManagerNetwork : MonoBehaviour {
     void Awake()
     {
         // In tutorial mode the component removes itself and instance is not assigned here.
-        if (GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Tutorial)
+        if (GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single)
         {
             Destroy(this);
         }
@@ -109,7 +109,7 @@ public class ManagerNetwork : MonoBehaviour {
 
         // The config value is read as milliseconds and truncated to int before dividing. For
         // example, 200 gives a 0.2 s repeat interval.
-        float wait = (int)DataManger.instance.GetConfig(DataManger.GameValue.Type_Time)/1000f;
+        float wait = (int)DataManger.instance.GetConfig(3)/1000f;
 
         InvokeRepeating("YaHooNetworUpdate",0.5f, wait);
     }

@@ -68,7 +68,7 @@ public class NetworkTeamControll : MonoBehaviour {
         
 	    // The leader is always index 0. It alone keeps RVO avoidance and Movement; followers use
 	    // FollowMove instead.
-	    teamUnits[0].GetComponent<teamUnit>().UnitType = teamUnit.unitType.Type_Leader;
+	    teamUnits[0].GetComponent<teamUnit>().UnitType = UnitType.UNIT_TYPE_LEADER;
         _leader = teamUnits[0].transform;
         _leader.GetComponent<RVOController>().enabled = true;
         _leader.GetComponent<Movement>().enabled = true;

@@ -47,7 +47,7 @@ public class NetworkViewOBJ : MonoBehaviour{
 			myUnitManager = gameObject.GetComponent<unitManager>();
 		}
 
-		if(GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_AI){
+		if(GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single){
 			
 			if(GetComponent<unitManager>() != null)	{
 				if(!GetComponent<unitManager>().isFriend && objType != ObjType.Type_Building){

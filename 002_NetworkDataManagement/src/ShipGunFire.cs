@@ -28,7 +28,7 @@ public class ShipGunFire : MonoBehaviour
 
     void Awake()
     {
-        if (GameNetworkType.instance.gameType == GameType.SinglePlayer)
+        if (GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single)
         {
             _isNetwork = false;
         }

@@ -40,7 +40,7 @@ public class SkillManager : MonoBehaviour {
 		instance = this;
 
 		// The game type is read once here; SetSingleInit can later force local mode.
-		if(GameNetworkType.instance.gameType == GameNetworkType.GameType.SINGLE){
+		if(GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single){
 			_isNetwork = false;
 		}
 		else{

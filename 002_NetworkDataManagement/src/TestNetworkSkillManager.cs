@@ -43,25 +43,25 @@ public class TestNetworkSkillManager : MonoBehaviour
         // null.
         if (isFightGun)
         {
-            args[5] = (int)SkillManager.UtilType.Fight_Gun;
+            args[5] = (int)CallSkillUI.TriggerSkillType.TYPE_FIGHTGUN;
             
         }
 
         if (isFightBomber)
         {
-            args[5] = (int)SkillManager.UtilType.Fight_Bomb;
+            args[5] = (int)CallSkillUI.TriggerSkillType.TYPE_FIGHTBOMB;
 
         }
 
         if (isRecovery)
         {
-            args[5] = (int)SkillManager.UtilType.Recovery;
+            args[5] = (int)CallSkillUI.TriggerSkillType.TYPE_RECOVERY;
         
         }
 
         if (isMissle)
         {
-            args[5] = (int)SkillManager.UtilType.Missle; 
+            args[5] = (int)CallSkillUI.TriggerSkillType.TYPE_MISSLEBOMB; 
    
         }
         args[6] = endPoint.position.x;

@@ -40,7 +40,7 @@ public class UIGeneratorControll : MonoBehaviour
 		targetPosIcon[1] = Resources.Load("models/SceneUI/TargetIcon") as GameObject;
 
 		// Multiplayer-only UI is removed in single player, so pauseUI stays null there.
-		if (GameNetworkType.instance.gameType == GameNetworkType.NetworkType.SinglePlayer)
+		if (GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single)
 		{
 			Destroy(GameObject.Find("ScoreCardUI"));
 			Destroy(GameObject.Find("PauseMask"));
@@ -192,7 +192,7 @@ public class UIGeneratorControll : MonoBehaviour
         for (int i = 0; i < u.Length; i++)
         {
             // Layer 8 SHPERE team units that are not selected select their whole team.
-            if (!u[i].GetComponent<selected>().isSelected && u[i].layer == 8 && u[i].GetComponent<teamUnit>() && u[i].GetComponent<teamUnit>().UnitType == teamUnit.Type.SHPERE)
+            if (!u[i].GetComponent<selected>().isSelected && u[i].layer == 8 && u[i].GetComponent<teamUnit>() && u[i].GetComponent<teamUnit>().UnitType == UnitType.UNIT_TYPE_LEADER)
 			{
 				u[i].GetComponent<teamUnit>().teamController.SelectTeam();
 			}
@@ -205,7 +205,7 @@ public class UIGeneratorControll : MonoBehaviour
 		GameObject[] u = GameObject.FindGameObjectsWithTag("Player");
 		for (int i = 0; i < u.Length; i++)
 		{
-			if (!u[i].GetComponent<selected>().isSelected && u[i].layer == 8 && u[i].GetComponent<teamUnit>() && u[i].GetComponent<teamUnit>().UnitType == teamUnit.Type.SHPERE)
+			if (!u[i].GetComponent<selected>().isSelected && u[i].layer == 8 && u[i].GetComponent<teamUnit>() && u[i].GetComponent<teamUnit>().UnitType == UnitType.UNIT_TYPE_LEADER)
 			{
 				u[i].GetComponent<teamUnit>().teamController.ClearSelect();
 			}

@@ -240,7 +240,7 @@ public static readonly YaHooNetworkManager instance = new YaHooNetworkManager();
 				Debug.Log("Joined Room.");
 				_infomsg = "Joined Room.";
 
-				callback(null, Event.OnPlayerIOConnectToRoom);
+				callback(null, 1051);
 				_pioconnection = connection;
 
 				_pioconnection.OnMessage += handlemessage; //delegate to capture messages
@@ -252,7 +252,7 @@ public static readonly YaHooNetworkManager instance = new YaHooNetworkManager();
 			delegate(PlayerIOError error) {
 				Debug.Log("Error Joining Room: " + error.ToString());
 				_infomsg = error.ToString();
-				callback(null, Event.OnPlayerIOConnectToRoomError);
+				callback(null, 1053);
 
 			});
 	}
@@ -274,7 +274,7 @@ public static readonly YaHooNetworkManager instance = new YaHooNetworkManager();
 
 			_pioconnection = connection;
 
-			callback(null, Event.OnPlayerIOJoinRoom);
+			callback(null, 1052);
 
 			_pioconnection.OnMessage += handlemessage; //delegate to capture messages
 
@@ -285,7 +285,7 @@ public static readonly YaHooNetworkManager instance = new YaHooNetworkManager();
 		delegate(PlayerIOError error) {
 			Debug.Log("Error Joining Room: " + error.ToString());
 			_infomsg = error.ToString();
-			callback(null, Event.OnPlayerIOJoinRoomError);
+			callback(null, 1054);
 		});
 	}
 

@@ -58,7 +58,7 @@ public class holdTrigger : MonoBehaviour {
 
         _fowRev = GetComponent<FOWRevealer>();
 
-        if(GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_SinglePlayer) {
+        if(GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single) {
             _isNetwork = false;
             return;
         }

@@ -437,7 +437,7 @@ public class mainCamera : MonoBehaviour
             List<GameObject> soldiers = new List<GameObject>();
             foreach(GameObject c in selectedManager.temp.objects)
             {
-                if(c.GetComponent<teamUnit>().UnitType == AllStaticDefineInCs.qbsmType.Soldier)
+                if(c.GetComponent<teamUnit>().UnitType == UnitType.UNIT_TYPE_LEADER)
                 {
                     i++;
                     soldiers.Add(c); 

@@ -212,7 +212,7 @@ public class unitManager : MonoBehaviour
 			this.data.isTeamUnit = false;
 			break;
 		}
-		if (this.data.unitArmType != UnitArmType.Infantry)
+		if (this.data.unitArmType != UnitArmType.UNIT_TYPE_INFANTRY)
 		{
 			this.data.explosionName = "Tank_Explosion";
 		}

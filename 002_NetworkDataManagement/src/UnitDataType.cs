@@ -1,0 +1,51 @@
+/// <summary>
+/// Which value DataManger.getData / getScoreItem answers: DataAdapterManagement.getUnitData maps
+/// each one onto the stored data.
+/// </summary>
+public enum UnitDataType
+{
+    // home screen and tech tree
+    DATA_UNIT_USER_FEATS,
+    DATA_UNIT_LEVEL,
+    DATA_UNIT_UPDATE_MAX,
+    DATA_UNIT_UNLOCK_PRICES,
+    DATA_UNIT_PRICES_A,
+    DATA_UNIT_PRICES,
+    DATA_UNIT_UPDATE_TIME,
+    DATA_UNIT_UNLOCK_STATE,
+    DATA_UNIT_STATE,
+    // attributes
+    DATA_ATTRIBUTE_DAMAGE,
+    DATA_ATTRIBUTE_ARMOUR,
+    DATA_ATTRIBUTE_HEALTH,
+    DATA_ATTRIBUTE_SPEED,
+    DATA_ATTRIBUTE_VIEWRANGE,
+    DATA_ATTRIBUTE_FIRERANGE,
+    DATA_ATTRIBUTE_RELOAD_SPEED,
+    // hints
+    DATA_UNIT_PRE,
+    DATA_UNIT_USER_MONEY,
+    DATA_UNIT_TEAM_LIST_MAX,
+    // add-on previews (_P next add-on level, _N next unit level)
+    DATA_ATTRIBUTE_DAMAGE_P,
+    DATA_ATTRIBUTE_ARMOUR_P,
+    DATA_ATTRIBUTE_HEALTH_P,
+    DATA_ATTRIBUTE_SPEED_P,
+    DATA_ATTRIBUTE_DAMAGE_N,
+    DATA_ATTRIBUTE_ARMOUR_N,
+    DATA_ATTRIBUTE_HEALTH_N,
+    DATA_ATTRIBUTE_SPEED_N,
+    // player
+    DATA_USER_FATIGUE,
+    DATA_USER_FATIGUELIMIT,
+    DATA_COURSE_SCHEDULE,
+    DATA_USER_SCORE,
+    DATA_USER_SKILL,
+    DATA_TASK_REWARD_MONEY,
+    DATA_TASK_REWARD_FEAT,
+    DATA_GOLD_COINS,
+    AD_COOL_DOWN_TIME,
+    // leaderboard lists (getScoreItem)
+    DATA_SCORE_ITEM_RANK,
+    DATA_SCORE_ITEM_ALL
+}
