@@ -20,7 +20,8 @@ public class ManagerInitDataTools : MonoBehaviour {
 		DataGenerator tempDG = new DataGenerator();
 		// The file must hold every key read below; a missing key makes the indexer throw and stops
 		// the setup.
-		tempDG.CreateBaseData("E:/", "unitytestgame.json");
+		string fixtures = System.Environment.GetEnvironmentVariable("GAME_FIXTURES_PATH") ?? System.IO.Path.GetDirectoryName(GameFS.Folder);
+		tempDG.CreateBaseData(fixtures, "unitytestgame.json");
 		
 		
 		// The array order is the order DataManger.initialization receives, so keep the slots
@@ -41,7 +42,7 @@ public class ManagerInitDataTools : MonoBehaviour {
         // A fresh generator keeps TasksState keys apart from the first file, so a shared name like
         // testuser03 cannot make Add throw.
         tempDG = new DataGenerator();
-        tempDG.CreateBaseData("E:/", "TasksState.json");
+        tempDG.CreateBaseData(fixtures, "TasksState.json");
         TaskDataManage.instance.initialization(tempDG.testData["Task"]);
         TD = new DatabaseObject[6];
         TD[0] = tempDG.testData["CH001_Task"];

@@ -55,6 +55,11 @@ public class item {
 
 	// Called every frame by the owner while the item is in its update list.
 	public void updateItem(){
+		// The owner drops a removed item only after its next update pass, so a cancelled item
+		// still gets one call here and must neither pay nor build.
+		if(!isBuilding)
+			return;
+
 		// The player pays only when the money is there, so a build waits until then. The AI pays at
 		// once; its balance may go below zero.
 		if(!_isPaid){

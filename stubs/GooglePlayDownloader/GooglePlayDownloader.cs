@@ -1,15 +1,16 @@
 // Stand-in for the Google Play OBB downloader plug-in's GooglePlayDownloader; not the vendor's code.
-// This program never runs on Android: there is no expansion-file folder, no OBB file, and nothing to fetch.
+// It answers as the app's device would with its expansion-file folder (under persistentDataPath) and
+// no OBB file in it, so DownloadObbTools takes its own path; nothing is fetched (there is no network).
 public static class GooglePlayDownloader
 {
 	public static bool RunningOnAndroid()
 	{
-		return false;
+		return true;
 	}
 
 	public static string GetExpansionFilePath()
 	{
-		return null;
+		return System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "obb");
 	}
 
 	public static string GetMainOBBPath(string expansionFilePath)
@@ -24,5 +25,6 @@ public static class GooglePlayDownloader
 
 	public static void FetchOBB()
 	{
+		UnityEngine.Debug.Log("GooglePlayDownloader: no network, nothing fetched");
 	}
 }

@@ -39,8 +39,9 @@ namespace PlayerIOClient
 		public double GetDouble(string propertyExpression) { return DatabaseValue.ToDouble(Get(propertyExpression)); }
 		public bool GetBool(string propertyExpression) { return DatabaseValue.ToBool(Get(propertyExpression)); }
 		public DateTime GetDateTime(string propertyExpression) { return DatabaseValue.ToDateTime(Get(propertyExpression)); }
-		public DatabaseObject GetObject(string propertyExpression) { return (DatabaseObject)Get(propertyExpression); }
-		public DatabaseArray GetArray(string propertyExpression) { return (DatabaseArray)Get(propertyExpression); }
+		// A missing object or array reads as null (the game reads some that are absent and never uses them).
+		public DatabaseObject GetObject(string propertyExpression) { return GetValue(propertyExpression) as DatabaseObject; }
+		public DatabaseArray GetArray(string propertyExpression) { return GetValue(propertyExpression) as DatabaseArray; }
 
 		public DatabaseObject Set(string property, string value) { return Put(property, value); }
 		public DatabaseObject Set(string property, int value) { return Put(property, value); }

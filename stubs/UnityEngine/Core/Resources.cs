@@ -2,7 +2,7 @@
 // prefab registered by the host; else a text file under 002_NetworkDataManagement/Resources/ (any
 // extension) as a TextAsset; else a blank placeholder of the asked type (art, sound, materials)
 // named after the path. The folder is the setting GAME_RESOURCES_PATH, else found by walking up
-// from the program's folder.
+// from the program's folder, else taken from the working folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,7 +33,7 @@ namespace UnityEngine
 					string candidate = Path.Combine(dir.FullName, "002_NetworkDataManagement", "Resources");
 					if (Directory.Exists(candidate)) folder = candidate;
 				}
-				return folder ??= "";
+				return folder ??= Path.GetFullPath(Path.Combine("002_NetworkDataManagement", "Resources"));
 			}
 		}
 
