@@ -101,16 +101,19 @@ public static class Program
 	// ---- objects and members by name ----
 
 	/// <summary>A GameObject by path: a root object's name, then child names (inactive ones too).</summary>
+	// A path segment may end in [n] to take the n-th (from 0) of children with the same name.
 	public static GameObject Find(string path)
 	{
-		string[] parts = path.Trim('/').Split('/', 2);
-		foreach (GameObject root in EngineHost.AllRootObjects)
+		IEnumerable<Transform> level = EngineHost.AllRootObjects.Select(g => g.transform);
+		Transform found = null;
+		foreach (string part in path.Trim('/').Split('/'))
 		{
-			if (root.name != parts[0]) continue;
-			Transform t = parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform;
-			if (t != null) return t.gameObject;
+			System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(part, @"^(.*?)(?:\[(\d+)\])?$");
+			found = level.Where(t => t.name == m.Groups[1].Value).ElementAtOrDefault(m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 0);
+			if (found == null) throw new CommandError("No object at " + path);
+			level = found.Cast<Transform>().ToList();
 		}
-		throw new CommandError("No object at " + path);
+		return found.gameObject;
 	}
 
 	static Component[] Components(GameObject go) => go.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == go).ToArray();

@@ -1,5 +1,5 @@
 // Stand-in for the online game service's entry point (not the service's code): PlayerIO.Authenticate
-// and PlayerIO.QuickConnect's simple user accounts, kept in memory. Callbacks run at once, on the
+// and PlayerIO.QuickConnect's simple user accounts, kept in a file under persistentDataPath. Callbacks run at once, on the
 // caller's thread.
 using System;
 using System.Collections.Generic;
@@ -34,8 +34,23 @@ namespace PlayerIOClient
 
 	public class QuickConnect
 	{
-		/// <summary>The registered accounts by user name (shared by every client; the host may read or clear it).</summary>
-		public static readonly Dictionary<string, SimpleUser> Users = new Dictionary<string, SimpleUser>();
+		/// <summary>The registered accounts by user name (shared by every client; the host may read or clear it).
+		/// They outlive a run, as the service's do: kept in a file beside PlayerPrefs.</summary>
+		public static readonly Dictionary<string, SimpleUser> Users = LoadUsers();
+
+		static string UsersFile => System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "accounts.txt");
+
+		static Dictionary<string, SimpleUser> LoadUsers()
+		{
+			var users = new Dictionary<string, SimpleUser>();
+			if (System.IO.File.Exists(UsersFile))
+				foreach (string line in System.IO.File.ReadAllLines(UsersFile))
+				{
+					string[] f = line.Split('\t');
+					users[f[0]] = new SimpleUser { Username = f[0], Password = f[1], Email = f[2] };
+				}
+			return users;
+		}
 
 		/// <summary>Stores a new account and connects as it; an existing name or e-mail is refused.</summary>
 		public void SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, Dictionary<string, string> extraData, string partnerId, string[] playerInsightSegments, Callback<Client> successCallback, Callback<PlayerIORegistrationError> errorCallback)
@@ -51,6 +66,8 @@ namespace PlayerIOClient
 				return;
 			}
 			Users.Add(username, new SimpleUser { Username = username, Password = password, Email = email });
+			System.IO.Directory.CreateDirectory(UnityEngine.Application.persistentDataPath);
+			System.IO.File.AppendAllText(UsersFile, username + "\t" + password + "\t" + email + "\n");
 			successCallback(new Client("simple" + username));
 		}
 
