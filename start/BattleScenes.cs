@@ -3,11 +3,12 @@
 // names, the unit folders), built as their scene and prefab files would hold them: each object
 // named as the code finds it, with the tags, layers and components the code expects on it.
 // Everything else a mission holds comes from its scene config, which ScenarioReduction rebuilds
-// under "root" from the Prefab/ objects below.
+// under "root" from the Prefab/ objects below. Prefabs that a component only references (effects,
+// the score card, the ship gun's bullet and button) are registered under their own names. The
+// buttons inside prefabs run what their comments name through `call` (a copy keeps no listeners).
 // Layers: 8 the player's units, 9 enemy units, 12 the player's buildings, 13 enemy buildings,
 // 15 neutral buildings, 17 escorted units, 30 the ground (taps, skills and ground height).
 using System;
-using PathologicalGames;
 using Pathfinding.RVO;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -63,11 +64,11 @@ public static class BattleScenes
 		}
 		else
 		{
-			// Seats 0-2 (USA) in the south, 3-5 (GER) in the north, two oil rigs between them; the
-			// rigs belong to the room's Master, which numbers them.
-			for (int seat = 0; seat < 6; seat++) At(Go(null, "Born_" + seat), -40 + 40 * (seat % 3), 0, seat < 3 ? -60 : 60);
-			At(Spawn("Prefab/HoldPoint", "HoldPoint"), -30, 0, 0);
-			At(Spawn("Prefab/HoldPoint", "HoldPoint"), 30, 0, 0);
+			// Seats 0-2 (USA) in the south, 3-5 (GER) in the north of the minimap's world, two oil
+			// rigs between them; the rigs belong to the room's Master, which numbers them.
+			for (int seat = 0; seat < 6; seat++) At(Go(null, "Born_" + seat), 100 + 50 * (seat % 3), 0, seat < 3 ? 60 : 240);
+			At(Spawn("Prefab/HoldPoint", "HoldPoint"), 100, 0, 150);
+			At(Spawn("Prefab/HoldPoint", "HoldPoint"), 200, 0, 150);
 		}
 	}
 
@@ -179,7 +180,7 @@ public static class BattleScenes
 		Label(quests, "timeLimitUI");
 		EngineHost.Place<QuestLogManager>(quests);
 
-		// The result panel; its button runs ContinueButton.
+		// The result panel; its button runs GameOverPanel.ContinueButton.
 		GameOverPanel over = Go(c, "GameOverPanel", typeof(GameOverPanel)).GetComponent<GameOverPanel>();
 		over.gameoverText = Label(over.gameObject, "gameoverText");
 		over.gameoverText_sub = Label(over.gameObject, "gameoverText_sub");
@@ -218,8 +219,8 @@ public static class BattleScenes
 		Go(EngineHost.NewPrefab("models/SceneUI/Efx_Click_Green"), null, typeof(DisplayTargetIcon)).GetComponent<DisplayTargetIcon>().is3D = true;
 		Go(EngineHost.NewPrefab("models/SceneUI/TargetIcon"), null, typeof(Image), typeof(Animation), typeof(DisplayTargetIcon));
 
-		// A build button: tapping it queues a unit (OnClickBuild), its cancel button takes one back
-		// (OnClickNEC).
+		// A build button: tapping it queues a unit (BuildButton.OnClickBuild), its cancel button
+		// takes one back (OnClickNEC).
 		BuildButton build = Go(EngineHost.NewPrefab("models/SceneUI/BuildButtonBG"), null, typeof(Image), typeof(Button), typeof(BuildButton)).GetComponent<BuildButton>();
 		build.unitIcon = Go(build.gameObject, "unitIcon", typeof(Image)).GetComponent<Image>();
 		build.costText = Label(build.gameObject, "costText");
@@ -227,8 +228,8 @@ public static class BattleScenes
 		build.maskImage = Go(build.gameObject, "maskImage", typeof(Image)).GetComponent<Image>();
 		build.cancelButton = Go(build.gameObject, "cancelButton", typeof(Image), typeof(Button));
 
-		// A skill button (a tap arms it: ReadyToFire): its own Image shows the skill, the second
-		// Image is the cooldown mask.
+		// A skill button (a tap arms it: CallSkillUI.ReadyToFire): its own Image shows the skill,
+		// the second Image is the cooldown mask.
 		GameObject s = Go(EngineHost.NewPrefab("models/SceneUI/CallSkillUI"), null, typeof(Image), typeof(Button));
 		Go(s, "CDMask", typeof(Image));
 		CallSkillUI skill = s.AddComponent<CallSkillUI>();
@@ -237,7 +238,8 @@ public static class BattleScenes
 		skill.selectLightEffect.SetActive(false);
 
 		// The quest dialog, hidden until a quest is announced (its continue button runs
-		// PlayAnimationBack), and the tutorial's mask (a tap on maskButton runs the next step).
+		// QuestDialogAnim.PlayAnimationBack), and the tutorial's mask (its maskButton, which
+		// GuideSceneMask wires itself, runs the next step).
 		GameObject q = Go(EngineHost.NewPrefab("models/UI/QuestFadeUI"), null, typeof(Image), typeof(Animator));
 		Label(q, "QuestFadeText");
 		Label(Go(q, "ContinueButton", typeof(Image), typeof(Button)), "ContinueButtonText");

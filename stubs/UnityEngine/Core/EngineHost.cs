@@ -112,8 +112,9 @@ namespace UnityEngine
 		public static void Step()
 		{
 			Time.Advance(FrameTime);
-			foreach (Component c in components.ToList())
-				if (Runs(c)) EnsureStarted(c);
+			// Components made by a Start are started too before any Update of the frame.
+			for (List<Component> fresh; (fresh = components.Where(c => !c.started && c.awoken && Runs(c)).ToList()).Count > 0; )
+				foreach (Component c in fresh) EnsureStarted(c);
 			if (Time.timeScale > 0f) RunAll("FixedUpdate");
 			RunAll("Update");
 			foreach (Invocation inv in invokes.ToList())

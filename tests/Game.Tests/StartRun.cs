@@ -1,0 +1,60 @@
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.CompilerServices;
+using Xunit;
+
+/// <summary>
+/// Runs the start program (as `dotnet run --project start SCRIPT` does) on a typed script in a
+/// process of its own, so each run begins as a fresh start of the game; returns what it printed.
+/// </summary>
+public static class StartRun
+{
+	/// <summary>A fresh folder for persistentDataPath (PlayerPrefs, accounts); pass it again to start the game a second time on the same device.</summary>
+	public static string NewDevice() => Directory.CreateTempSubdirectory("game-device").FullName;
+
+	public static string Run(string script, string device = null)
+	{
+		device ??= NewDevice();
+		string file = Path.Combine(device, "script.txt");
+		File.WriteAllText(file, script.Replace("\n            ", "\n"));
+		var psi = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
+		psi.ArgumentList.Add(Path.Combine(System.AppContext.BaseDirectory, "Start.dll"));
+		psi.ArgumentList.Add(file);
+		psi.Environment["GAME_DATA_PATH"] = device;
+		psi.Environment["LC_ALL"] = "en_US.UTF-8";   // the device's system language: English (the game's first start picks it)
+		psi.WorkingDirectory = Repo();
+		using Process p = Process.Start(psi);
+		var err = p.StandardError.ReadToEndAsync();
+		string output = p.StandardOutput.ReadToEnd() + err.Result;
+		p.WaitForExit();
+		Assert.True(p.ExitCode == 0, output);
+		return output;
+	}
+
+	static string Repo([CallerFilePath] string self = "") => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(self), "..", ".."));
+
+	/// <summary>The script lines that let the first scene move on to the main menu.</summary>
+	public const string ToMenu = "tick 70\n";
+
+	/// <summary>Registers player1 (the account whose record ships in Data/) from the menu's first panel on a new device
+	/// (the server answering Init OK) and waits until the server selection lists the servers.</summary>
+	public const string RegisterPlayer1 = ToMenu + @"set Canvas2D/initialPanel/userNamePanel/userNameInput InputField.text player1
+set Canvas2D/initialPanel/userEmailPanel/userEmailInput InputField.text player1@example.com
+set Canvas2D/initialPanel/userPassWoedPanel/userPasswordInput InputField.text secret1
+click Canvas2D/initialPanel/confirmButton
+tick 5
+server Init OK
+tick 30
+";
+
+	/// <summary>Logs player1 in at a later start on a device where RegisterPlayer1 ran (the menu then opens on the
+	/// login tab) and waits until the server selection lists the servers. In the run that registered, registering
+	/// has already logged in.</summary>
+	public const string LoginPlayer1 = ToMenu + @"set Canvas2D/initialPanel/userEmailPanel/userEmailInput InputField.text player1@example.com
+set Canvas2D/initialPanel/userPassWoedPanel/userPasswordInput InputField.text secret1
+click Canvas2D/initialPanel/confirmButton
+tick 5
+server Init OK
+tick 30
+";
+}
