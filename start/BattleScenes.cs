@@ -94,17 +94,21 @@ public static class BattleScenes
 		ground.AddComponent<BoxCollider>().size = new Vector3(600, 1, 600);
 	}
 
-	// The tutorial's tips overlay: the mask and the tip image show when the tips start.
+	// The tutorial's tips overlay: the mask and the tip image show when the tips start; a tap on
+	// the mask shows the next tip (NextTip).
 	static void Tips()
 	{
 		GameObject tips = Go(null, "GameTips", typeof(Canvas));
-		Go(tips, "mask", typeof(Image)).SetActive(false);
+		GameObject mask = Go(tips, "mask", typeof(Image), typeof(Button));
+		mask.SetActive(false);
 		GameObject image = Go(tips, "gameTipsImage", typeof(Image));
 		Label(image, "text_Name");
 		Label(image, "text_Instruction");
 		Label(image, "touchText");
 		image.SetActive(false);
-		EngineHost.Place<GameTips>(tips).gameTips = new[] { Sprite("Tip_GroupSelect"), Sprite("Tip_MoveUnits"), Sprite("Tip_CaptureOilrig"), Sprite("Tip_Regeneration") };
+		GameTips gameTips = EngineHost.Place<GameTips>(tips);
+		gameTips.gameTips = new[] { Sprite("Tip_GroupSelect"), Sprite("Tip_MoveUnits"), Sprite("Tip_CaptureOilrig"), Sprite("Tip_Regeneration") };
+		mask.GetComponent<Button>().onClick.AddListener(gameTips.NextTip);
 	}
 
 	// ---- prefabs ----
@@ -172,8 +176,10 @@ public static class BattleScenes
 		Ui(Ui(c, "TeamScrollBaseMask"), "TeamScrollBaseParent");
 		Label(Go(c, "AllSelectButton", typeof(Image), typeof(Button)), "Text");
 		Ui(c, "SpecialSkillParent");
-		// The minimap (a click on it moves the camera: ClickMiniMap), 200 pixels wide at the bottom left.
-		At(Go(c, "MiniMap", typeof(Image), typeof(MiniMapNew)), 110, 110, 0).GetComponent<RectTransform>().sizeDelta = new Vector2(200, 200);
+		// The minimap (a click on it moves the camera to the mouse's place: ClickMiniMap), 200 pixels wide at the bottom left.
+		GameObject miniMap = At(Go(c, "MiniMap", typeof(Image), typeof(MiniMapNew), typeof(Button)), 110, 110, 0);
+		miniMap.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 200);
+		miniMap.GetComponent<Button>().onClick.AddPersistentListener(miniMap.GetComponent<MiniMapNew>(), "ClickMiniMap");
 
 		// The quest log (its own text, questLogUI) and the countdown under it.
 		GameObject quests = Go(c, "QuestLogUI", typeof(Text));
@@ -185,6 +191,7 @@ public static class BattleScenes
 		over.gameoverText = Label(over.gameObject, "gameoverText");
 		over.gameoverText_sub = Label(over.gameObject, "gameoverText_sub");
 		over.gameOverButton = Go(over.gameObject, "gameOverButton", typeof(Image), typeof(Button));
+		over.gameOverButton.GetComponent<Button>().onClick.AddPersistentListener(over, "ContinueButton");
 		over.gameoverButtonText = Label(over.gameOverButton, "gameoverButtonText");
 		over.gameOverButton.SetActive(false);
 		over.victoryEffectObj = Ui(over.gameObject, "victoryEffectObj");
@@ -227,6 +234,8 @@ public static class BattleScenes
 		build.UIText = Label(build.gameObject, "UIText");
 		build.maskImage = Go(build.gameObject, "maskImage", typeof(Image)).GetComponent<Image>();
 		build.cancelButton = Go(build.gameObject, "cancelButton", typeof(Image), typeof(Button));
+		build.GetComponent<Button>().onClick.AddPersistentListener(build, "OnClickBuild");
+		build.cancelButton.GetComponent<Button>().onClick.AddPersistentListener(build, "OnClickNEC");
 
 		// A skill button (a tap arms it: CallSkillUI.ReadyToFire): its own Image shows the skill,
 		// the second Image is the cooldown mask.
@@ -243,7 +252,7 @@ public static class BattleScenes
 		GameObject q = Go(EngineHost.NewPrefab("models/UI/QuestFadeUI"), null, typeof(Image), typeof(Animator));
 		Label(q, "QuestFadeText");
 		Label(Go(q, "ContinueButton", typeof(Image), typeof(Button)), "ContinueButtonText");
-		EngineHost.Place<QuestDialogAnim>(q);
+		q.transform.Find("ContinueButton").GetComponent<Button>().onClick.AddPersistentListener(EngineHost.Place<QuestDialogAnim>(q), "PlayAnimationBack");
 		q.SetActive(false);
 		GameObject g = Go(EngineHost.NewPrefab("models/UI/GuideSceneMask"), null, typeof(Image));
 		Go(g, "maskButton", typeof(Image), typeof(Button));

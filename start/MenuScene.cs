@@ -48,7 +48,8 @@ public static class MenuScene
 		// Loaded by TechUpdateManager: the finished-upgrade notice (its Animator) and the waiting overlay (a Canvas).
 		GameObject notice = Prefab("models/UI/LevelUp_Global");
 		notice.AddComponent<Animator>();
-		EngineHost.Place<TechLevelUpGlobalNotice>(notice);
+		// Clicking the notice opens the tech tree.
+		notice.AddComponent<Button>().onClick.AddPersistentListener(EngineHost.Place<TechLevelUpGlobalNotice>(notice), "JumpToTechTree");
 		GameObject waiting = Prefab("models/UI/WaitingForCallback");
 		waiting.AddComponent<Canvas>();
 		EngineHost.Place<WaitingForCallback>(waiting);
@@ -66,10 +67,12 @@ public static class MenuScene
 		Add<Image>(enemy, "unitIcon");
 		GameObject chapter = Prefab("models/UI/LevelChapterSingleUI");
 		Bar(chapter, "chapterProcess");
-		EngineHost.Place<LevelChapterSingleUI>(chapter);
+		LevelChapterSingleUI chapterUI = EngineHost.Place<LevelChapterSingleUI>(chapter);
+		chapterUI.chapterButton.onClick.AddPersistentListener(chapterUI, "ClickChapterButton");
 		GameObject level = Prefab("models/UI/LevelSubSingleUI");
 		level.AddComponent<Image>();
-		EngineHost.Place<LevelSubSingleUI>(level);
+		LevelSubSingleUI levelUI = EngineHost.Place<LevelSubSingleUI>(level);
+		levelUI.levelButton.onClick.AddPersistentListener(levelUI, "ClickLevelButton");
 		GameObject charge = Prefab("models/UI/ChargeButton");
 		charge.AddComponent<Button>();
 		EngineHost.Place<MissionText>(charge);
@@ -97,7 +100,12 @@ public static class MenuScene
 		Add<Text>(slot, "equipmentStatePanel/armyNameText");
 		Add<Image>(slot, "equipmentStatePanel/armyLevel");
 		Add<Image>(slot, "equipmentStatePanel/armyIcon");
-		EngineHost.Place<SelectArmyItem>(slot);
+		SelectArmyItem slotItem = EngineHost.Place<SelectArmyItem>(slot);
+		// Wired as in the prefab (so each copy calls its own slot): a unit's panel opens its details.
+		unlock.onClick.AddPersistentListener(slotItem, "UnlockTabButton");
+		add.onClick.AddPersistentListener(slotItem, "AddArmyButton");
+		clear.onClick.AddPersistentListener(slotItem, "ClearSelectButton");
+		slotItem.equipmentStatePanel.AddComponent<Button>().onClick.AddPersistentListener(slotItem, "ShowUnitDetailPanel");
 		Hide(clear.gameObject);
 		Guide(unlock.gameObject, "BOTTOMBUTTON_0", false, unlock);
 		Guide(add.gameObject, "BOTTOMBUTTON_1", false, add);
@@ -114,10 +122,6 @@ public static class MenuScene
 		Own(fade, Hide(At(camera, "loadSceneFadeObj")), "sceneNameText", "loadSceneNoticeText");
 		EngineHost.Place<SceneManagement>(camera);
 		new GameObject("EventSystem").AddComponent<EventSystem>();
-		// The store channel and app version that yahooNetwork.LandOriginalServer compares with GameConfig.AppVersion.
-		ChannelCode channel = new GameObject("ChannelCode").AddComponent<ChannelCode>();
-		channel.ChannlName = "default";
-		channel.bundleVersion = "1.0";
 		// Music on the first AudioSource below it, voices on the second.
 		GameObject music = new GameObject("musicPlaylist");
 		Add<AudioSource>(music, "music");
@@ -226,6 +230,13 @@ public static class MenuScene
 		GameObject store = Hide(At(shop.gameObject, "storeUIPanel"));
 		Own(shop, store, "panelName", "loadingUIObj", "inventoryObj", "shopObj", "goldButtonImage", "goldButtonText", "emptyTabButtonImage", "emptyTabButtonText", "unitButtonImage", "unitButtonText", "weaponButtonImage", "weaponButtonText");
 		Own(shop, shop.inventoryObj, "inventoryList");
+		// The shop's tabs: gold, slots, units, weapons.
+		Image[] tabs = { shop.goldButtonImage, shop.emptyTabButtonImage, shop.unitButtonImage, shop.weaponButtonImage };
+		for (int i = 0; i < tabs.Length; i++)
+		{
+			int tab = i;
+			tabs[i].gameObject.AddComponent<Button>().onClick.AddListener(() => shop.OpenShop(tab));
+		}
 		Own(shop, shop.shopObj, "shopList");
 		Guide(shop.inventoryObj, "STOREPANEL", true, null);
 		Guide(shop.shopObj, "SHOPPANEL", true, null);
@@ -236,6 +247,14 @@ public static class MenuScene
 		// as it opens); three tabs, the player's own row, the rows below.
 		rank.rankTitleObj = Many<Text>(rank.gameObject, "rankTitleObj", 3).Select(t => t.gameObject).ToArray();
 		rank.rankButtonImage = Many<Image>(rank.gameObject, "rankButtonImage", 3);
+		// The tabs (league 0, season 1, ranking 2; GameConstDefine.RANK_LIST_SELECT_TYPE_*) open their list, each with its label.
+		string[] tabLabels = { "weekRankButtonText", "dayRankButtonText", "totalRankButtonText" };
+		for (int i = 0; i < 3; i++)
+		{
+			int tab = i;
+			rank.rankButtonImage[i].gameObject.AddComponent<Button>().onClick.AddListener(() => rank.OpenRankPanel(tab));
+			Own(rank.rankPanelDefaultText, rank.rankButtonImage[i].gameObject, tabLabels[i]);
+		}
 		rank.weekRankLevelHeighLightImage = Many<Image>(rank.gameObject, "weekRankLevelHeighLightImage", 3);
 		rank.weekRankLevelRewardText = Many<Text>(rank.gameObject, "weekRankLevelRewardText", 3);
 		rank.rankButtonSprite = new Sprite[2];
@@ -258,6 +277,8 @@ public static class MenuScene
 		Own(levels, levels.levelMissionEnemyObj, "levelMissioParent", "levelMissionText", "levelEnemyParent", "levelEnemyText");
 		Own(levels, levels.levelStartButton, "levelStartBttonText");
 		levels.levelStartButton.AddComponent<Button>().onClick.AddListener(levels.StartMission);
+		// Back one step: levels to nodes, nodes to chapters, chapters closed.
+		Btn(select, "closeButton", levels.CloseLevelPanel);
 		levels.levelChapterPref = Pref("LevelChapterSingleUI");
 		levels.levelSubPref = Pref("LevelSubSingleUI");
 		levels.levelMissionPref = Pref("LevelMission");
@@ -293,11 +314,13 @@ public static class MenuScene
 		lobby.nodeUnlockPanel = unlock.gameObject;
 		lobby.techLevelPanel = techLevel.gameObject;
 
-		// Game hall: the hall's texts (the combat room has texts of the same names) and the place the
-		// online players panel moves to.
+		// Game hall: the hall's texts (the combat room has texts of the same names), the place the
+		// online players panel moves to, the buttons to a new room and to send the chat line.
 		UIGameHall hall = Hide(Add<UIGameHall>(canvas, "GameHallPanel"));
 		Own(hall, hall.gameObject, "go", "massageInput");
-		Own(menu.menuGameHallText, hall.gameObject, "startGameText", "backText", "adText", "serverNameText", "playerCountText", "sendText");
+		Own(menu.menuGameHallText, Btn(hall.gameObject, "startGameButton", menu.JumpToCreateRoom).gameObject, "startGameText");
+		Own(menu.menuGameHallText, Btn(hall.gameObject, "sendButton", hall.SendChatMessage).gameObject, "sendText");
+		Own(menu.menuGameHallText, hall.gameObject, "backText", "adText", "serverNameText", "playerCountText");
 		Own(menu.menuGameHallText, hall.massageInput.gameObject, "dialoguePlaceholder");
 		hall.fightingListItem = Pref("FightingRoomItem");
 
@@ -307,13 +330,16 @@ public static class MenuScene
 		Own(create, create.gameObject, "toggle1V1", "toggle2V2", "toggle3V3", "MultiplayerRoomName");
 		create.toggle1V1.isOn = true;
 		foreach (Toggle toggle in new[] { create.toggle1V1, create.toggle2V2, create.toggle3V3 }) toggle.group = crew;
-		Own(menu.menuCreateRoomText, create.gameObject, "roomName", "cancelCreateText", "createGameText");
+		Own(menu.menuCreateRoomText, Btn(create.gameObject, "createGameButton", create.createJoin).gameObject, "createGameText");
+		Own(menu.menuCreateRoomText, Btn(create.gameObject, "cancelCreateButton", create.cancelCreate).gameObject, "cancelCreateText");
+		Own(menu.menuCreateRoomText, create.gameObject, "roomName");
 		Own(menu.menuCreateRoomText, create.MultiplayerRoomName.gameObject, "roomNamePlaceholder");
 
 		// The room being prepared: six seats (0-2 allies, 3-5 axis), the host's start button (shown to
-		// the host only), the player count buttons.
+		// the host only), the player count buttons, ready (its label is the ready button's), leave, send,
+		// and the room and hall chat tabs.
 		NetworkManger room = Hide(Add<NetworkManger>(canvas, "CombatRoom"));
-		Own(room, room.gameObject, "go", "inputField", "DirectlyStartGame", "OnOff1", "OnOff2", "OnOff3");
+		Own(room, room.gameObject, "go", "inputField", "DirectlyStartGame", "OnOff1", "OnOff2", "OnOff3", "ChatRoomButton", "ChatHallButton");
 		room.userItem = Enumerable.Range(0, 6).Select(i => Copy("UserItem", room.gameObject, "userItem" + i).GetComponent<UserItem>()).ToArray();
 		room.DirectlyStartGame.onClick.AddListener(room.homeownersMandatory);
 		Hide(room.DirectlyStartGame.gameObject);
@@ -321,12 +347,23 @@ public static class MenuScene
 		room.OnOff2.onClick.AddListener(() => room.setPeopleNumber(2));
 		room.OnOff3.onClick.AddListener(() => room.setPeopleNumber(3));
 		Own(menu.menuCombatRoomText, room.DirectlyStartGame.gameObject, "DirectlyStartGameText");
-		Own(menu.menuCombatRoomText, room.gameObject, "allianceText", "axisText", "StartGameText", "LeaveButtonText", "SendText", "roomText", "hallText");
+		Own(menu.menuCombatRoomText, Btn(room.gameObject, "StartGameButton", room.StartGame).gameObject, "StartGameText");
+		room.readyButtonImage = menu.menuCombatRoomText.StartGameText;
+		Own(menu.menuCombatRoomText, Btn(room.gameObject, "LeaveButton", room.LeftRoom).gameObject, "LeaveButtonText");
+		Own(menu.menuCombatRoomText, Btn(room.gameObject, "SendButton", room.SendChatWindowsText).gameObject, "SendText");
+		// OnChatLocation leaves ChatRoomButton clickable while the room's chat shows and ChatHallButton
+		// while the hall's shows: each is the way to the other chat, and carries that chat's label.
+		room.ChatRoomButton.onClick.AddListener(() => room.OnChatLocation(1));
+		room.ChatHallButton.onClick.AddListener(() => room.OnChatLocation(2));
+		Own(menu.menuCombatRoomText, room.ChatRoomButton.gameObject, "hallText");
+		Own(menu.menuCombatRoomText, room.ChatHallButton.gameObject, "roomText");
+		Own(menu.menuCombatRoomText, room.gameObject, "allianceText", "axisText");
 		Own(menu.menuCombatRoomText, room.inputField.gameObject, "dialoguePlaceholder");
 
-		// After a match.
+		// After a match: the results, and the button that skips their count-up, then leaves.
 		UIGameOver over = Hide(Add<UIGameOver>(canvas, "gameOverPanel"));
 		Own(over, over.gameObject, "expBar");
+		Own(over, Btn(over.gameObject, "continueButton", over.ContinueButton).gameObject, "continueButtonText");
 		Hide(At(over.gameObject, "PlayerLevelEffect"));
 	}
 

@@ -36,6 +36,12 @@ public static class OtherScenes
 		AddButton(notice, "Continue", "ContinueButton").onClick.AddListener(tools.StartDownLoadOBB);
 		AddButton(notice, "Exit", "ExitButton").onClick.AddListener(tools.Exit);
 		notice.SetActive(false);
+		// The store channel and app version that yahooNetwork.LandOriginalServer compares with
+		// GameConfig.AppVersion. It stands in the first scene: its Start has set ChannelCode.instance
+		// before the menu wakes, where an automatic login (UIInitial.OnEnable) reads it at once.
+		ChannelCode channel = new GameObject("ChannelCode").AddComponent<ChannelCode>();
+		channel.ChannlName = "default";
+		channel.bundleVersion = "1.0";
 	}
 
 	static GameObject Child(GameObject parent, string name)

@@ -41,7 +41,8 @@ public static class Program
 	// Words each command needs, its name included.
 	static readonly Dictionary<string, int> Needs = new Dictionary<string, int>
 	{
-		{ "tick", 1 }, { "set", 4 }, { "call", 3 }, { "click", 2 }, { "tap", 3 }, { "server", 2 }, { "scene", 2 }, { "show", 1 }, { "quit", 1 }
+		{ "tick", 1 }, { "set", 4 }, { "call", 3 }, { "click", 2 }, { "tap", 3 }, { "server", 2 }, { "scene", 2 }, { "show", 1 }, { "quit", 1 },
+		{ "db", 5 }, { "disconnect", 1 }
 	};
 
 	/// <summary>Runs one command line; false once the program should end (quit, or the game quit).</summary>
@@ -60,7 +61,15 @@ public static class Program
 				case "call": Call(Find(w[1]), w[2], w.Count > 3 ? string.Join(" ", w.Skip(3)) : null); break;
 				case "click": Click(Find(w[1])); break;
 				case "tap": Tap(new Vector2((float)Convert(w[1], typeof(float)), (float)Convert(w[2], typeof(float)))); break;
+				// "server @ROOM TYPE ...": only that room's server (a room id or room type) sends it.
+				case "server" when w[1].StartsWith("@"):
+					if (w.Count < 3) throw new CommandError("Missing arguments: " + line.Trim());
+					Connection.DeliverTo(w[1].Substring(1), Message.Create(w[2], w.Skip(3).Select(Argument).ToArray()));
+					break;
 				case "server": Connection.Deliver(w[1], w.Skip(2).Select(Argument).ToArray()); break;
+				// The game server's own side: "db TABLE KEY PATH VALUE" writes its database, "disconnect" ends the open connections.
+				case "db": Db(w[1], w[2], w[3], string.Join(" ", w.Skip(4))); break;
+				case "disconnect": foreach (Connection c in Connection.Open.ToArray()) c.Close("Disconnected by server"); break;
 				case "scene": EngineHost.LoadScene(string.Join(" ", w.Skip(1))); break;
 				case "show": Show(w.Count > 1 ? new[] { Find(w[1]) } : EngineHost.AllRootObjects); break;
 				case "quit": return false;
@@ -158,7 +167,8 @@ public static class Program
 			if (m.Name != name || m.GetParameters().Length != count) continue;
 			object[] args = count == 0 ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
 			object result = m.Invoke(m.IsStatic ? null : c, args);
-			if (m.ReturnType != typeof(void)) Console.WriteLine("= " + (result ?? "null"));
+			// An array prints its elements.
+			if (m.ReturnType != typeof(void)) Console.WriteLine("= " + (result is Array a ? string.Join(", ", a.Cast<object>()) : result ?? "null"));
 			return;
 		}
 		throw new CommandError(spec + " has no public method taking " + count + " argument(s)");
@@ -192,6 +202,32 @@ public static class Program
 		if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) return i;
 		if (text == "true" || text == "false") return text == "true";
 		return text;
+	}
+
+	// What the game server writes to its database (its replies reload it): sets the value at PATH
+	// (property names joined by '.') of the stored object KEY in TABLE. VALUE is JSON for an array or
+	// object (stored as the shipped data is, through DataGenerator), a date-time 2030-01-31T12:00:00Z,
+	// else read as a server argument.
+	static void Db(string table, string key, string path, string value)
+	{
+		if (!BigDB.Tables.TryGetValue(table, out Dictionary<string, DatabaseObject> objects) || !objects.TryGetValue(key, out DatabaseObject obj))
+			throw new CommandError("No stored object " + key + " in " + table);
+		string[] names = path.Split('.');
+		for (int i = 0; i < names.Length - 1; i++)
+			obj = obj.GetObject(names[i]) ?? throw new CommandError("No object at " + path);
+		string name = names[^1];
+		object v = value.StartsWith('[') || value.StartsWith('{') ? new DataGenerator().TraverseObject(LitJson.JsonMapper.ToObject("{\"v\":" + value + "}")).GetValue("v")
+			: DateTime.TryParseExact(value, "yyyy-MM-dd'T'HH:mm:ssK", CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out DateTime date) ? date
+			: Argument(value);
+		switch (v)
+		{
+			case int n: obj.Set(name, n); break;
+			case bool b: obj.Set(name, b); break;
+			case DateTime d: obj.Set(name, d); break;
+			case DatabaseArray a: obj.Set(name, a); break;
+			case DatabaseObject o: obj.Set(name, o); break;
+			default: obj.Set(name, (string)v); break;
+		}
 	}
 
 	// The words of a line: split at spaces, "..." keeps spaces (and may be empty), a word starting with # ends the line.

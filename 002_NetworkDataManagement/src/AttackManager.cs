@@ -216,8 +216,7 @@ internal class AttackManager : MonoBehaviour
     {
         if (data._isNetwork)
         {
-            // Online, the network view ID is passed where the offline call passes damage.
-            GameEventHandle.instance.Damage(bulletType, (float)data._netView.networkViewID, data._netView.myOwnerID, (int)data._netView.networkViewID, AttackTypes, data.unitToAttack.transform.position, 3f, data._myTransf.gameObject.layer);
+            GameEventHandle.instance.Damage(bulletType, data.damage, data._netView.myOwnerID, (int)data._netView.networkViewID, AttackTypes, data.unitToAttack.transform.position, 3f, data._myTransf.gameObject.layer);
         }
         else
         {

@@ -19,7 +19,7 @@ public class DamageManager : MonoBehaviour
         {
             // Scores the attacker only on the hit that takes health from positive to zero or
             // below, so overkill hits do not score twice.
-            if (data.health > 0f && data.health - d / data.armour <= 0f)
+            if (data.health > 0f && (data._isNetwork ? d : data.health - d / data.armour) <= 0f)
             {
                 if (ScoreCardUI.instance != null)
                 {

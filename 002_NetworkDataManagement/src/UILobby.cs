@@ -315,7 +315,7 @@ public class UILobby : MonoBehaviour
 			TechUpdateManager.instance.CloseWaitingUI();
 
         } else {
-            if ( DataManger.instance.IsConnected() )
+            DataManger.instance.joinRAD( key => { if ( DataManger.instance.IsConnected() )
             {
                 Debug.Log( "加入研发商店服务器成功" );
                 callback( "OK" );
@@ -326,7 +326,7 @@ public class UILobby : MonoBehaviour
                 Debug.Log( "加入研发商店服务器失败" );
                 callback( "NO" );
                 _isConnectRAD = false;
-            }
+            } } );
         }
 
 	}

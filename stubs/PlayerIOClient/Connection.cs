@@ -1,7 +1,7 @@
 // Stand-in for the online game service's room connection (not the service's code): nothing is
 // sent anywhere. Each message sent is printed ("Send" lines) and recorded in Connection.Sent; the
 // host plays the game server by handing messages to Connection.Deliver, which raises OnMessage on
-// every open connection as the real server's messages would.
+// every open connection as the real server's messages would (DeliverTo: on one room's connections).
 using System;
 using System.Collections.Generic;
 
@@ -42,7 +42,7 @@ namespace PlayerIOClient
 			Console.WriteLine(">> server [" + Room.Id + "]: " + message);
 		}
 
-		/// <summary>Closes the connection, leaves the room and raises OnDisconnect.</summary>
+		/// <summary>Closes the connection, leaves the room (closing a started room left empty) and raises OnDisconnect.</summary>
 		public void Disconnect()
 		{
 			Close("Disconnected by client");
@@ -56,6 +56,8 @@ namespace PlayerIOClient
 			Connected = false;
 			Open.Remove(this);
 			Room.OnlineUsers--;
+			if (Room.OnlineUsers == 0 && Room.ClosesWhenEmpty)
+				Multiplayer.Rooms.Remove(Room.Id);
 			if (OnDisconnect != null)
 				OnDisconnect(this, reason);
 		}
@@ -72,6 +74,15 @@ namespace PlayerIOClient
 		public static void Deliver(string type, params object[] parameters)
 		{
 			Deliver(Message.Create(type, parameters));
+		}
+
+		/// <summary>Hands a message from the game server of one room (its id or room type) to the open connections to that room.</summary>
+		public static void DeliverTo(string room, Message message)
+		{
+			Console.WriteLine("<< server [" + room + "]: " + message);
+			foreach (Connection connection in Open.ToArray())
+				if (connection.Connected && connection.OnMessage != null && (connection.Room.Id == room || connection.Room.RoomType == room))
+					connection.OnMessage(connection, message);
 		}
 	}
 }

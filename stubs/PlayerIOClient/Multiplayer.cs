@@ -32,6 +32,8 @@ namespace PlayerIOClient
 		public int OnlineUsers { get; internal set; }
 		public Dictionary<string, string> RoomData { get; internal set; }
 		internal bool Visible;
+		/// <summary>A room a client started closes when its last user leaves; the seeded ones keep running.</summary>
+		internal bool ClosesWhenEmpty;
 
 		internal RoomInfo Snapshot()
 		{
@@ -88,7 +90,7 @@ namespace PlayerIOClient
 			RoomInfo room;
 			if (!Rooms.TryGetValue(roomId, out room))
 			{
-				room = new RoomInfo { Id = roomId, RoomType = roomType, OnlineUsers = 0, RoomData = new Dictionary<string, string>(roomData ?? new Dictionary<string, string>()), Visible = visible };
+				room = new RoomInfo { Id = roomId, RoomType = roomType, OnlineUsers = 0, RoomData = new Dictionary<string, string>(roomData ?? new Dictionary<string, string>()), Visible = visible, ClosesWhenEmpty = true };
 				Rooms.Add(roomId, room);
 			}
 			successCallback(Join(room));

@@ -52,9 +52,19 @@ namespace PlayerIOClient
 			return users;
 		}
 
-		/// <summary>Stores a new account and connects as it; an existing name or e-mail is refused.</summary>
+		/// <summary>Stores a new account and connects as it; an empty name or password, an e-mail that is no
+		/// address, or an existing name or e-mail is refused.</summary>
 		public void SimpleRegister(string gameId, string username, string password, string email, string captchaKey, string captchaValue, Dictionary<string, string> extraData, string partnerId, string[] playerInsightSegments, Callback<Client> successCallback, Callback<PlayerIORegistrationError> errorCallback)
 		{
+			string wrong = string.IsNullOrEmpty(username) ? "A username is required"
+				: string.IsNullOrEmpty(password) ? "A password is required"
+				: email == null || email.IndexOf('@') < 1 || email.IndexOf('@') == email.Length - 1 ? "The email address '" + email + "' is not valid"
+				: null;
+			if (wrong != null)
+			{
+				errorCallback(new PlayerIORegistrationError(ErrorCode.InvalidRegistrationData, wrong));
+				return;
+			}
 			if (Users.ContainsKey(username))
 			{
 				errorCallback(new PlayerIORegistrationError(ErrorCode.InvalidRegistrationData, "The username '" + username + "' is already taken"));

@@ -35,7 +35,7 @@ namespace PlayerIOClient
 		}
 	}
 
-	/// <summary>A refused registration (name or e-mail already in use).</summary>
+	/// <summary>A refused registration (a field missing or malformed, or name or e-mail already in use).</summary>
 	public class PlayerIORegistrationError : PlayerIOError
 	{
 		public PlayerIORegistrationError(ErrorCode errorCode, string message) : base(errorCode, message)
