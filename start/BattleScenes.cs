@@ -5,7 +5,8 @@
 // Everything else a mission holds comes from its scene config, which ScenarioReduction rebuilds
 // under "root" from the Prefab/ objects below. Prefabs that a component only references (effects,
 // the score card, the ship gun's bullet and button) are registered under their own names. The
-// buttons inside prefabs run what their comments name through `call` (a copy keeps no listeners).
+// buttons inside prefabs run what their comments name: the wired ones (AddPersistentListener, kept
+// by a copy) through `click`, the others through `call` (a copy keeps no run-time listeners).
 // Layers: 8 the player's units, 9 enemy units, 12 the player's buildings, 13 enemy buildings,
 // 15 neutral buildings, 17 escorted units, 30 the ground (taps, skills and ground height).
 using System;
@@ -85,8 +86,8 @@ public static class BattleScenes
 
 	static AudioClip Clip(string name, float length) => new AudioClip { name = name, length = length };
 
-	// The ground that taps and skills aim at and units stand on, around the missions' origin and
-	// over the minimap's world (0 to 300).
+	// The ground that taps and skills aim at and units stand on, over the minimap's world (0 to
+	// 300), where the missions lie, and around it.
 	static void Ground()
 	{
 		GameObject ground = At(Go(null, "Ground"), 0, -0.5f, 0);
@@ -245,6 +246,7 @@ public static class BattleScenes
 		skill.skillIconArray = new[] { Sprite("Skill_FightGun"), Sprite("Skill_FightBomb"), Sprite("Skill_Missle"), Sprite("Skill_Recovery"), Sprite("Skill_Exhilarant") };
 		skill.selectLightEffect = Ui(s, "selectLightEffect");
 		skill.selectLightEffect.SetActive(false);
+		s.GetComponent<Button>().onClick.AddPersistentListener(skill, "ReadyToFire");
 
 		// The quest dialog, hidden until a quest is announced (its continue button runs
 		// QuestDialogAnim.PlayAnimationBack), and the tutorial's mask (its maskButton, which

@@ -41,7 +41,7 @@ public static class Program
 	// Words each command needs, its name included.
 	static readonly Dictionary<string, int> Needs = new Dictionary<string, int>
 	{
-		{ "tick", 1 }, { "set", 4 }, { "call", 3 }, { "click", 2 }, { "tap", 3 }, { "server", 2 }, { "scene", 2 }, { "show", 1 }, { "quit", 1 },
+		{ "tick", 1 }, { "set", 4 }, { "call", 3 }, { "click", 2 }, { "tap", 3 }, { "drag", 5 }, { "server", 2 }, { "scene", 2 }, { "show", 1 }, { "quit", 1 },
 		{ "db", 5 }, { "disconnect", 1 }
 	};
 
@@ -61,6 +61,7 @@ public static class Program
 				case "call": Call(Find(w[1]), w[2], w.Count > 3 ? string.Join(" ", w.Skip(3)) : null); break;
 				case "click": Click(Find(w[1])); break;
 				case "tap": Tap(new Vector2((float)Convert(w[1], typeof(float)), (float)Convert(w[2], typeof(float)))); break;
+				case "drag": Drag(new Vector2((float)Convert(w[1], typeof(float)), (float)Convert(w[2], typeof(float))), new Vector2((float)Convert(w[3], typeof(float)), (float)Convert(w[4], typeof(float)))); break;
 				// "server @ROOM TYPE ...": only that room's server (a room id or room type) sends it.
 				case "server" when w[1].StartsWith("@"):
 					if (w.Count < 3) throw new CommandError("Missing arguments: " + line.Trim());
@@ -88,14 +89,11 @@ public static class Program
 		public CommandError(string message) : base(message) { }
 	}
 
-	/// <summary>Runs n frames, each followed by the end of the frame's input.</summary>
+	/// <summary>Runs n frames, each ending with the end of the frame's input (EngineHost.Step).</summary>
 	public static void Frames(int n)
 	{
 		for (int i = 0; i < n && !EngineHost.QuitRequested; i++)
-		{
 			EngineHost.Step();
-			Input.EndFrame();
-		}
 	}
 
 	// A tap: pressed for one frame, released the next; EasyTouch reports it as the finger lifts.
@@ -104,6 +102,20 @@ public static class Program
 		Input.Tap(point);
 		Frames(1);
 		EasyTouch.RaiseSimpleTap(point);
+		Frames(1);
+	}
+
+	// A drag: pressed at one point for a frame, moved to the other the next, released there the next.
+	static void Drag(Vector2 from, Vector2 to)
+	{
+		Input.SetMouse(from, true);
+		Input.SetTouches(new Touch { position = from, phase = TouchPhase.Began });
+		Frames(1);
+		Input.SetMouse(to, true);
+		Input.SetTouches(new Touch { position = to, deltaPosition = to - from, phase = TouchPhase.Moved });
+		Frames(1);
+		Input.SetMouse(to, false);
+		Input.SetTouches(new Touch { position = to, phase = TouchPhase.Ended });
 		Frames(1);
 	}
 
@@ -127,15 +139,22 @@ public static class Program
 
 	static Component[] Components(GameObject go) => go.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == go).ToArray();
 
-	// "Component.member": the object's component of that type name (or a base type's name) and the member name.
+	// "Component.member": the object's component of that type name (or a base type's name) and the member name;
+	// "Component[n].member" takes the n-th (from 0) of the object's components of that type.
 	static (Component, string) Member(GameObject go, string spec)
 	{
 		int dot = spec.LastIndexOf('.');
 		if (dot < 0) throw new CommandError("Write Component.member, not " + spec);
 		string type = spec.Substring(0, dot);
+		System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(type, @"^(.*?)(?:\[(\d+)\])?$");
+		int skip = m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 0;
 		foreach (Component c in Components(go))
 			for (Type t = c.GetType(); t != null; t = t.BaseType)
-				if (t.Name == type) return (c, spec.Substring(dot + 1));
+				if (t.Name == m.Groups[1].Value)
+				{
+					if (skip-- == 0) return (c, spec.Substring(dot + 1));
+					break;
+				}
 		throw new CommandError(go.name + " has no " + type);
 	}
 
@@ -196,10 +215,11 @@ public static class Program
 		}
 	}
 
-	// A server message argument: an int, true/false, else a string.
+	// A server message argument: an int, a number with a point (1.5) as a float, true/false, else a string.
 	static object Argument(string text)
 	{
 		if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) return i;
+		if (text.Contains('.') && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) return f;
 		if (text == "true" || text == "false") return text == "true";
 		return text;
 	}
@@ -222,6 +242,7 @@ public static class Program
 		switch (v)
 		{
 			case int n: obj.Set(name, n); break;
+			case float x: obj.Set(name, x); break;
 			case bool b: obj.Set(name, b); break;
 			case DateTime d: obj.Set(name, d); break;
 			case DatabaseArray a: obj.Set(name, a); break;

@@ -277,6 +277,7 @@ public class CallSkillUI : MonoBehaviour
         triggerSkillType = skillType;
         timeCycle = cycle;
         _skillDamage = damage;
+        _duration = duartion;
         // Starting at the full cycle makes the skill ready on the first Update after setup.
         _startTime = timeCycle;
         // Both fight skills aim by dragging a line from start to end. The other skills fire at a

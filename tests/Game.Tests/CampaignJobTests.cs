@@ -13,10 +13,7 @@ public class CampaignJobTests
 
 	static string Run(string stored, string script)
 	{
-		string output = StartRun.Run(stored + StartRun.RegisterPlayer1 + $@"click Canvas2D/ServerPanel/serverListGroup/ServerItem(Clone)/JoinButton
-tick 5
-server Start OK
-tick 5
+		string output = StartRun.Run(stored + StartRun.ToLobby + $@"tick 5
 click Canvas2D/PlayerCenterPanel/UILobby/battleButton
 click Canvas2D/PlayerCenterPanel/UILobby/selectGameModelPanel/singlePlayButton
 tick

@@ -7,15 +7,7 @@ public class LobbyNetworkJobTests
 	// Registered (server: Init OK), the server list shown and its first server joined.
 	static string Join(string user = "player1") => StartRun.RegisterPlayer1.Replace("player1", user) + @"tick 10
 show Canvas2D/ServerPanel
-click Canvas2D/ServerPanel/serverListGroup/ServerItem(Clone)/JoinButton
-";
-	// The server lets the player in; the lobby's battle button, then multiplayer: the game hall.
-	const string Hall = @"server Start OK
-tick 10
-click Canvas2D/PlayerCenterPanel/UILobby/battleButton
-click Canvas2D/PlayerCenterPanel/UILobby/selectGameModelPanel/multiPlayButton
-tick 10
-";
+" + StartRun.JoinServer;
 	const string Room = "Canvas2D/CombatRoom/";
 	const string Fights = "Canvas2D/GameHallPanel/fightingRoomGroup/FightingRoomItem(Clone)";
 
@@ -44,7 +36,7 @@ tick 10
 	[Fact]
 	public void Hall_ListsRoomsAndPlayers_ChatsAndJoinsARoom()
 	{
-		string o = StartRun.Run(Join() + Hall + @"show Canvas2D/GameHallPanel
+		string o = StartRun.Run(Join() + StartRun.ToGameHall + @"show Canvas2D/GameHallPanel
 set Canvas2D/GameHallPanel/massageInput InputField.text hello
 click Canvas2D/GameHallPanel/sendButton
 server @Server01 Chat player2 hi
@@ -65,14 +57,14 @@ show Canvas2D/CombatRoom/StartGameButton
 	[Fact]
 	public void Hall_FullRoom_CannotBeJoined()
 	{
-		string o = StartRun.Run(Join() + Hall + "show " + Fights + "[1]\nclick " + Fights + "[1]/JoinButton\n");
+		string o = StartRun.Run(Join() + StartRun.ToGameHall + "show " + Fights + "[1]\nclick " + Fights + "[1]/JoinButton\n");
 		Assert.Contains("numberText [Text] text=\"<color=#FF0033>Busy</color>\"", o);
 		Assert.Contains("JoinButton can't be clicked now", o);
 		Assert.DoesNotContain("Joined Room.", o);
 	}
 
 	// Lines starting "S " are sent by the server of the player's fight room.
-	static string InRoom(string script) => StartRun.Run((Join() + Hall + script).Replace("\nS ", "\nserver @UnityFightrooms "));
+	static string InRoom(string script) => StartRun.Run((Join() + StartRun.ToGameHall + script).Replace("\nS ", "\nserver @UnityFightrooms "));
 
 	[Fact]
 	public void Room_Created2v2_SeatedReadyAndStarted_LoadsNetworkFight()

@@ -7,11 +7,7 @@ using Xunit;
 public class RankLanguageTimerJobTests
 {
 	// player1 registers, joins the listed server and reaches the lobby.
-	const string Lobby = StartRun.RegisterPlayer1 + @"click Canvas2D/ServerPanel/serverListGroup/ServerItem(Clone)/JoinButton
-tick 5
-server Start OK
-tick 30
-";
+	const string Lobby = StartRun.ToLobby + "tick 30\n";
 	const string Rank = "Canvas2D/PlayerCenterPanel/UIRankList/";
 	const string Language = "Canvas2D/initialPanel/LanguageButton";
 	const string Fatigue = "db GameData simpleplayer1 DevelopmentTime.R003 ";
@@ -91,11 +87,7 @@ server Fatigue IncreasedFatigue OK
 tick
 show Canvas2D/PlayerCenterPanel/UILobby
 click Canvas2D/PlayerCenterPanel/UILobby/rankButton
-click Canvas2D/PlayerCenterPanel/UILobby/battleButton
-click Canvas2D/PlayerCenterPanel/UILobby/selectGameModelPanel/singlePlayButton
-click Canvas2D/PlayerCenterPanel/UILevelSelect/levelSelectPanel/levelChpterPanel/levelChapterParent/LevelChapterSingleUI(Clone)/chapterButton
-click Canvas2D/PlayerCenterPanel/UILevelSelect/levelSelectPanel/levelStartButton
-show Canvas2D/PlayerCenterPanel/UILevelSelect/levelSelectPanel
+{StartRun.ToCampaignLevels}show Canvas2D/PlayerCenterPanel/UILevelSelect/levelSelectPanel
 ");
 		Assert.Contains(">> server [Server01]: UserCode IncreasedFatigue", output);
 		Assert.Contains("text=\"Command points 9/10\"", output);

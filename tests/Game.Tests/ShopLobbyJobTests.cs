@@ -12,18 +12,7 @@ public class ShopLobbyJobTests
 
 	static string Run(string stored, string script)
 	{
-		string output = StartRun.Run(stored + StartRun.ToMenu + @"set Canvas2D/initialPanel/userNamePanel/userNameInput InputField.text player1
-set Canvas2D/initialPanel/userEmailPanel/userEmailInput InputField.text player1@example.com
-set Canvas2D/initialPanel/userPassWoedPanel/userPasswordInput InputField.text secret1
-click Canvas2D/initialPanel/confirmButton
-tick 5
-server Init OK
-tick 30
-click Canvas2D/ServerPanel/serverListGroup/ServerItem(Clone)/JoinButton
-tick 5
-server Start OK
-tick 5
-" + script);
+		string output = StartRun.Run(stored + StartRun.ToLobby + "tick 5\n" + script);
 		Assert.DoesNotContain("Exception", output);
 		return output;
 	}

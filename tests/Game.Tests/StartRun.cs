@@ -47,6 +47,40 @@ server Init OK
 tick 30
 ";
 
+	/// <summary>The click that joins the first server the server selection lists.</summary>
+	public const string JoinServer = "click Canvas2D/ServerPanel/serverListGroup/ServerItem(Clone)/JoinButton\n";
+
+	/// <summary>RegisterPlayer1, then the first server joined and the server letting player1 in (tick after it for the lobby).</summary>
+	public const string ToLobby = RegisterPlayer1 + JoinServer + "tick 5\nserver Start OK\n";
+
+	/// <summary>After JoinServer: the server lets the player in; the lobby's battle button, then multiplayer: the game hall.</summary>
+	public const string ToGameHall = @"server Start OK
+tick 10
+click Canvas2D/PlayerCenterPanel/UILobby/battleButton
+click Canvas2D/PlayerCenterPanel/UILobby/selectGameModelPanel/multiPlayButton
+tick 10
+";
+
+	const string Levels = "Canvas2D/PlayerCenterPanel/UILevelSelect/levelSelectPanel/";
+
+	/// <summary>From the lobby: the battle button, then the campaign; chapter 1 picked and its levels opened.</summary>
+	public const string ToCampaignLevels = @"click Canvas2D/PlayerCenterPanel/UILobby/battleButton
+click Canvas2D/PlayerCenterPanel/UILobby/selectGameModelPanel/singlePlayButton
+click " + Levels + @"levelChpterPanel/levelChapterParent/LevelChapterSingleUI(Clone)/chapterButton
+click " + Levels + @"levelStartButton
+";
+
+	/// <summary>player1 in the lobby starts campaign level CH001XA (Oil field) from level select (the server taking
+	/// one command point) and closes its briefing.</summary>
+	public const string ToOilField = ToLobby + "tick 5\n" + ToCampaignLevels + @"tick
+click " + Levels + @"levelSubPanel/levelSubParent/LevelSubSingleUI(Clone)[0]/levelButton
+click " + Levels + @"levelStartButton
+server Fatigue ReduceFatigue OK
+tick 90
+click Canvas2D/QuestFadeUI(Clone)/ContinueButton
+tick 30
+";
+
 	/// <summary>Logs player1 in at a later start on a device where RegisterPlayer1 ran (the menu then opens on the
 	/// login tab) and waits until the server selection lists the servers. In the run that registered, registering
 	/// has already logged in.</summary>

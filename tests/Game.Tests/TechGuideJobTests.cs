@@ -5,7 +5,7 @@ using Xunit;
 // are typed.
 public class TechGuideJobTests
 {
-	const string Lobby = StartRun.RegisterPlayer1 + "click Canvas2D/ServerPanel/serverListGroup/ServerItem(Clone)/JoinButton\ntick 5\nserver Start OK\ntick 30\n";
+	const string Lobby = StartRun.ToLobby + "tick 30\n";
 	const string Tech = "click Canvas2D/PlayerCenterPanel/UILobby/techButton\ntick 30\n";
 	const string Tree = "Canvas2D/PlayerCenterPanel/UITechTree/";
 	const string Db = "db GameData simpleplayer1 ";

@@ -1,0 +1,152 @@
+using System.Linq;
+using Xunit;
+
+// Jobs 19 (combat), 20 (support skills), 22 (enemy AI) and 25 (match tools) as a player drives them
+// in campaign level CH001XA (Oil field): player1 registers, joins the server, starts the level from
+// level select and closes its briefing. Besides the bases, the oil rig and the enemy commander, the
+// level's scene config places an enemy bunker at (190, 160) whose machine gun faces south, and a
+// rig with a ship's gun at (190, 115). A tap on the minimap and its click move the camera: 136 110
+// looks at (189, 140) before the bunker, 136 94 at the ship-gun rig, 110 164 at the enemy's defence
+// post (150, 221), 110 136 at the patrol's road (150, 179), 110 123 at (150, 159.5), 96 116 at the
+// oil rig (129, 149). Looking at the defence post, a drag from 640 152 to 640 522 runs from
+// (150, 216) to (150, 228). Player riflemen have 126.67 health, the enemy's 86.67.
+public class CombatJobTests
+{
+	const string Build = "click Canvas2D/BuildingUnitsMask/BuildingUnitsList/BuildButtonBG(Clone)";
+	const string Team = "click Canvas2D/TeamScrollBaseMask/TeamScrollBaseParent/teamButtonPrefb(Clone)\n";
+	const string Skill = "Canvas2D/SpecialSkillParent/";
+	const string Defence = "call root/EnemyCommand AITeamControll.GetTeamLocation\n";
+
+	static string Play(string script)
+	{
+		string o = StartRun.Run(StartRun.ToOilField + script);
+		Assert.DoesNotContain("Exception", o);
+		return o;
+	}
+
+	static string Camera(int x, int y) => $"tap {x} {y}\nclick Canvas2D/MiniMap\n";
+
+	// Calls member on the first n objects named name (both sides' riflemen share the name).
+	static string Each(string name, int n, string member) => string.Concat(Enumerable.Range(0, n).Select(i => $"call {name}[{i}] {member}\n"));
+
+	static int Count(string o, string line) => o.Split('\n').Count(l => l == line);
+
+	// What each run of a call printed, in order.
+	static string[] Results(string o, string call)
+	{
+		string[] l = o.Split('\n');
+		return Enumerable.Range(1, l.Length - 1).Where(i => l[i - 1] == "> " + call.Trim()).Select(i => l[i]).ToArray();
+	}
+
+	static string Result(string o, string call) => Results(o, call)[0];
+
+	static float Z(string position) => float.Parse(position.Trim('=', ' ', '(', ')').Split(", ")[2], System.Globalization.CultureInfo.InvariantCulture);
+
+	[Fact]
+	public void Combat_RiflemenDestroyTheBunker_ItsGunKillsOne()
+	{
+		string o = Play(Build + "\ntick 330\n" + Camera(136, 110) + "click Canvas2D/AllSelectButton\ntap 640 400\ntick 900\ncall root/Bunker building.getHealthRatio\ntick 1500\nshow root\nshow TurretBullet(Clone)\n"
+			+ Each("Marine_troop(Clone)", 16, "Transform.get_tag"));
+		// Two riflemen come within the gun's reach and shoot; its tracers fly, one rifleman falls and is
+		// removed, the bunker (300 health, armour 2) is destroyed.
+		Assert.StartsWith("= 0.", Result(o, "call root/Bunker building.getHealthRatio"));
+		Assert.Contains("TurretBullet(Clone)", o);
+		Assert.DoesNotContain("  Bunker [", o);
+		Assert.Equal(4, Count(o, "= Player"));
+		Assert.Equal(10, Count(o, "= npc"));
+	}
+
+	[Fact]
+	public void Combat_SquadHaltedOutOfRange_NeitherSideFires()
+	{
+		string o = Play(Build + "\ntick 330\n" + Camera(136, 110) + "click Canvas2D/AllSelectButton\ntap 640 93\ntick 900\ncall root/Bunker building.getHealthRatio\n"
+			+ Each("Marine_troop(Clone)", 16, "unitManager.getHealth"));
+		Assert.Equal("= 1", Result(o, "call root/Bunker building.getHealthRatio"));
+		Assert.Equal(5, Count(o, "= 126.666664"));
+	}
+
+	[Fact]
+	public void Skills_BarShowsTheUnlocked_StimulantLastsItsDuration_GunRunKillsTheDefenders()
+	{
+		string o = Play($"show {Skill}\n{Build}\ntick 330\nclick {Skill}CallExhilarant\ntap 640 360\ntick 300\nshow Canvas2D/MoneyLabel\ntick 200\n"
+			+ Camera(110, 164) + $"click {Skill}CallFightGun\ndrag 640 152 640 522\ntick 150\n" + Each("Marine_troop(Clone)", 10, "Transform.get_tag"));
+		foreach (string s in new[] { "CallFightGun", "CallFightBomb", "CallMissle", "CallRecovery", "CallExhilarant" })
+			Assert.Contains("  " + s + " [Image, Button, CallSkillUI]", o);
+		// The riflemen by the base take the stimulant for its 15 s, and lose it only after the first 10 s.
+		Assert.Contains("持续时间:15", o);
+		Assert.True(o.IndexOf("兴奋剂Over") > o.IndexOf("> show Canvas2D/MoneyLabel"));
+		// The gun run, dragged along the enemy's defence post, cuts most of the defenders down.
+		Assert.True(Count(o, "= Death") >= 3);
+	}
+
+	[Fact]
+	public void Skills_GunRunTapped_MissileOnCooldown_ShipGunCharging_FireNothing()
+	{
+		string o = Play(Camera(110, 164) + $"click {Skill}CallMissle\ntap 640 360\nshow MissleBomber(Clone)\ntick 150\nclick {Skill}CallMissle\ntap 640 360\nshow MissleBomber(Clone)\ncall {Skill}CallMissle/CDMask Image.get_fillAmount\n"
+			+ $"click {Skill}CallFightGun\ntap 640 360\nshow {Skill}CallFightGun\nshow AirSupport(Clone)\n"
+			+ Build + "\ntick 330\n" + Camera(136, 94) + Team + "tap 640 360\ntick 600\nshow " + Skill + "ShipFireButton(Clone)\nclick " + Skill + "ShipFireButton(Clone)\ntap 640 500\nshow ShipBullet(Clone)\ntick 2700\nclick " + Skill
+			+ "ShipFireButton(Clone)\ntap 640 500\nshow ShipBullet(Clone)\ntick 70\nshow Explosion(Clone)\n");
+		// A gun run is aimed by a drag: a tap disarms it, firing nothing.
+		Assert.DoesNotContain("selectLightEffect", o);
+		Assert.Contains("Error: No object at AirSupport(Clone)", o);
+		Assert.Equal(1, Count(o, "MissleBomber(Clone) [MissleBomberBullet, FOWRevealer]"));
+		Assert.Contains("Error: No object at MissleBomber(Clone)", o);
+		Assert.True(float.Parse(Result(o, $"call {Skill}CallMissle/CDMask Image.get_fillAmount").Substring(2), System.Globalization.CultureInfo.InvariantCulture) > 0.5f);
+		// The rig taken, its gun's button shows; pressed before the gun has charged (120 s) it fires
+		// nothing, once charged a tap on the ground brings the barrage down there.
+		Assert.Contains("ShipFireButton(Clone) [Image, Button]", o);
+		Assert.Equal("Error: No object at ShipBullet(Clone)", Result(o, "show ShipBullet(Clone)"));
+		Assert.Contains("ShipBullet(Clone) [ShipBullet]", o);
+		Assert.Contains("Explosion(Clone) [ParticleSystem, WaitForDestoryOrHidden]", o);
+	}
+
+	[Fact]
+	public void AI_BuildsSquadsWithItsMoney_TheyDefendPatrolAttack_CommanderCallsAGunRun()
+	{
+		string o = Play("call Manager LevelAIManager.GetMoney\n" + Build + "[1]\n" + Build + "[1]\ntick 1500\n" + Defence + "call Marine_troop(Clone)[5] Transform.get_position\ncall TankLight(Clone) Transform.get_position\n"
+			+ Camera(110, 136) + "click Canvas2D/AllSelectButton\ntap 640 360\n" + string.Concat(Enumerable.Repeat("tick 60\nshow AirSupport(Clone)\n", 40)) + Defence + "show Shell(Clone)\n");
+		// 3000 less the first two squads it builds (riflemen and a light tank).
+		Assert.Equal("= 2250", Result(o, "call Manager LevelAIManager.GetMoney"));
+		string[] defence = Results(o, Defence);
+		// The defenders hold their post north of the base, the patrol walks its road, the tank goes
+		// for the player's base; once the player's squads come near, the defenders come out to meet
+		// them and the commander calls in a gun run on the fight.
+		Assert.True(Z(defence[0]) > 219, defence[0]);
+		Assert.InRange(Z(Result(o, "call Marine_troop(Clone)[5] Transform.get_position")), 183, 193);
+		Assert.True(Z(Result(o, "call TankLight(Clone) Transform.get_position")) < 140);
+		Assert.True(Z(defence[1]) < 215, defence[1]);
+		Assert.Contains("AirSupport(Clone) [FlyerFighterBullet, FOWRevealer]", o);
+		Assert.Contains("Shell(Clone)", o);
+	}
+
+	[Fact]
+	public void AI_SquadOutsideTheBaseRange_DefendersHoldTheirPost()
+	{
+		string o = Play(Build + "[1]\ntick 330\n" + Camera(110, 123) + Team + "tap 640 360\ntick 900\n" + Defence);
+		Assert.True(Z(Result(o, Defence)) > 219);
+	}
+
+	[Fact]
+	public void MatchTools_MinimapMovesTheCamera_MarkerNoticesMusicAndVoice()
+	{
+		string o = Play("call musicPlaylist/music AudioSource.get_clip\ncall musicPlaylist/music AudioSource.get_isPlaying\nshow Canvas2D\n" + Build + "\ntick 330\n" + Camera(96, 116)
+			+ "call Camera Transform.get_position\n" + Team + "tap 640 360\ncall Efx_Click_Green(Clone) Transform.get_position\n"
+			+ string.Concat(Enumerable.Repeat("tick 30\nshow Canvas2D/NoticeTextUI(Clone)\nshow Canvas2D/NoticeTextUI(Clone)[1]\n", 24)) + "call musicPlaylist/voice AudioSource.get_clip\n");
+		Assert.Equal("= BattleMusic (UnityEngine.AudioClip)", Result(o, "call musicPlaylist/music AudioSource.get_clip"));
+		Assert.Equal("= True", Result(o, "call musicPlaylist/music AudioSource.get_isPlaying"));
+		// Pausing is for online matches: the campaign removes the pause button.
+		Assert.DoesNotContain("PauseUIButton", o);
+		Assert.Equal("= (129.0, 10.0, 139.0)", Result(o, "call Camera Transform.get_position"));
+		Assert.Equal("= (129.0, 0.0, 149.0)", Result(o, "call Efx_Click_Green(Clone) Transform.get_position"));
+		Assert.Contains("NoticeTextUI(Clone) [Text, NoticeTextUI] text=\"Oil rig captured\"", o);
+		Assert.Contains("NoticeTextUI(Clone) [Text, NoticeTextUI] text=\"Mission complete\"", o);
+		Assert.Equal("= Success (UnityEngine.AudioClip)", Result(o, "call musicPlaylist/voice AudioSource.get_clip"));
+	}
+
+	[Fact]
+	public void MiniMap_ClickAtItsCorner_KeepsTheCameraInsideTheMap()
+	{
+		string o = Play(Camera(12, 208) + "call Camera Transform.get_position\n");
+		Assert.Equal("= (38.0, 10.0, 248.0)", Result(o, "call Camera Transform.get_position"));
+	}
+}
