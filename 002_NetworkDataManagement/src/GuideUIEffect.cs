@@ -28,28 +28,28 @@ public class GuideUIEffect : MonoBehaviour
 		switch (guideID)
 		{
 		case "A":
-			key = "UNIT_UNLOCK_" + (stepIndex + 1);
+			key = "UNIT_UNLOCK_";
 			break;
 		case "B":
-			key = "SELL_UNLOCK_" + (stepIndex + 1);
+			key = "SELL_UNLOCK_";
 			break;
 		case "C":
-			key = "EQUIPMENT_UNIT_" + (stepIndex + 1);
+			key = "EQUIPMENT_UNIT_";
 			break;
 		case "D":
-			key = "UNIT_ATTRIBUTE_LEVELUP_" + (stepIndex + 1);
+			key = "UNIT_ATTRIBUTE_LEVELUP_";
 			break;
 		case "E":
-			key = "DELETE_EQUIPMENT_UNIT_" + (stepIndex + 1);
+			key = "DELETE_EQUIPMENT_UNIT_";
 			break;
 		case "F":
-			key = "RE_EQUIPMENT_UNIT_" + (stepIndex + 1);
+			key = "RE_EQUIPMENT_UNIT_";
 			break;
 		case "G":
-			key = "JOIN_BATTLE";
-			break;
+			guideText.text = multiLanguageText.instance.Get("JOIN_BATTLE");
+			return;
 		}
-		guideText.text = multiLanguageText.instance.Get(key);
+		guideText.text = multiLanguageText.instance.Get(key + (stepIndex + 1));
 	}
 
 	public void CloseSelf()

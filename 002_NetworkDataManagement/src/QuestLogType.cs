@@ -2,7 +2,6 @@
 /// Kind of a quest objective, cast from the "TaskType" number of the task data and the "questType"
 /// number of the scene config.
 /// </summary>
-// Numbered from 0 in QuestElement's switch order; 0 (destroy) is the "normal task" of TaskData's notes.
 public enum QuestLogType
 {
     MODEL_TYPE_DESTROY = 0,

@@ -60,7 +60,7 @@ public class UnitDetail : MonoBehaviour
         _isTechTree = isTechTree;
         _attributeIndex = 0;
         UnitModelCamera.instance.SetUnitModel(_nodeID);
-        RefreshData();
+        UpdateNodeData();
         // Removing before adding keeps one subscription however often the panel is reopened;
         // OnDisable drops it. While shown, every server update
         // (TechUpdateManager.UpDateEnableUIInfo) refreshes the panel.
@@ -69,7 +69,7 @@ public class UnitDetail : MonoBehaviour
         gameObject.SetActive(true);
     }
 
-    private void RefreshData()
+    public void UpdateNodeData()
     {
         unitNameText.text = multiLanguageText.instance.GetUatName(_nodeID);
         unitDescripText.text = multiLanguageText.instance.GetUatDescribe(_nodeID);
@@ -79,13 +79,13 @@ public class UnitDetail : MonoBehaviour
         levelProcess.SetProcessText(_unitLevel + "/" + maxLevel);
         levelProcess.SetSliderValue((float)_unitLevel / maxLevel, true);
 
-        damageText.text = multiLanguageText.instance.Get("MENU_DAMGE") + ": " + string.Format("{0:F}", DataManger.instance.getData(_nodeID, UnitDataType.DATA_ATTRIBUTE_DAMAGE));
-        armourText.text = multiLanguageText.instance.Get("MENU_DEFENSE") + ": " + string.Format("{0:F}", DataManger.instance.getData(_nodeID, UnitDataType.DATA_ATTRIBUTE_ARMOUR));
-        healthText.text = multiLanguageText.instance.Get("MENU_HEALTH") + ": " + string.Format("{0:F}", DataManger.instance.getData(_nodeID, UnitDataType.DATA_ATTRIBUTE_HEALTH));
-        speedText.text = multiLanguageText.instance.Get("MENU_SPEED") + ": " + string.Format("{0:F}", DataManger.instance.getData(_nodeID, UnitDataType.DATA_ATTRIBUTE_SPEED));
-        viewRangeText.text = multiLanguageText.instance.Get("MENU_VIEWRANGE") + ": " + string.Format("{0:F}", DataManger.instance.getData(_nodeID, UnitDataType.DATA_ATTRIBUTE_VIEWRANGE));
-        fireRangeText.text = multiLanguageText.instance.Get("MENU_ATTACKRANGE") + ": " + string.Format("{0:F}", DataManger.instance.getData(_nodeID, UnitDataType.DATA_ATTRIBUTE_FIRERANGE));
-        reloadSpeedText.text = multiLanguageText.instance.Get("MENU_RELOADTIME") + ": " + string.Format("{0:F}", DataManger.instance.getData(_nodeID, UnitDataType.DATA_ATTRIBUTE_RELOAD_SPEED));
+        damageText.text = AttributeText("MENU_DAMGE", UnitDataType.DATA_ATTRIBUTE_DAMAGE);
+        armourText.text = AttributeText("MENU_DEFENSE", UnitDataType.DATA_ATTRIBUTE_ARMOUR);
+        healthText.text = AttributeText("MENU_HEALTH", UnitDataType.DATA_ATTRIBUTE_HEALTH);
+        speedText.text = AttributeText("MENU_SPEED", UnitDataType.DATA_ATTRIBUTE_SPEED);
+        viewRangeText.text = AttributeText("MENU_VIEWRANGE", UnitDataType.DATA_ATTRIBUTE_VIEWRANGE);
+        fireRangeText.text = AttributeText("MENU_ATTACKRANGE", UnitDataType.DATA_ATTRIBUTE_FIRERANGE);
+        reloadSpeedText.text = AttributeText("MENU_RELOADTIME", UnitDataType.DATA_ATTRIBUTE_RELOAD_SPEED);
 
         // The unit cannot be levelled at its cap, nor while its upgrade timer runs.
         unitLevelupButton.interactable = true;
@@ -101,6 +101,11 @@ public class UnitDetail : MonoBehaviour
         }
 
         RefreshAttribute();
+    }
+
+    private string AttributeText(string nameKey, UnitDataType type)
+    {
+        return multiLanguageText.instance.Get(nameKey) + ": " + string.Format("{0:F}", DataManger.instance.getData(_nodeID, type));
     }
 
     /// <summary>
@@ -174,11 +179,6 @@ public class UnitDetail : MonoBehaviour
     {
         attributeLevelUpEffect.SetData();
         attributeLevelUpNotice.SetData();
-    }
-
-    public void UpdateNodeData()
-    {
-        RefreshData();
     }
 
     public void ClosePanel()

@@ -49,10 +49,10 @@ public class UnitLevelUpSubmit : MonoBehaviour
         levelProcess.SetProcessText(level + "/" + maxLevel);
         levelProcess.SetSliderValue((float)level / maxLevel, true);
 
-        damageAddText.text = multiLanguageText.instance.Get("MENU_DAMGE") + ": <color=#09F738>+" + string.Format("{0:F}", DataManger.instance.getData(_nodeID, UnitDataType.DATA_ATTRIBUTE_DAMAGE_N)) + "</color>";
-        armourAddText.text = multiLanguageText.instance.Get("MENU_DEFENSE") + ": <color=#09F738>+" + string.Format("{0:F}", DataManger.instance.getData(_nodeID, UnitDataType.DATA_ATTRIBUTE_ARMOUR_N)) + "</color>";
-        healthAddText.text = multiLanguageText.instance.Get("MENU_HEALTH") + ": <color=#09F738>+" + string.Format("{0:F}", DataManger.instance.getData(_nodeID, UnitDataType.DATA_ATTRIBUTE_HEALTH_N)) + "</color>";
-        speedAddText.text = multiLanguageText.instance.Get("MENU_SPEED") + ": <color=#09F738>+" + string.Format("{0:F}", DataManger.instance.getData(_nodeID, UnitDataType.DATA_ATTRIBUTE_SPEED_N)) + "</color>";
+        damageAddText.text = AddText("MENU_DAMGE", UnitDataType.DATA_ATTRIBUTE_DAMAGE_N);
+        armourAddText.text = AddText("MENU_DEFENSE", UnitDataType.DATA_ATTRIBUTE_ARMOUR_N);
+        healthAddText.text = AddText("MENU_HEALTH", UnitDataType.DATA_ATTRIBUTE_HEALTH_N);
+        speedAddText.text = AddText("MENU_SPEED", UnitDataType.DATA_ATTRIBUTE_SPEED_N);
 
         // Unit upgrade times are in seconds. Shown like the tech tree countdown: "1:5:3", or whole
         // days.
@@ -84,6 +84,11 @@ public class UnitLevelUpSubmit : MonoBehaviour
         }
 
         gameObject.SetActive(true);
+    }
+
+    private string AddText(string nameKey, UnitDataType type)
+    {
+        return multiLanguageText.instance.Get(nameKey) + ": <color=#09F738>+" + string.Format("{0:F}", DataManger.instance.getData(_nodeID, type)) + "</color>";
     }
 
     public void LevelupButton()

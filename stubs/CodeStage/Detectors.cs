@@ -9,53 +9,26 @@ namespace CodeStage.AntiCheat.Detectors
 	{
 		private static Action _onDetected;
 
-		public static void StartDetection(Action callback)
-		{
-			_onDetected = callback;
-		}
+		public static void StartDetection(Action callback) => _onDetected = callback;
 
-		public static void ReportCheat()
-		{
-			if (_onDetected != null)
-			{
-				_onDetected();
-			}
-		}
+		public static void ReportCheat() => _onDetected?.Invoke();
 	}
 
 	public static class SpeedHackDetector
 	{
 		private static Action _onDetected;
 
-		public static void StartDetection(Action callback)
-		{
-			_onDetected = callback;
-		}
+		public static void StartDetection(Action callback) => _onDetected = callback;
 
-		public static void ReportCheat()
-		{
-			if (_onDetected != null)
-			{
-				_onDetected();
-			}
-		}
+		public static void ReportCheat() => _onDetected?.Invoke();
 	}
 
 	public static class InjectionDetector
 	{
 		private static Action _onDetected;
 
-		public static void StartDetection(Action callback)
-		{
-			_onDetected = callback;
-		}
+		public static void StartDetection(Action callback) => _onDetected = callback;
 
-		public static void ReportCheat()
-		{
-			if (_onDetected != null)
-			{
-				_onDetected();
-			}
-		}
+		public static void ReportCheat() => _onDetected?.Invoke();
 	}
 }

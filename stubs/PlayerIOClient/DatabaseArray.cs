@@ -1,6 +1,5 @@
 // Stand-in for the online game service's stored array (not the service's code): values in order;
 // typed getters coerce numbers as DatabaseObject's do.
-using System;
 using System.Collections.Generic;
 using System.Text;
 
@@ -16,17 +15,13 @@ namespace PlayerIOClient
 
 		public string GetString(int index) { return DatabaseValue.ToText(values[index]); }
 		public int GetInt(int index) { return DatabaseValue.ToInt(values[index]); }
-		public float GetFloat(int index) { return DatabaseValue.ToFloat(values[index]); }
-		public bool GetBool(int index) { return DatabaseValue.ToBool(values[index]); }
 		public DatabaseObject GetObject(int index) { return (DatabaseObject)values[index]; }
-		public DatabaseArray GetArray(int index) { return (DatabaseArray)values[index]; }
 
 		public DatabaseArray Add(string value) { values.Add(value); return this; }
 		public DatabaseArray Add(int value) { values.Add(value); return this; }
 		public DatabaseArray Add(long value) { values.Add(value); return this; }
 		public DatabaseArray Add(float value) { values.Add(value); return this; }
 		public DatabaseArray Add(bool value) { values.Add(value); return this; }
-		public DatabaseArray Add(DateTime value) { values.Add(value); return this; }
 		public DatabaseArray Add(DatabaseObject value) { values.Add(value); return this; }
 		public DatabaseArray Add(DatabaseArray value) { values.Add(value); return this; }
 

@@ -34,11 +34,7 @@ namespace PlayerIOClient
 
 		public string GetString(string propertyExpression) { return DatabaseValue.ToText(Get(propertyExpression)); }
 		public int GetInt(string propertyExpression) { return DatabaseValue.ToInt(Get(propertyExpression)); }
-		public long GetLong(string propertyExpression) { return DatabaseValue.ToLong(Get(propertyExpression)); }
-		public float GetFloat(string propertyExpression) { return DatabaseValue.ToFloat(Get(propertyExpression)); }
-		public double GetDouble(string propertyExpression) { return DatabaseValue.ToDouble(Get(propertyExpression)); }
 		public bool GetBool(string propertyExpression) { return DatabaseValue.ToBool(Get(propertyExpression)); }
-		public DateTime GetDateTime(string propertyExpression) { return DatabaseValue.ToDateTime(Get(propertyExpression)); }
 		// A missing object or array reads as null (the game reads some that are absent and never uses them).
 		public DatabaseObject GetObject(string propertyExpression) { return GetValue(propertyExpression) as DatabaseObject; }
 		public DatabaseArray GetArray(string propertyExpression) { return GetValue(propertyExpression) as DatabaseArray; }
@@ -47,7 +43,6 @@ namespace PlayerIOClient
 		public DatabaseObject Set(string property, int value) { return Put(property, value); }
 		public DatabaseObject Set(string property, long value) { return Put(property, value); }
 		public DatabaseObject Set(string property, float value) { return Put(property, value); }
-		public DatabaseObject Set(string property, double value) { return Put(property, value); }
 		public DatabaseObject Set(string property, bool value) { return Put(property, value); }
 		public DatabaseObject Set(string property, DateTime value) { return Put(property, value); }
 		public DatabaseObject Set(string property, DatabaseObject value) { return Put(property, value); }

@@ -11,18 +11,8 @@ namespace PlayerIOClient
 	{
 		// Numbers are coerced between numeric types; a text value is parsed.
 		public static int ToInt(object v) { return Convert.ToInt32(v, CultureInfo.InvariantCulture); }
-		public static long ToLong(object v) { return Convert.ToInt64(v, CultureInfo.InvariantCulture); }
-		public static float ToFloat(object v) { return Convert.ToSingle(v, CultureInfo.InvariantCulture); }
-		public static double ToDouble(object v) { return Convert.ToDouble(v, CultureInfo.InvariantCulture); }
 		public static bool ToBool(object v) { return Convert.ToBoolean(v, CultureInfo.InvariantCulture); }
 		public static string ToText(object v) { return v as string ?? Convert.ToString(v, CultureInfo.InvariantCulture); }
-
-		public static DateTime ToDateTime(object v)
-		{
-			if (v is DateTime)
-				return (DateTime)v;
-			return DateTime.Parse(ToText(v), CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
-		}
 
 		/// <summary>A deep copy, so a loaded object changes the store only when saved.</summary>
 		public static object Copy(object v)

@@ -10,7 +10,6 @@ namespace PlayerIOClient
 	/// <summary>Kinds of failure the stand-in reports.</summary>
 	public enum ErrorCode
 	{
-		GeneralError,
 		UnknownUser,
 		InvalidPassword,
 		InvalidRegistrationData,

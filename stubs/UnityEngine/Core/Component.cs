@@ -2,7 +2,6 @@
 // a part of a GameObject, forwarding the GameObject calls; Behaviour adds `enabled`; MonoBehaviour
 // adds Invoke/InvokeRepeating and coroutines. A MonoBehaviour made with `new` has no GameObject and
 // works as a plain object.
-using System;
 using System.Collections;
 using System.Linq;
 
@@ -23,8 +22,6 @@ namespace UnityEngine
 
 		public bool CompareTag(string tag) => go != null && go.CompareTag(tag);
 
-		public Component GetComponent(Type type) => go?.GetComponent(type);
-
 		public T GetComponent<T>() => go != null ? go.GetComponent<T>() : default;
 
 		public T GetComponentInChildren<T>() => go != null ? go.GetComponentInChildren<T>() : default;
@@ -32,8 +29,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() => go != null ? go.GetComponentsInChildren<T>() : new T[0];
 
 		// The old shortcut properties: each is GetComponent of that type.
-		public Collider collider => GetComponent<Collider>();
-
 		public Animation animation => GetComponent<Animation>();
 
 		public Light light => GetComponent<Light>();

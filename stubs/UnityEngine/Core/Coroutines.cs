@@ -18,8 +18,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-
-		public float progress => isDone ? 1f : 0f;
 	}
 
 	public sealed class Coroutine : YieldInstruction

@@ -352,8 +352,6 @@ namespace UnityEngine
 		// object tree or else in the scene; if there is none, a blank child object named after the
 		// field, carrying that component. [Serializable] class fields are created if null and their
 		// own fields filled the same way.
-		public static void FillReferences(Component c) => Fill(c, c.gameObject, 0);
-
 		static void Fill(object target, GameObject owner, int depth)
 		{
 			for (Type t = target.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)

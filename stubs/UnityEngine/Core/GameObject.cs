@@ -30,8 +30,6 @@ namespace UnityEngine
 
 		public Transform transform => tf;
 
-		public GameObject gameObject => this;
-
 		public string tag { get => tagName; set => tagName = value; }
 
 		public int layer { get; set; }

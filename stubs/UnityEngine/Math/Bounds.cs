@@ -14,28 +14,12 @@ namespace UnityEngine
 		public Vector3 min => center - extents;
 		public Vector3 max => center + extents;
 
-		public bool Contains(Vector3 p)
-		{
-			Vector3 lo = min, hi = max;
-			return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-		}
-
 		public Vector3 ClosestPoint(Vector3 p) => Vector3.Min(Vector3.Max(p, min), max);
 
 		public float SqrDistance(Vector3 p) => (ClosestPoint(p) - p).sqrMagnitude;
 
-		public bool Intersects(Bounds o)
-		{
-			Vector3 a = min, b = max, c = o.min, d = o.max;
-			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
-		}
-
-		public void Encapsulate(Vector3 p) { Vector3 lo = Vector3.Min(min, p), hi = Vector3.Max(max, p); center = (lo + hi) * 0.5f; extents = (hi - lo) * 0.5f; }
-
-		/// <summary>Slab test; distance is where the ray enters the box (0 if it starts inside).</summary>
-		public bool IntersectRay(Ray ray, out float distance) => IntersectRay(ray, out distance, out _);
-
-		// Also gives the normal of the face the ray enters through.
+		/// <summary>Slab test; distance is where the ray enters the box (0 if it starts inside), normal the
+		/// face it enters through.</summary>
 		internal bool IntersectRay(Ray ray, out float distance, out Vector3 normal)
 		{
 			distance = 0f;

@@ -17,8 +17,6 @@ namespace UnityEngine
 		public static Color black => new Color(0f, 0f, 0f);
 		public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f);
 		public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-		public static Color grey => gray;
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
 
 		public static Color Lerp(Color x, Color y, float t)
 		{
@@ -26,15 +24,7 @@ namespace UnityEngine
 			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
 		}
 
-		public static implicit operator Vector4(Color c) => new Vector4(c.r, c.g, c.b, c.a);
 		public static implicit operator Color(Vector4 v) => new Color(v.x, v.y, v.z, v.w);
-
-		public static bool operator ==(Color x, Color y)
-		{
-			float dr = x.r - y.r, dg = x.g - y.g, db = x.b - y.b, da = x.a - y.a;
-			return dr * dr + dg * dg + db * db + da * da < 1e-10f;
-		}
-		public static bool operator !=(Color x, Color y) => !(x == y);
 
 		public bool Equals(Color o) => r == o.r && g == o.g && b == o.b && a == o.a;
 		public override bool Equals(object o) => o is Color c && Equals(c);

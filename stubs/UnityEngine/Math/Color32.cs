@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Color32 (not the engine's code): RGBA bytes, convertible to and from Color.
+// Stand-in for the Unity engine's Color32 (not the engine's code): RGBA bytes, convertible from Color.
 using System;
 
 namespace UnityEngine
@@ -12,7 +12,6 @@ namespace UnityEngine
 		static byte ToByte(float f) => (byte)MathF.Round(Mathf.Clamp01(f) * 255f);
 
 		public static implicit operator Color32(Color c) => new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-		public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 
 		public static Color32 Lerp(Color32 x, Color32 y, float t)
 		{

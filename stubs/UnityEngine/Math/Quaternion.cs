@@ -111,13 +111,6 @@ namespace UnityEngine
 
 		public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
-		/// <summary>Angle in degrees between two rotations.</summary>
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float d = MathF.Min(MathF.Abs(Dot(a, b)), 1f);
-			return d > 0.999999f ? 0f : MathF.Acos(d) * 2f * Mathf.Rad2Deg;
-		}
-
 		static Quaternion Normalize(Quaternion q)
 		{
 			float m = MathF.Sqrt(Dot(q, q));
@@ -145,12 +138,6 @@ namespace UnityEngine
 			return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
 		}
 
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			return angle == 0f ? to : SlerpUnclamped(from, to, MathF.Min(1f, maxDegreesDelta / angle));
-		}
-
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
 			a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
 			a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
@@ -164,9 +151,6 @@ namespace UnityEngine
 			Vector3 t = Vector3.Cross(u, v) * 2f;
 			return v + t * q.w + Vector3.Cross(u, t);
 		}
-
-		public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-		public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 
 		public bool Equals(Quaternion o) => x == o.x && y == o.y && z == o.z && w == o.w;
 		public override bool Equals(object o) => o is Quaternion q && Equals(q);

@@ -7,9 +7,6 @@ namespace UnityEngine
 	{
 		static System.Random rng = new System.Random();
 
-		/// <summary>Setting the seed restarts the sequence.</summary>
-		public static int seed { set => rng = new System.Random(value); }
-
 		/// <summary>0..1, both ends included.</summary>
 		public static float value => (float)(rng.Next(0, 16777217) / 16777216.0);
 
@@ -25,16 +22,6 @@ namespace UnityEngine
 			{
 				float a = value * 2f * MathF.PI, r = MathF.Sqrt(value);
 				return new Vector2(MathF.Cos(a) * r, MathF.Sin(a) * r);
-			}
-		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				Vector3 v;
-				do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
-				return v;
 			}
 		}
 	}

@@ -7,6 +7,5 @@ namespace UnityEngine
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; set; }
-		public Transform transform => collider != null ? collider.transform : null;
 	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine's Rect (not the engine's code): an axis-aligned 2D rectangle.
-using System;
-
 namespace UnityEngine
 {
 	public struct Rect
@@ -8,18 +6,6 @@ namespace UnityEngine
 		public float x, y, width, height;
 
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-
-		public float xMin => x;
-		public float yMin => y;
-		public float xMax => x + width;
-		public float yMax => y + height;
-		public Vector2 position => new Vector2(x, y);
-		public Vector2 size => new Vector2(width, height);
-		public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
-
-		public bool Contains(Vector2 p) =>
-			p.x >= MathF.Min(xMin, xMax) && p.x < MathF.Max(xMin, xMax) && p.y >= MathF.Min(yMin, yMax) && p.y < MathF.Max(yMin, yMax);
-		public bool Contains(Vector3 p) => Contains((Vector2)p);
 
 		public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
 	}

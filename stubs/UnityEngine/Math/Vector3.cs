@@ -8,7 +8,6 @@ namespace UnityEngine
 		public float x, y, z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
 
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
@@ -26,7 +25,6 @@ namespace UnityEngine
 			get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
 		}
 		public void Normalize() { this = normalized; }
-		public void Set(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) =>
@@ -38,23 +36,11 @@ namespace UnityEngine
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
 		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 v, float maxLength) =>
-			v.sqrMagnitude > maxLength * maxLength ? v.normalized * maxLength : v;
-
 		public static Vector3 Project(Vector3 v, Vector3 onNormal)
 		{
 			float s = Dot(onNormal, onNormal);
 			return s < 1e-15f ? zero : onNormal * (Dot(v, onNormal) / s);
 		}
-
-		public static Vector3 ProjectOnPlane(Vector3 v, Vector3 planeNormal) => v - Project(v, planeNormal);
 
 		/// <summary>Angle in degrees (0..180) between two directions.</summary>
 		public static float Angle(Vector3 from, Vector3 to)
@@ -82,7 +68,6 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		// Like the engine, equality allows a tiny difference.
 		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's AudioSource and AudioClip (not the engine's code): nothing is heard;
 // a source that is told to play counts as playing until its clip's length has passed on the game
-// clock, or for good when it loops.
+// clock.
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		[SerializeField] private AudioClip m_Clip;
 		[SerializeField] private float m_Pitch = 1f;
-		[SerializeField] private bool m_Loop;
 		private bool _playing;
 		private float _endTime;
 
@@ -20,9 +19,7 @@ namespace UnityEngine
 
 		public float pitch { get => m_Pitch; set => m_Pitch = value; }
 
-		public bool loop { get => m_Loop; set => m_Loop = value; }
-
-		public bool isPlaying => _playing && (m_Loop || Time.time < _endTime);
+		public bool isPlaying => _playing && Time.time < _endTime;
 
 		public void Play()
 		{

@@ -24,10 +24,6 @@ namespace UnityEngine
 			_startTime = Time.time;
 		}
 
-		public void Stop() => _playing = false;
-
-		public bool isPlaying => _playing && (loop || Time.time < _startTime + duration);
-
 		public bool IsAlive(bool withChildren)
 		{
 			if (!withChildren)

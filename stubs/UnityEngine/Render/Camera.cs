@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's Camera (not the engine's code). Nothing is rendered; the camera
 // gives one fixed perspective projection from its transform, its vertical field of view and the
-// Screen size, so screen, viewport and world points convert back and forth consistently.
+// Screen size, so the points it gives for world positions and the rays it casts from screen points agree.
 // Screen points are pixels from the bottom left; their z is the distance along the view direction.
 using System;
 
@@ -10,10 +10,7 @@ namespace UnityEngine
 	{
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 
-		public int pixelWidth => Screen.width;
-		public int pixelHeight => Screen.height;
 		public float aspect => (float)Screen.width / Screen.height;
 
 		/// <summary>The first enabled camera on an active GameObject tagged "MainCamera".</summary>
@@ -46,12 +43,6 @@ namespace UnityEngine
 			Vector3 v = WorldToViewportPoint(position);
 			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 		}
-
-		public Vector3 ViewportToWorldPoint(Vector3 position) =>
-			transform.position + transform.rotation * ViewDirection(position) * position.z;
-
-		public Vector3 ScreenToWorldPoint(Vector3 position) =>
-			ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
 
 		/// <summary>The ray from the near plane through the viewport point.</summary>
 		public Ray ViewportPointToRay(Vector3 position)

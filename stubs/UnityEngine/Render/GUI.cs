@@ -5,7 +5,6 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static void DrawTexture(Rect position, Texture image) { }
-		public static void Box(Rect position, string text) { }
 		public static void Box(Rect position, string text, GUIStyle style) { }
 	}
 
@@ -27,7 +26,6 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Texture2D background { get; set; }
-		public Color textColor { get; set; } = Color.black;
 	}
 
 	public static class Graphics
@@ -37,7 +35,6 @@ namespace UnityEngine
 
 	public static class GL
 	{
-		public const int LINES = 1, TRIANGLES = 4, TRIANGLE_STRIP = 5, QUADS = 7;
 		public static void PushMatrix() { }
 		public static void PopMatrix() { }
 		public static void LoadPixelMatrix() { }
@@ -59,9 +56,7 @@ namespace UnityEngine
 		public static Event current { get; set; } = new Event { type = EventType.Repaint };
 
 		public EventType type { get; set; }
-		public Vector2 mousePosition { get; set; }
-		public KeyCode keyCode { get; set; }
 	}
 
-	public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8 }
+	public enum EventType { Repaint = 7 }
 }

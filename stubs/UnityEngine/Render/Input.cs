@@ -2,52 +2,47 @@
 // current frame, all set by the host.
 //
 // Host API:
-//   Input.SetMouse(Vector3 position, bool down)  moves the mouse; pressing or releasing button 0 makes
-//                                                GetMouseButtonDown(0) / GetMouseButtonUp(0) true this frame.
-//   Input.SetKey(KeyCode key, bool down)         presses or releases a key (GetKeyDown / GetKeyUp this frame).
+//   Input.SetMouse(Vector3 position, bool down)  moves the mouse; pressing button 0 makes
+//                                                GetMouseButtonDown(0) true this frame.
+//   Input.SetKey(KeyCode key, bool down)         presses or releases a key (GetKeyDown this frame).
 //   Input.SetTouches(params Touch[] touches)     the touches of this frame, as given.
 //   Input.Tap(Vector2 position)                  a one-finger tap and left click: pressed (TouchPhase.Began,
 //                                                button down) this frame, released (TouchPhase.Ended,
 //                                                button up) the next frame, gone the frame after.
-//   Input.EndFrame()                             called once after each frame: clears this frame's downs
-//                                                and ups, turns Began touches into Stationary, drops Ended
-//                                                and Canceled ones, and lets a pending tap release.
+//   Input.EndFrame()                             called once after each frame: clears this frame's downs,
+//                                                turns Began touches into Stationary, drops Ended and
+//                                                Canceled ones, and lets a pending tap release.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public static class Input
 	{
-		static readonly HashSet<int> buttons = new HashSet<int>(), buttonsDown = new HashSet<int>(), buttonsUp = new HashSet<int>();
-		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		static readonly HashSet<int> buttons = new HashSet<int>(), buttonsDown = new HashSet<int>();
+		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 		static Touch[] current = new Touch[0];
 		static bool tapPending;
 
 		public static Vector3 mousePosition { get; private set; }
 
-		public static bool GetMouseButton(int button) => buttons.Contains(button);
 		public static bool GetMouseButtonDown(int button) => buttonsDown.Contains(button);
-		public static bool GetMouseButtonUp(int button) => buttonsUp.Contains(button);
 
-		public static bool GetKey(KeyCode key) => keys.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
 
 		public static int touchCount => current.Length;
-		public static Touch[] touches => (Touch[])current.Clone();
 		public static Touch GetTouch(int index) => current[index];
 
 		public static void SetMouse(Vector3 position, bool down)
 		{
 			mousePosition = position;
 			if (down && buttons.Add(0)) buttonsDown.Add(0);
-			if (!down && buttons.Remove(0)) buttonsUp.Add(0);
+			if (!down) buttons.Remove(0);
 		}
 
 		public static void SetKey(KeyCode key, bool down)
 		{
 			if (down && keys.Add(key)) keysDown.Add(key);
-			if (!down && keys.Remove(key)) keysUp.Add(key);
+			if (!down) keys.Remove(key);
 		}
 
 		public static void SetTouches(params Touch[] touches) => current = (Touch[])touches.Clone();
@@ -61,7 +56,7 @@ namespace UnityEngine
 
 		public static void EndFrame()
 		{
-			buttonsDown.Clear(); buttonsUp.Clear(); keysDown.Clear(); keysUp.Clear();
+			buttonsDown.Clear(); keysDown.Clear();
 			List<Touch> next = new List<Touch>();
 			foreach (Touch t in current)
 			{
@@ -90,5 +85,5 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	/// <summary>Stand-in for the engine's KeyCode (the keys used here, with the engine's numbers).</summary>
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { Escape = 27 }
 }

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		/// <summary>A blank material (also what Resources.Load gives for a missing one).</summary>
 		public Material() { }
-		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source)
 		{
 			name = source.name; shader = source.shader; color = source.color;

@@ -6,7 +6,6 @@ namespace UnityEngine
 		// Not copied by Instantiate: a copy makes its own material on first use, as in the engine.
 		[System.NonSerialized] bool ownMaterial;
 
-		public bool enabled { get; set; } = true;
 		public int sortingOrder { get; set; }
 		public Material sharedMaterial { get; set; }
 

@@ -13,8 +13,7 @@ namespace UnityEngine
 		Color[] pixels;
 
 		/// <summary>A blank 1x1 texture (also what Resources.Load gives for a missing image).</summary>
-		public Texture2D() : this(1, 1) { }
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+		public Texture2D() : this(1, 1, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width; this.height = height; this.format = format;
@@ -28,18 +27,12 @@ namespace UnityEngine
 			if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color;
 		}
 
-		public Color GetPixel(int x, int y) =>
-			pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
-
 		/// <summary>Sends the pixels to the graphics card: there is none, so they just stay held.</summary>
 		public void Apply() { }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
 
 	/// <summary>Stand-in for the engine's Sprite: an image by name (Resources.Load gives blank ones).</summary>
-	public class Sprite : Object
-	{
-		public Texture2D texture { get; set; }
-	}
+	public class Sprite : Object { }
 }

@@ -65,7 +65,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) => Calls.Add(call);
-		public void RemoveListener(UnityAction<T0> call) => Calls.Remove(call);
 
 		public void Invoke(T0 arg0)
 		{
