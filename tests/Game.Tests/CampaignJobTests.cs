@@ -12,8 +12,7 @@ public class CampaignJobTests
 	const string Continue = "click " + Dialog + "/ContinueButton\ntick 20\n";
 
 	static string Run(string stored, string script)
-	{
-		string output = StartRun.Run(stored + StartRun.ToLobby + $@"tick 5
+		=> StartRun.RunClean(stored + StartRun.ToLobby + $@"tick 5
 click Canvas2D/PlayerCenterPanel/UILobby/battleButton
 click Canvas2D/PlayerCenterPanel/UILobby/selectGameModelPanel/singlePlayButton
 tick
@@ -24,9 +23,6 @@ show {Levels}levelDetailTextObj
 click {Levels}levelStartButton
 tick
 " + script);
-		Assert.DoesNotContain("Exception", output);
-		return output;
-	}
 
 	// Starts the level picked last and lets the server take one command point.
 	static string Start(string level) => (level == null ? "" : $"click {Levels}levelSubPanel/levelSubParent/LevelSubSingleUI(Clone)[{level}]/levelButton\n")

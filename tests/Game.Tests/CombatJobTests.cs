@@ -18,11 +18,7 @@ public class CombatJobTests
 	const string Defence = "call root/EnemyCommand AITeamControll.GetTeamLocation\n";
 
 	static string Play(string script)
-	{
-		string o = StartRun.Run(StartRun.ToOilField + script);
-		Assert.DoesNotContain("Exception", o);
-		return o;
-	}
+		=> StartRun.RunClean(StartRun.ToOilField + script);
 
 	static string Camera(int x, int y) => $"tap {x} {y}\nclick Canvas2D/MiniMap\n";
 

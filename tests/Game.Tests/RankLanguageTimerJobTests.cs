@@ -12,12 +12,7 @@ public class RankLanguageTimerJobTests
 	const string Language = "Canvas2D/initialPanel/LanguageButton";
 	const string Fatigue = "db GameData simpleplayer1 DevelopmentTime.R003 ";
 
-	static string Run(string script)
-	{
-		string output = StartRun.Run(script);
-		Assert.DoesNotContain("Exception", output);
-		return output;
-	}
+	static string Run(string script) => StartRun.RunClean(script);
 
 	static string After(string output, string line) => output.Substring(output.LastIndexOf("> " + line));
 

@@ -11,11 +11,7 @@ public class ShopLobbyJobTests
 	const string Store = "Canvas2D/PlayerCenterPanel/UIInventoryAndShop/storeUIPanel/";
 
 	static string Run(string stored, string script)
-	{
-		string output = StartRun.Run(stored + StartRun.ToLobby + "tick 5\n" + script);
-		Assert.DoesNotContain("Exception", output);
-		return output;
-	}
+		=> StartRun.RunClean(stored + StartRun.ToLobby + "tick 5\n" + script);
 
 	[Fact]
 	public void Lobby_ShowsThePlayer_EquipsClearsUnlocksAndDetailsSlots_OpensGameModes()

@@ -31,6 +31,14 @@ public static class StartRun
 		return output;
 	}
 
+	/// <summary>Run, checking that the game threw nothing on the way.</summary>
+	public static string RunClean(string script, string device = null)
+	{
+		string output = Run(script, device);
+		Assert.DoesNotContain("Exception", output);
+		return output;
+	}
+
 	static string Repo([CallerFilePath] string self = "") => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(self), "..", ".."));
 
 	/// <summary>The script lines that let the first scene move on to the main menu.</summary>

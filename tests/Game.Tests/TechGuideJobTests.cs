@@ -10,12 +10,7 @@ public class TechGuideJobTests
 	const string Tree = "Canvas2D/PlayerCenterPanel/UITechTree/";
 	const string Db = "db GameData simpleplayer1 ";
 
-	static string Run(string script)
-	{
-		string output = StartRun.Run(script);
-		Assert.DoesNotContain("Exception", output);
-		return output;
-	}
+	static string Run(string script) => StartRun.RunClean(script);
 
 	// The server's side of each reply (what it stores in the player's record) is typed with db first.
 	[Fact]
