@@ -33,7 +33,7 @@ public static class BattleScenes
 	// The match objects both scenes share; the campaign adds the mission's own managers (scene
 	// config, waypoints, enemy commander), the online match the network hub, its seats and the
 	// room's capture points.
-	static void Battle(bool online)
+	internal static void Battle(bool online)
 	{
 		GameObject m = Go(null, "Manager");
 		if (!online)
@@ -74,7 +74,7 @@ public static class BattleScenes
 	}
 
 	// Music and voices: the first AudioSource below plays the songs, the second the voices.
-	static void Music()
+	internal static void Music()
 	{
 		GameObject music = Go(null, "musicPlaylist");
 		Go(music, "music", typeof(AudioSource));
@@ -88,7 +88,7 @@ public static class BattleScenes
 
 	// The ground that taps and skills aim at and units stand on, over the minimap's world (0 to
 	// 300), where the missions lie, and around it.
-	static void Ground()
+	internal static void Ground()
 	{
 		GameObject ground = At(Go(null, "Ground"), 0, -0.5f, 0);
 		ground.layer = 30;
@@ -424,7 +424,7 @@ public static class BattleScenes
 	// A new object named name under parent (a scene root when parent is null), on the parent's layer
 	// and with the UI transform under a UI parent, carrying the components in order. With a null
 	// name the components go on parent itself.
-	static GameObject Go(GameObject parent, string name, params Type[] components)
+	internal static GameObject Go(GameObject parent, string name, params Type[] components)
 	{
 		GameObject go = parent;
 		if (name != null)
@@ -455,7 +455,7 @@ public static class BattleScenes
 
 	static Text Label(GameObject parent, string name) => Go(parent, name, typeof(Text)).GetComponent<Text>();
 
-	static GameObject At(GameObject go, float x, float y, float z)
+	internal static GameObject At(GameObject go, float x, float y, float z)
 	{
 		go.transform.localPosition = new Vector3(x, y, z);
 		return go;
@@ -464,10 +464,10 @@ public static class BattleScenes
 	static Sprite Sprite(string name) => new Sprite { name = name };
 
 	// A game script that is not public (AttackManager), found by name as a scene file names it.
-	static Type Script(string name) => typeof(manager).Assembly.GetType(name, true);
+	internal static Type Script(string name) => typeof(manager).Assembly.GetType(name, true);
 
 	// A copy of a registered prefab placed in the scene being built, named as the scene names it.
-	static GameObject Spawn(string path, string name)
+	internal static GameObject Spawn(string path, string name)
 	{
 		GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
 		go.name = name;

@@ -55,6 +55,7 @@ public static class MenuScene
 		EngineHost.Place<WaitingForCallback>(waiting);
 
 		// Named by inspector fields only.
+		EngineHost.Place<RectTransform>(Prefab("models/UI/CheatWarningPanel"));
 		EngineHost.Place<GuideUIEffect>(Prefab("models/UI/GuideUIEffect"));
 		EngineHost.Place<ServerItem>(Prefab("models/UI/ServerItem"));
 		EngineHost.Place<FightingRoomItem>(Prefab("models/UI/FightingRoomItem"));
@@ -139,6 +140,8 @@ public static class MenuScene
 		mainMenuManage menu = EngineHost.Place<mainMenuManage>(canvas);
 		EngineHost.Place<GuideManager>(canvas).heighLightMaskPref = Pref("GuideUIEffect");
 		At(canvas, "GlobalNoticeParent");
+		// The anti-cheat watch: kept across scenes; a copy made by a later load of the menu destroys itself.
+		EngineHost.Place<AntiCheatToolObj>(new GameObject("AntiCheatObj")).cheatUI = Pref("CheatWarningPanel");
 
 		// Log in / register.
 		GameObject login = At(canvas, "initialPanel");

@@ -9,6 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using CodeStage.AntiCheat.Detectors;
 using PlayerIOClient;
 using UnityEngine;
 using UnityEngine.UI;
@@ -35,6 +36,9 @@ public static class Program
 		MenuScene.Register();
 		BattleScenes.Register();
 		OtherScenes.Register();
+		TestScenes.Register();
+		EffectScenes.Register();
+		OldMenuScene.Register();
 		EngineHost.LoadScene(OtherScenes.FirstScene);
 	}
 
@@ -42,7 +46,7 @@ public static class Program
 	static readonly Dictionary<string, int> Needs = new Dictionary<string, int>
 	{
 		{ "tick", 1 }, { "set", 4 }, { "call", 3 }, { "click", 2 }, { "tap", 3 }, { "drag", 5 }, { "server", 2 }, { "scene", 2 }, { "show", 1 }, { "quit", 1 },
-		{ "db", 5 }, { "disconnect", 1 }
+		{ "db", 5 }, { "disconnect", 1 }, { "cheat", 2 }
 	};
 
 	/// <summary>Runs one command line; false once the program should end (quit, or the game quit).</summary>
@@ -71,6 +75,8 @@ public static class Program
 				// The game server's own side: "db TABLE KEY PATH VALUE" writes its database, "disconnect" ends the open connections.
 				case "db": Db(w[1], w[2], w[3], string.Join(" ", w.Skip(4))); break;
 				case "disconnect": foreach (Connection c in Connection.Open.ToArray()) c.Close("Disconnected by server"); break;
+				// "cheat obscured|speed|injection": that anti-cheat detector reports a cheat.
+				case "cheat": Cheat(w[1]); break;
 				case "scene": EngineHost.LoadScene(string.Join(" ", w.Skip(1))); break;
 				case "show": Show(w.Count > 1 ? new[] { Find(w[1]) } : EngineHost.AllRootObjects); break;
 				case "quit": return false;
@@ -248,6 +254,18 @@ public static class Program
 			case DatabaseArray a: obj.Set(name, a); break;
 			case DatabaseObject o: obj.Set(name, o); break;
 			default: obj.Set(name, (string)v); break;
+		}
+	}
+
+	// The named anti-cheat detector reports a cheat, as when it catches one.
+	static void Cheat(string detector)
+	{
+		switch (detector)
+		{
+			case "obscured": ObscuredCheatingDetector.ReportCheat(); break;
+			case "speed": SpeedHackDetector.ReportCheat(); break;
+			case "injection": InjectionDetector.ReportCheat(); break;
+			default: throw new CommandError("No detector " + detector + " (obscured, speed, injection)");
 		}
 	}
 

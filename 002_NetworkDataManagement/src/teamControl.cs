@@ -47,6 +47,12 @@ public class teamControl : MonoBehaviour {
 
 	#endregion
 
+	// A squad whose units are set in the scene leads from the start, so scripts can read its Leader
+	// in their Start.
+	void Awake () {
+		ChooseLeader();
+	}
+
 	void Start () {
 		gui.temp.selectPlayerTeam.Add(this);
 

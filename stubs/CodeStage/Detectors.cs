@@ -1,6 +1,7 @@
 // Stand-in for the Anti-Cheat Toolkit's detectors (Code Stage); not the vendor's code.
-// Nothing is watched here: each detector keeps the callback given to StartDetection and calls it only
-// when the host makes it report a cheat through its ReportCheat().
+// Nothing is watched here: each detector keeps the callback given to its first StartDetection (a
+// detector already started ignores a later one) and calls it only when the host makes it report a
+// cheat through its ReportCheat().
 using System;
 
 namespace CodeStage.AntiCheat.Detectors
@@ -9,7 +10,7 @@ namespace CodeStage.AntiCheat.Detectors
 	{
 		private static Action _onDetected;
 
-		public static void StartDetection(Action callback) => _onDetected = callback;
+		public static void StartDetection(Action callback) => _onDetected ??= callback;
 
 		public static void ReportCheat() => _onDetected?.Invoke();
 	}
@@ -18,7 +19,7 @@ namespace CodeStage.AntiCheat.Detectors
 	{
 		private static Action _onDetected;
 
-		public static void StartDetection(Action callback) => _onDetected = callback;
+		public static void StartDetection(Action callback) => _onDetected ??= callback;
 
 		public static void ReportCheat() => _onDetected?.Invoke();
 	}
@@ -27,7 +28,7 @@ namespace CodeStage.AntiCheat.Detectors
 	{
 		private static Action _onDetected;
 
-		public static void StartDetection(Action callback) => _onDetected = callback;
+		public static void StartDetection(Action callback) => _onDetected ??= callback;
 
 		public static void ReportCheat() => _onDetected?.Invoke();
 	}

@@ -132,6 +132,9 @@ namespace UnityEngine
 				if (co.done) routines.Remove(co);
 			}
 			RunAll("LateUpdate");
+			// Rendering, which draws nothing: the UI's meshes, then each camera's objects.
+			UI.Graphic.RebuildAll();
+			Camera.RenderAll();
 			RunAll("OnGUI");
 			Input.EndFrame();
 			foreach (var d in destroys.ToList())

@@ -3,6 +3,9 @@
 // Screen size, so the points it gives for world positions and the rays it casts from screen points agree.
 // Screen points are pixels from the bottom left; their z is the distance along the view direction.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -24,8 +27,39 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The camera rendering right now: none, since nothing renders (a host may set one).</summary>
+		/// <summary>The camera rendering right now: set only while RenderAll runs.</summary>
 		public static Camera current { get; set; }
+
+		/// <summary>The frame's rendering, which draws nothing: each enabled camera on an active object is in
+		/// turn the current camera while the enabled scripts that have OnWillRenderObject, on an object whose
+		/// renderer stands in its view, get that message.</summary>
+		internal static void RenderAll()
+		{
+			MonoBehaviour[] scripts = FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled && WillRender(b.GetType())).ToArray();
+			if (scripts.Length == 0) return;
+			foreach (Camera cam in FindObjectsOfType<Camera>())
+			{
+				if (!cam.enabled) continue;
+				current = cam;
+				foreach (MonoBehaviour b in scripts)
+				{
+					Renderer r = b.GetComponent<Renderer>();
+					if (r == null) continue;
+					Vector3 v = cam.WorldToViewportPoint(r.transform.position);
+					if (v.z > 0f && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f) EngineHost.CallMethod(b, "OnWillRenderObject", null, 0, false);
+				}
+				current = null;
+			}
+		}
+
+		static readonly Dictionary<Type, bool> willRender = new Dictionary<Type, bool>();
+
+		static bool WillRender(Type type)
+		{
+			if (!willRender.TryGetValue(type, out bool has))
+				willRender[type] = has = type.GetMethod("OnWillRenderObject", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null;
+			return has;
+		}
 
 		// Half the view's height and width at distance 1.
 		float HalfH => MathF.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);

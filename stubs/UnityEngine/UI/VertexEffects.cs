@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's UIVertex and BaseVertexEffect (not the engine's code): an effect
-// that rewrites the vertices of its object's graphic. Nothing is drawn, so nothing here calls it.
+// that rewrites the vertices of its object's graphic (Graphic.RebuildAll hands them over each frame).
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 

@@ -14,9 +14,12 @@ namespace SevenZip.Compression.LZMA
 			decoder.SetDecoderProperties(properties);
 		}
 
-		// Writes outSize bytes (or up to the end marker when outSize is -1).
+		// Writes outSize bytes (or up to the end marker when outSize is -1). An empty file's stream
+		// holds no coded bytes, so nothing is read for outSize 0.
 		public void Code(Stream inStream, Stream outStream, long inSize, long outSize, ICodeProgress progress)
 		{
+			if (outSize == 0)
+				return;
 			decoder.Code(inStream, outStream, inSize, outSize, progress == null ? null : new Progress(progress));
 		}
 
