@@ -8,10 +8,10 @@
 // PoolSamples: the pools "Audio" and "Particles"; the audio spawner and the two particle spawners
 // spawn into them, OnCreatedDelegateExample reports the "Audio" pool made, and the prefab that
 // ParticleWaitTest spawns and despawns reports both (OnSpawnedExample).
-using System;
 using PathologicalGames;
 using UnityEngine;
 using UnityEngine.UI;
+using static BattleScenes;
 
 public static class EffectScenes
 {
@@ -102,32 +102,5 @@ public static class EffectScenes
 		ParticleWaitTest wait = EngineHost.Place<ParticleWaitTest>(Go(null, "ParticleWaitTest"));
 		wait.particlesPoolName = "Particles";
 		wait.particleSystemPrefab = waitParticlePrefab.GetComponent<ParticleSystem>();
-	}
-
-	// ---- helpers ----
-
-	// A new object named name under parent (a scene root when parent is null), with the UI
-	// transform under a UI parent, carrying the components in order; with a null name the
-	// components go on parent itself.
-	static GameObject Go(GameObject parent, string name, params Type[] components)
-	{
-		GameObject go = parent;
-		if (name != null)
-		{
-			go = new GameObject(name);
-			if (parent != null)
-			{
-				go.transform.SetParent(parent.transform, false);
-				if (parent.transform is RectTransform) go.AddComponent<RectTransform>();
-			}
-		}
-		foreach (Type t in components) go.AddComponent(t);
-		return go;
-	}
-
-	static GameObject At(GameObject go, float x, float y, float z)
-	{
-		go.transform.localPosition = new Vector3(x, y, z);
-		return go;
 	}
 }

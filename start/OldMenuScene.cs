@@ -20,7 +20,7 @@ public static class OldMenuScene
 		canvas.AddComponent<Canvas>();
 		canvas.AddComponent<Image>();
 		MenuManagement menu = EngineHost.Place<MenuManagement>(canvas);
-		Child(canvas, "loading").SetActive(false);
+		OtherScenes.Child(canvas, "loading").SetActive(false);
 		Button(canvas, "startGame", menu, "On_Start_Game");
 		// Levels 1-3 are the scenes "Level 5", "Level 6" and "Level 7".
 		for (int i = 1; i <= 3; i++) Button(canvas, "levelButton" + i, menu, "SelectLevel", i);
@@ -30,15 +30,8 @@ public static class OldMenuScene
 		Button(canvas, "lanButton", menu, "On_Lan_Button");
 	}
 
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
-	}
-
 	static void Button(GameObject parent, string name, MenuManagement menu, string method, object argument = null)
 	{
-		Child(parent, name).AddComponent<Button>().onClick.AddPersistentListener(menu, method, argument);
+		OtherScenes.Child(parent, name).AddComponent<Button>().onClick.AddPersistentListener(menu, method, argument);
 	}
 }

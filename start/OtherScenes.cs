@@ -44,7 +44,7 @@ public static class OtherScenes
 		channel.bundleVersion = "1.0";
 	}
 
-	static GameObject Child(GameObject parent, string name)
+	internal static GameObject Child(GameObject parent, string name)
 	{
 		GameObject go = new GameObject(name);
 		go.transform.SetParent(parent.transform, false);
