@@ -215,6 +215,7 @@ public static class MenuScene
 		Own(detail, detail.gameObject, "levelProcess", "attributeLevelProcess", "unitLevelupButton", "attributeLevelupButton");
 		detail.unitLevelupButton.onClick.AddListener(detail.UnitLevelupButton);
 		detail.attributeLevelupButton.onClick.AddListener(detail.AttributeLevelupButton);
+		Btn(detail.gameObject, "closeButton", detail.ClosePanel);
 		Guide(detail.attributeLevelupButton.gameObject, "UNIT_A_LEVELUPBUTTON", false, detail.attributeLevelupButton);
 		// The add-on picked for levelling: damage, armour (the tutorials' UNITARMOUR), health, speed.
 		string[] addOns = { "damageButton", "armourButton", "healthButton", "speedButton" };
@@ -224,9 +225,9 @@ public static class MenuScene
 			Button pick = Btn(detail.gameObject, addOns[i], () => detail.SelectAttribute(index));
 			if (index == 1) Guide(pick.gameObject, "UNITARMOUR", false, pick);
 		}
-		detail.attributeLevelUpEffect = Hide(Animated<AttributeLevelUpUIEffect>(detail.gameObject, "attributeLevelUpEffect"));
-		detail.attributeLevelUpNotice = Hide(Animated<AttributeLevelUpNoticeUIEffect>(detail.gameObject, "attributeLevelUpNotice"));
-		tech.levelUpUI = Animated<TechLevelUpUIEffect>(tech.gameObject, "levelUpUI");
+		detail.attributeLevelUpEffect = Hide(Animated<AttributeLevelUpUIEffect>(detail.gameObject, "attributeLevelUpEffect", "AttributeLvAnim"));
+		detail.attributeLevelUpNotice = Hide(Animated<AttributeLevelUpNoticeUIEffect>(detail.gameObject, "attributeLevelUpNotice", "AttributeLvNoticeAnim"));
+		tech.levelUpUI = Animated<TechLevelUpUIEffect>(tech.gameObject, "levelUpUI", "LevelUpUI");
 
 		// Inventory and shop: the store panel (hidden) holds the inventory and the shop, whose lists
 		// are sized through their RectTransforms.
@@ -318,12 +319,13 @@ public static class MenuScene
 		lobby.techLevelPanel = techLevel.gameObject;
 
 		// Game hall: the hall's texts (the combat room has texts of the same names), the place the
-		// online players panel moves to, the buttons to a new room and to send the chat line.
+		// online players panel moves to, the buttons to a new room, to send the chat line and back to the lobby.
 		UIGameHall hall = Hide(Add<UIGameHall>(canvas, "GameHallPanel"));
 		Own(hall, hall.gameObject, "go", "massageInput");
 		Own(menu.menuGameHallText, Btn(hall.gameObject, "startGameButton", menu.JumpToCreateRoom).gameObject, "startGameText");
 		Own(menu.menuGameHallText, Btn(hall.gameObject, "sendButton", hall.SendChatMessage).gameObject, "sendText");
-		Own(menu.menuGameHallText, hall.gameObject, "backText", "adText", "serverNameText", "playerCountText");
+		Own(menu.menuGameHallText, Btn(hall.gameObject, "backButton", menu.JumpToPlayerCenter).gameObject, "backText");
+		Own(menu.menuGameHallText, hall.gameObject, "adText", "serverNameText", "playerCountText");
 		Own(menu.menuGameHallText, hall.massageInput.gameObject, "dialoguePlaceholder");
 		hall.fightingListItem = Pref("FightingRoomItem");
 
@@ -419,11 +421,14 @@ public static class MenuScene
 		return button;
 	}
 
-	// A component that plays through the Animator on its own object.
-	static T Animated<T>(GameObject parent, string name) where T : Component
+	// A component that plays through the Animator on its own object, whose controller enters the
+	// state when the bool isOn is true and leaves it at the trigger Trigger_Back.
+	static T Animated<T>(GameObject parent, string name, string state) where T : Component
 	{
 		GameObject go = At(parent, name);
-		go.AddComponent<Animator>();
+		Animator anim = go.AddComponent<Animator>();
+		anim.AddTransition(null, "isOn", state);
+		anim.AddTransition(state, "Trigger_Back", null);
 		return EngineHost.Place<T>(go);
 	}
 

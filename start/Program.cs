@@ -46,7 +46,7 @@ public static class Program
 	static readonly Dictionary<string, int> Needs = new Dictionary<string, int>
 	{
 		{ "tick", 1 }, { "set", 4 }, { "call", 3 }, { "click", 2 }, { "tap", 3 }, { "drag", 5 }, { "server", 2 }, { "scene", 2 }, { "show", 1 }, { "quit", 1 },
-		{ "db", 5 }, { "disconnect", 1 }, { "cheat", 2 }
+		{ "db", 5 }, { "disconnect", 1 }, { "cheat", 2 }, { "key", 2 }
 	};
 
 	/// <summary>Runs one command line; false once the program should end (quit, or the game quit).</summary>
@@ -72,11 +72,12 @@ public static class Program
 					Connection.DeliverTo(w[1].Substring(1), Message.Create(w[2], w.Skip(3).Select(Argument).ToArray()));
 					break;
 				case "server": Connection.Deliver(w[1], w.Skip(2).Select(Argument).ToArray()); break;
-				// The game server's own side: "db TABLE KEY PATH VALUE" writes its database, "disconnect" ends the open connections.
+				// The game server's own side: "db TABLE KEY PATH VALUE" writes its database (PATH "." the whole record), "disconnect" ends the open connections.
 				case "db": Db(w[1], w[2], w[3], string.Join(" ", w.Skip(4))); break;
 				case "disconnect": foreach (Connection c in Connection.Open.ToArray()) c.Close("Disconnected by server"); break;
 				// "cheat obscured|speed|injection": that anti-cheat detector reports a cheat.
 				case "cheat": Cheat(w[1]); break;
+				case "key": Key((KeyCode)Convert(w[1], typeof(KeyCode))); break;
 				case "scene": EngineHost.LoadScene(string.Join(" ", w.Skip(1))); break;
 				case "show": Show(w.Count > 1 ? new[] { Find(w[1]) } : EngineHost.AllRootObjects); break;
 				case "quit": return false;
@@ -109,6 +110,14 @@ public static class Program
 		Frames(1);
 		EasyTouch.RaiseSimpleTap(point);
 		Frames(1);
+	}
+
+	// A key (the phone's back key is Escape): pressed for one frame, released the next.
+	static void Key(KeyCode key)
+	{
+		Input.SetKey(key, true);
+		Frames(1);
+		Input.SetKey(key, false);
 	}
 
 	// A drag: pressed at one point for a frame, moved to the other the next, released there the next.
@@ -236,6 +245,14 @@ public static class Program
 	// else read as a server argument.
 	static void Db(string table, string key, string path, string value)
 	{
+		// PATH "." is the whole record: VALUE, a JSON object, is stored under KEY (a new player's record).
+		if (path == ".")
+		{
+			Dictionary<string, DatabaseObject> made = new Dictionary<string, DatabaseObject>();
+			new DataGenerator().toDataBase("{\"" + key + "\":" + value + "}", made);
+			BigDB.Seed(table, key, made[key]);
+			return;
+		}
 		if (!BigDB.Tables.TryGetValue(table, out Dictionary<string, DatabaseObject> objects) || !objects.TryGetValue(key, out DatabaseObject obj))
 			throw new CommandError("No stored object " + key + " in " + table);
 		string[] names = path.Split('.');

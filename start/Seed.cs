@@ -14,6 +14,9 @@ public static class Seed
 
 	public static void All()
 	{
+		// ManagerInitDataTools reads its fixtures from the folder that this setting names.
+		if (System.Environment.GetEnvironmentVariable("GAME_FIXTURES_PATH") == null)
+			System.Environment.SetEnvironmentVariable("GAME_FIXTURES_PATH", DataFolder);
 		Tables();
 		Rooms();
 	}

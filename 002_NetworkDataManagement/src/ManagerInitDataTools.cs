@@ -20,7 +20,7 @@ public class ManagerInitDataTools : MonoBehaviour {
 		DataGenerator tempDG = new DataGenerator();
 		// The file must hold every key read below; a missing key makes the indexer throw and stops
 		// the setup.
-		string fixtures = System.Environment.GetEnvironmentVariable("GAME_FIXTURES_PATH") ?? System.IO.Path.GetDirectoryName(GameFS.Folder);
+		string fixtures = System.Environment.GetEnvironmentVariable("GAME_FIXTURES_PATH");
 		tempDG.CreateBaseData(fixtures, "unitytestgame.json");
 		
 		

@@ -151,7 +151,7 @@ public class NetworkTeamControll : MonoBehaviour {
 
     void OnDestroy() { 
         // Unregisters from the owning network AI's team list; a missing entry is only logged.
-        if(YaHooNetworkManager.instance.NetAI[owenrID] != null)
+        if(YaHooNetworkManager.instance.NetAI.ContainsKey(owenrID))
         YaHooNetworkManager.instance.NetAI[owenrID].TeamControlList.Remove(this);
         else
             Debug.Log("不存在托管AI ："+owenrID);

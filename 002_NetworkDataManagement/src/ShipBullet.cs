@@ -39,6 +39,8 @@ public class ShipBullet : MonoBehaviour
 
     void TakeDamage()
     {
+        // Radius 5 covers the bursts' wide scatter (-4.5..5.5); layer 8 is the shooter's side.
+        GameEventHandle.instance.Damage(5, boomDamage, myOwnerID, 0, "building", _myTransf.position, 5, 8);
     }
     void BoomEffect()
     {

@@ -4,7 +4,5 @@
 /// </summary>
 public enum UnitArmType
 {
-    UNIT_TYPE_INFANTRY = 0,
-    UNIT_TYPE_TANK = 1,
-    UNIT_TYPE_HALFTRACK = 2
+    UNIT_TYPE_INFANTRY = 0
 }

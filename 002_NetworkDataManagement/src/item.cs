@@ -60,10 +60,11 @@ public class item {
 		if(!isBuilding)
 			return;
 
-		// The player pays only when the money is there, so a build waits until then. The AI pays at
-		// once; its balance may go below zero.
+		// Each side pays only when the money is there, so a build waits until then.
 		if(!_isPaid){
 			if(builtByAI){
+				if(buildAI.GetMoney() < cost)
+					return;
 				buildAI.CostMoney((int)cost);
 			}else{
 				if(manager.temp.getMoney() < cost)
@@ -75,7 +76,6 @@ public class item {
 
 		_buildingTime += Time.deltaTime;
 		if(_buildingTime >= buildTime){
-			isFinished = true;
 			createUnits();
 			removeFromUpdate();
 			// Ready for the next unit of this type.

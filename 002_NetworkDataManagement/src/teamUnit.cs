@@ -20,6 +20,14 @@ public class teamUnit : MonoBehaviour {
 
 	public NetworkTeamControll networkTeamController;
 
+	// Another player's follower keeps to its leader plus its offset while the leader moves, unless
+	// it is attacking (teamControl moves the player's own followers).
+	void Update() {
+		if(!isSelect && UnitType != UnitType.UNIT_TYPE_LEADER && leader.GetComponent<unitManager>().isMoving() && !GetComponent<unitManager>().GetHaveAttacking()) {
+			GetComponent<FollowMove>().SetTargetPosition(leader.position + offset);
+		}
+	}
+
 	/// <summary>
 	/// The squad's level badge shows the level of its units.
 	/// </summary>

@@ -2,6 +2,8 @@
 // Spawn copies the prefab with Object.Instantiate (or reuses a despawned copy of it), activates it and
 // sends it "OnSpawned" with this pool; Despawn sends "OnDespawned" and deactivates the instance,
 // keeping it for the next Spawn of the same prefab. Prefabs asked for by name come from Resources.Load.
+// A spawned AudioSource is played; a spawned sound or particle system is despawned from the next frame
+// on once it has stopped playing or its particles are done.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -43,12 +45,23 @@ namespace PathologicalGames
 
 		public ParticleSystem Spawn(ParticleSystem prefab, Vector3 pos, Quaternion rot)
 		{
-			return SpawnInstance(prefab.gameObject, pos, rot).GetComponent<ParticleSystem>();
+			ParticleSystem emitter = SpawnInstance(prefab.gameObject, pos, rot).GetComponent<ParticleSystem>();
+			StartCoroutine(DespawnWhen(emitter.transform, () => !emitter.IsAlive(true)));
+			return emitter;
 		}
 
 		public AudioSource Spawn(AudioSource prefab, Vector3 pos, Quaternion rot)
 		{
-			return SpawnInstance(prefab.gameObject, pos, rot).GetComponent<AudioSource>();
+			AudioSource source = SpawnInstance(prefab.gameObject, pos, rot).GetComponent<AudioSource>();
+			source.Play();
+			StartCoroutine(DespawnWhen(source.transform, () => !source.isPlaying));
+			return source;
+		}
+
+		private IEnumerator DespawnWhen(Transform instance, System.Func<bool> done)
+		{
+			do yield return null; while (!done());
+			Despawn(instance);
 		}
 
 		public void Despawn(Transform instance, float seconds)

@@ -2,8 +2,11 @@
 // sent anywhere. Each message sent is printed ("Send" lines) and recorded in Connection.Sent; the
 // host plays the game server by handing messages to Connection.Deliver, which raises OnMessage on
 // every open connection as the real server's messages would (DeliverTo: on one room's connections).
+// OnDisconnect comes in the next frame's Update, as the service's client raises the events it
+// receives from the frame loop, never inside the call that closed the connection.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace PlayerIOClient
 {
@@ -42,7 +45,7 @@ namespace PlayerIOClient
 			Console.WriteLine(">> server [" + Room.Id + "]: " + message);
 		}
 
-		/// <summary>Closes the connection, leaves the room (closing a started room left empty) and raises OnDisconnect.</summary>
+		/// <summary>Closes the connection, leaves the room (closing a started room left empty); OnDisconnect follows.</summary>
 		public void Disconnect()
 		{
 			Close("Disconnected by client");
@@ -58,8 +61,20 @@ namespace PlayerIOClient
 			Room.OnlineUsers--;
 			if (Room.OnlineUsers == 0 && Room.ClosesWhenEmpty)
 				Multiplayer.Rooms.Remove(Room.Id);
-			if (OnDisconnect != null)
-				OnDisconnect(this, reason);
+			GameObject events = new GameObject("PlayerIO");
+			UnityEngine.Object.DontDestroyOnLoad(events);
+			events.AddComponent<DisconnectEvent>().raise = () => OnDisconnect?.Invoke(this, reason);
+		}
+
+		class DisconnectEvent : MonoBehaviour
+		{
+			internal Action raise;
+
+			void Update()
+			{
+				Destroy(gameObject);
+				raise();
+			}
 		}
 
 		/// <summary>Hands a message from the game server to every open connection.</summary>

@@ -36,6 +36,15 @@ public class AccountJobTests
 	}
 
 	[Fact]
+	public void Register_NewPlayer_TheServerMakesTheRecords_ReachesServerSelection()
+	{
+		string o = StartRun.RunClean(StartRun.RegisterPlayer1.Replace("player1", "newbie").Replace("server Init OK", @"db GameData simplenewbie . {""Unit"":{""U001"":1},""Science"":{},""Extend"":{},""DevelopmentTime"":{},""Resource"":{""R001"":1000,""R002"":0,""R003"":10,""R004"":0},""Teamlist"":[""U001"",""Empty"",""Empty""],""CourseSchedule"":""""}
+db TasksState simplenewbie . {""Unlock"":[""CH000XA""],""Complete"":[],""Record"":{}}
+server Init OK") + "show Canvas2D/ServerPanel\n");
+		Assert.Contains("roomName [Text] text=\"Server 01\"", o);
+	}
+
+	[Fact]
 	public void Register_ReservedOrEmptyName_IsRefusedWithItsMessage()
 	{
 		string o = StartRun.Run(StartRun.ToMenu + @"set Canvas2D/initialPanel/userNamePanel/userNameInput InputField.text Lock

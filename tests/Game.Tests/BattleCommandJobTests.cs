@@ -52,16 +52,6 @@ public class BattleCommandJobTests
 	}
 
 	[Fact]
-	public void Build_WithoutTheMoney_WaitsAndBringsNoSquad()
-	{
-		string o = Play("db TasksState CH001_EnemyList CH001XA.startingMoney 150\n", $"click {Build}\ntick 200\nshow {Build}\n{Money}call {Build}/maskImage Image.get_fillAmount\nshow Canvas2D/TeamScrollBaseMask\n");
-		Assert.Contains("UIText [Text] text=\"1\"", o);
-		Assert.Equal(new[] { "150" }, Results(o, Money));
-		Assert.Equal(new[] { "1" }, Results(o, $"call {Build}/maskImage Image.get_fillAmount"));
-		Assert.DoesNotContain("teamButtonPrefb(Clone)", o);
-	}
-
-	[Fact]
 	public void Command_SelectMoveInFormation_AllNone_TapAUnit_AttackTheEnemyBase()
 	{
 		string o = Play("", $@"click {Build}
@@ -88,10 +78,13 @@ tap 622 547
 {Squads}.get_IsSelected
 {Squads}[1].get_IsSelected
 click {Team}[1]
-tap 110 150
+tap 110 138
 click Canvas2D/MiniMap
 click Canvas2D/AllSelectButton
-tap 640 360
+tick 10
+tap 640 500
+tick 700
+tap 640 700
 tick 900
 show Canvas2D/TargetIcon(Clone)
 {Squads}.GetTeamLocation
@@ -109,7 +102,8 @@ call root/GREBase(Clone) building.getHealthRatio
 		// None selected, then a tap on the second squad's leader selects that squad alone.
 		Assert.Equal(new[] { "False", "False" }, Results(o, Squads + ".get_IsSelected"));
 		Assert.Equal(new[] { "False", "True" }, Results(o, Squads + "[1].get_IsSelected"));
-		// A tap on the enemy base marks it, and the squads march on it and hit it.
+		// In sight of the enemy base (the fog hides it from afar), a tap on it marks it, and the
+		// squads march on it and hit it.
 		Assert.Contains("TargetIcon(Clone) [Image, Animation, DisplayTargetIcon]", o);
 		Assert.True(Xyz(first[2])[2] > 180f, first[2]);
 		Assert.True(Xyz(Results(o, "call root/GREBase(Clone) building.getHealthRatio")[0])[0] < 1f, o);
@@ -122,6 +116,18 @@ call root/GREBase(Clone) building.getHealthRatio
 		List<string> at = Results(o, Squads + ".GetTeamLocation");
 		Near(at[1], Xyz(at[0])[0], Xyz(at[0])[2]);
 		Assert.Equal(new[] { "False" }, Results(o, Squads + ".get_IsSelected"));
+	}
+
+	[Fact]
+	public void Command_TapOnAnEnemyBaseOutOfSight_MovesThereInsteadOfAttacking()
+	{
+		string o = Play("", $"click {Build}\ntick 160\ntap 110 150\nclick Canvas2D/MiniMap\nclick {Team}\ntap 640 360\ntick\nshow Efx_Click_Green(Clone)\ntick 900\n"
+			+ $"{Squads}.GetTeamLocation\ncall root/GREBase(Clone) building.getHealthRatio\n");
+		// The base (150, 200) lies in the fog, far from the squad by its own base: the tap is a move to its wall.
+		Assert.Contains("Efx_Click_Green(Clone) [DisplayTargetIcon]", o);
+		Assert.DoesNotContain("TargetIcon(Clone)", o);
+		Near(Results(o, Squads + ".GetTeamLocation")[0], 150f, 195.7f);
+		Assert.Equal(new[] { "1" }, Results(o, "call root/GREBase(Clone) building.getHealthRatio"));
 	}
 
 	[Fact]

@@ -6,10 +6,11 @@ using Xunit;
 // level select and closes its briefing. Besides the bases, the oil rig and the enemy commander, the
 // level's scene config places an enemy bunker at (190, 160) whose machine gun faces south, and a
 // rig with a ship's gun at (190, 115). A tap on the minimap and its click move the camera: 136 110
-// looks at (189, 140) before the bunker, 136 94 at the ship-gun rig, 110 164 at the enemy's defence
-// post (150, 221), 110 136 at the patrol's road (150, 179), 110 123 at (150, 159.5), 96 116 at the
-// oil rig (129, 149). Looking at the defence post, a drag from 640 152 to 640 522 runs from
-// (150, 216) to (150, 228). Player riflemen have 126.67 health, the enemy's 86.67.
+// looks at (189, 140) before the bunker, 136 123 at the bunker, 136 94 at the ship-gun rig, 110 164
+// at the enemy's defence post (150, 221), 110 136 at the patrol's road (150, 179), 110 123 at
+// (150, 159.5), 96 116 at the oil rig (129, 149). Looking at the defence post, a drag from 640 152
+// to 640 522 runs from (150, 216) to (150, 228). Player riflemen have 126.67 health, the enemy's
+// 86.67.
 public class CombatJobTests
 {
 	const string Build = "click Canvas2D/BuildingUnitsMask/BuildingUnitsList/BuildButtonBG(Clone)";
@@ -76,12 +77,12 @@ public class CombatJobTests
 	}
 
 	[Fact]
-	public void Skills_GunRunTapped_MissileOnCooldown_ShipGunCharging_FireNothing()
+	public void Skills_GunRunTapped_MissileOnCooldown_ShipGunCharging_FireNothing_ChargedShipGunHurtsTheBunker()
 	{
 		string o = Play(Camera(110, 164) + $"click {Skill}CallMissle\ntap 640 360\nshow MissleBomber(Clone)\ntick 150\nclick {Skill}CallMissle\ntap 640 360\nshow MissleBomber(Clone)\ncall {Skill}CallMissle/CDMask Image.get_fillAmount\n"
 			+ $"click {Skill}CallFightGun\ntap 640 360\nshow {Skill}CallFightGun\nshow AirSupport(Clone)\n"
-			+ Build + "\ntick 330\n" + Camera(136, 94) + Team + "tap 640 360\ntick 600\nshow " + Skill + "ShipFireButton(Clone)\nclick " + Skill + "ShipFireButton(Clone)\ntap 640 500\nshow ShipBullet(Clone)\ntick 2700\nclick " + Skill
-			+ "ShipFireButton(Clone)\ntap 640 500\nshow ShipBullet(Clone)\ntick 70\nshow Explosion(Clone)\n");
+			+ Build + "\ntick 330\n" + Camera(136, 94) + Team + "tap 640 360\ntick 600\nshow " + Skill + "ShipFireButton(Clone)\nclick " + Skill + "ShipFireButton(Clone)\ntap 640 500\nshow ShipBullet(Clone)\ntick 2700\n" + Camera(136, 123) + "click " + Skill
+			+ "ShipFireButton(Clone)\ntap 640 360\nshow ShipBullet(Clone)\ntick 70\nshow Explosion(Clone)\ncall root/Bunker building.getHealthRatio\n");
 		// A gun run is aimed by a drag: a tap disarms it, firing nothing.
 		Assert.DoesNotContain("selectLightEffect", o);
 		Assert.Contains("Error: No object at AirSupport(Clone)", o);
@@ -89,30 +90,45 @@ public class CombatJobTests
 		Assert.Contains("Error: No object at MissleBomber(Clone)", o);
 		Assert.True(float.Parse(Result(o, $"call {Skill}CallMissle/CDMask Image.get_fillAmount").Substring(2), System.Globalization.CultureInfo.InvariantCulture) > 0.5f);
 		// The rig taken, its gun's button shows; pressed before the gun has charged (120 s) it fires
-		// nothing, once charged a tap on the ground brings the barrage down there.
+		// nothing, once charged a tap on the bunker brings the barrage down there, and its first
+		// damage tick hurts the bunker.
 		Assert.Contains("ShipFireButton(Clone) [Image, Button]", o);
 		Assert.Equal("Error: No object at ShipBullet(Clone)", Result(o, "show ShipBullet(Clone)"));
 		Assert.Contains("ShipBullet(Clone) [ShipBullet]", o);
 		Assert.Contains("Explosion(Clone) [ParticleSystem, WaitForDestoryOrHidden]", o);
+		Assert.StartsWith("= 0.", Result(o, "call root/Bunker building.getHealthRatio"));
 	}
 
 	[Fact]
 	public void AI_BuildsSquadsWithItsMoney_TheyDefendPatrolAttack_CommanderCallsAGunRun()
 	{
 		string o = Play("call Manager LevelAIManager.GetMoney\n" + Build + "[1]\n" + Build + "[1]\ntick 1500\n" + Defence + "call Marine_troop(Clone)[5] Transform.get_position\ncall TankLight(Clone) Transform.get_position\n"
-			+ Camera(110, 136) + "click Canvas2D/AllSelectButton\ntap 640 360\n" + string.Concat(Enumerable.Repeat("tick 60\nshow AirSupport(Clone)\n", 40)) + Defence + "show Shell(Clone)\n");
+			+ Camera(110, 136) + "click Canvas2D/AllSelectButton\ntick 200\ntap 640 360\n" + string.Concat(Enumerable.Repeat("tick 60\nshow AirSupport(Clone)\n", 20)) + Defence
+			+ string.Concat(Enumerable.Repeat("tick 60\nshow AirSupport(Clone)\n", 20)) + "show Shell(Clone)\n");
 		// 3000 less the first two squads it builds (riflemen and a light tank).
 		Assert.Equal("= 2250", Result(o, "call Manager LevelAIManager.GetMoney"));
 		string[] defence = Results(o, Defence);
 		// The defenders hold their post north of the base, the patrol walks its road, the tank goes
 		// for the player's base; once the player's squads come near, the defenders come out to meet
-		// them and the commander calls in a gun run on the fight.
+		// them and the commander calls in a gun run on the fight (sent off after 200 frames, the
+		// squads fight through one of its 15 s judgements).
 		Assert.True(Z(defence[0]) > 219, defence[0]);
 		Assert.InRange(Z(Result(o, "call Marine_troop(Clone)[5] Transform.get_position")), 183, 193);
 		Assert.True(Z(Result(o, "call TankLight(Clone) Transform.get_position")) < 140);
 		Assert.True(Z(defence[1]) < 215, defence[1]);
 		Assert.Contains("AirSupport(Clone) [FlyerFighterBullet, FOWRevealer]", o);
 		Assert.Contains("Shell(Clone)", o);
+	}
+
+	[Fact]
+	public void AI_Broke_WaitsForTheMoneyToBuild()
+	{
+		const string Sixth = "call Marine_troop(Clone)[5] Transform.get_tag";
+		string o = Play($"call Manager LevelAIManager.CostMoney 2250\ntick 900\ncall Manager LevelAIManager.GetMoney\n{Sixth}\ncall Manager LevelAIManager.AddMoney 200\ntick 300\n{Sixth}\n");
+		// Left with nothing after its first two squads, the AI pays for the patrol's riflemen (200)
+		// only once it has the money.
+		Assert.True(int.Parse(Result(o, "call Manager LevelAIManager.GetMoney").Substring(2)) >= 0);
+		Assert.Equal(new[] { "Error: No object at Marine_troop(Clone)[5]", "= npc" }, Results(o, Sixth));
 	}
 
 	[Fact]
@@ -140,9 +156,10 @@ public class CombatJobTests
 	}
 
 	[Fact]
-	public void MiniMap_ClickAtItsCorner_KeepsTheCameraInsideTheMap()
+	public void MiniMap_ClickAtItsCorner_KeepsTheCameraInsideTheMap_TheBackKeyQuits()
 	{
-		string o = Play(Camera(12, 208) + "call Camera Transform.get_position\n");
+		string o = Play(Camera(12, 208) + "call Camera Transform.get_position\nkey Escape\nshow Camera\n");
 		Assert.Equal("= (38.0, 10.0, 248.0)", Result(o, "call Camera Transform.get_position"));
+		Assert.DoesNotContain("> show Camera", o);
 	}
 }

@@ -4,7 +4,7 @@ using Xunit;
 // Job 32: the effect components in the Effects scene and the pool samples in the PoolSamples scene.
 // In PoolSamples the audio spawner spawns every 2 s, the particle spawner every 1 s; ParticleWaitTest
 // spawns at 0.25 s, waits out the particles (polled every 3 s), spawns one it despawns 2 s later and
-// spawns again.
+// spawns again. Sounds last a second at their pitch, particles two seconds.
 public class EffectPoolJobTests
 {
 	static int Count(string o, string line) => o.Split('\n').Count(l => l == line);
@@ -32,13 +32,16 @@ call lookatcamera Transform.get_eulerAngles
 		string first = o.Substring(o.IndexOf("> show")), last = o.Substring(o.LastIndexOf("> show"));
 		first = first.Substring(0, first.IndexOf("> tick"));
 		Assert.Contains("Delegate ran for pool Audio", o);
-		Assert.Equal(3, Count(first, "AudioPrefab(Clone) [AudioSource]"));
-		Assert.Equal(6, Count(first, "ParticlePrefab(Clone) [ParticleSystem]"));
-		Assert.Equal(2, Count(first, "WaitParticlePrefab(Clone) [ParticleSystem, OnSpawnedExample]"));
+		// The pool takes each sound back once it stops (within 1.43 s) and each particle system once it is
+		// done: one sound copy, reused; two particle copies live and one back in the pool.
+		Assert.Single(first.Split('\n'), l => l.StartsWith("AudioPrefab(Clone)"));
+		Assert.Equal(2, Count(first, "ParticlePrefab(Clone) [ParticleSystem]"));
+		Assert.Equal(1, Count(first, "ParticlePrefab(Clone) (inactive) [ParticleSystem]"));
+		Assert.Equal(1, Count(first, "WaitParticlePrefab(Clone) [ParticleSystem, OnSpawnedExample]"));
 		Assert.Equal(1, Count(first, "WaitParticlePrefab(Clone) (inactive) [ParticleSystem, OnSpawnedExample]"));
-		Assert.Equal(1, Count(o, "OnSpawnedExample | OnDespawned unning for 'WaitParticlePrefab(Clone)' in pool 'Particles'."));
-		// The despawned one is spawned again: four spawns, still three copies.
+		Assert.Equal(2, Count(o, "OnSpawnedExample | OnDespawned unning for 'WaitParticlePrefab(Clone)' in pool 'Particles'."));
+		// The despawned ones are spawned again: four spawns, two copies.
 		Assert.Equal(4, Count(o, "OnSpawnedExample | OnSpawned running for 'WaitParticlePrefab(Clone)' in pool 'Particles'."));
-		Assert.Equal(3, Count(last, "WaitParticlePrefab(Clone) [ParticleSystem, OnSpawnedExample]"));
+		Assert.Equal(2, Count(last, "WaitParticlePrefab(Clone) [ParticleSystem, OnSpawnedExample]"));
 	}
 }

@@ -55,12 +55,13 @@ show Canvas2D/CombatRoom/StartGameButton
 	}
 
 	[Fact]
-	public void Hall_FullRoom_CannotBeJoined()
+	public void Hall_FullRoom_CannotBeJoined_BackGoesToTheLobby()
 	{
-		string o = StartRun.Run(Join() + StartRun.ToGameHall + "show " + Fights + "[1]\nclick " + Fights + "[1]/JoinButton\n");
+		string o = StartRun.Run(Join() + StartRun.ToGameHall + "show " + Fights + "[1]\nclick " + Fights + "[1]/JoinButton\nclick Canvas2D/GameHallPanel/backButton\nshow Canvas2D/PlayerCenterPanel/UILobby/PlayerNameText\n");
 		Assert.Contains("numberText [Text] text=\"<color=#FF0033>Busy</color>\"", o);
 		Assert.Contains("JoinButton can't be clicked now", o);
 		Assert.DoesNotContain("Joined Room.", o);
+		Assert.Contains("PlayerNameText [Text] text=\"player1\"", o);
 	}
 
 	// Lines starting "S " are sent by the server of the player's fight room.

@@ -108,6 +108,32 @@ show Canvas2D
 	}
 
 	[Fact]
+	public void Leaving_Defeated_WhileTheRivalsSquadLives_BackToTheMenu()
+	{
+		string o = StartRun.RunClean((Started + Units(Unit("simpleplayer2", 4001, 0, "GER/Marine_troop", 200, 170))
+			+ "tick\nS DestroyObjAll simpleplayer1\ntick 150\nclick Canvas2D/GameOverPanel/gameOverButton\ntick 5\nshow Canvas2D\n").Replace("\nS ", "\nserver @UnityFightrooms "));
+		Assert.Contains("Canvas2D [Canvas, mainMenuManage", o);
+	}
+
+	[Fact]
+	public void Sync_RemoteLeaderMoves_ItsFollowerKeepsToItsOffset()
+	{
+		string o = Run(Started + Units(Unit("simpleplayer2", 4001, 0, "GER/Marine_troop", 150, 200), Unit("simpleplayer2", 4002, 0, "GER/Marine_troop", 152, 200))
+			+ "tick\nS FightMove " + Move("simpleplayer2", 4001, 150, 150) + "\ntick 450\ncall Marine_troop(Clone)[1] Transform.get_position\n");
+		// The leader stops by (150, 150); its follower's offset is (2, 0, 2).
+		Assert.Contains("= (152.0, 0.0, 153.1)", o);
+	}
+
+	[Fact]
+	public void Sync_RemoteRiflemanGivenATargetInRange_TurnsAndFires()
+	{
+		string o = Run(Started + Units(Unit("simpleplayer1", 1001, 0, "USA/Marine_troop", 130, 100)) + "tick\nS FightMove " + Move("simpleplayer1", 1001, 130, 100) + "\ntick 60\n"
+			+ Units(Unit("simpleplayer2", 4001, 0, "GER/Marine_troop", 130, 110)) + "tick\nS Fighting " + Attack("simpleplayer2", 4001, "simpleplayer1", 1001, false) + "\ntick 300\n");
+		// 1001 holds where it stands; 4001, 10 units off (within its range) and facing away, turns to it.
+		Assert.Contains("]: FightDamage {\"Command\":[{\"AID\":\"simpleplayer2\",\"AUID\":4001,\"BAID\":\"simpleplayer1\",\"BUID\":1001", o);
+	}
+
+	[Fact]
 	public void Sync_DamageForADestroyedUnit_IsAnOldMessage()
 	{
 		string o = Run(Started + Units(Unit("simpleplayer2", 4003, 1, "GER/HalftrackArtillery", 100, 100)) + "tick\n" + Kill + Kill + "show Canvas2D/ScoreCardUI\n");

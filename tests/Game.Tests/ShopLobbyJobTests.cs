@@ -29,6 +29,8 @@ click {Slot}[1]/clearButtonObj
 show {Lobby}buttomTabParent
 click {Slot}[0]/equipmentStatePanel
 show Canvas2D/PlayerCenterPanel/UITechTree/UI_Unit_DetailPanel
+click Canvas2D/PlayerCenterPanel/UITechTree/UI_Unit_DetailPanel/closeButton
+show Canvas2D/PlayerCenterPanel/UITechTree/UI_Unit_DetailPanel
 click {Slot}[5]/lockStatePanel/unlockButton
 tick
 show {Store}shopObj
@@ -43,6 +45,7 @@ show {Lobby}selectGameModelPanel
 		Assert.Contains("Riflemen\"\n      armyLevel [Image]\n      armyIcon [Image]\n  SelectArmyItem(Clone) [SelectArmyItem]\n    emptyStatePanel", output);
 		Assert.Contains("armyNameText [Text] text=\"Bazooka team\"", output);
 		Assert.Contains("damageText [Text] text=\"Damage: 16.", output);
+		Assert.Contains("UI_Unit_DetailPanel (inactive)", output);
 		Assert.Contains("inventoryItemNameText [Text] text=\"Army slot\"", output);
 		Assert.Contains("singlePlayButtonText [Text] text=\"Campaign\"", output);
 	}

@@ -9,6 +9,7 @@ public class TechGuideJobTests
 	const string Tech = "click Canvas2D/PlayerCenterPanel/UILobby/techButton\ntick 30\n";
 	const string Tree = "Canvas2D/PlayerCenterPanel/UITechTree/";
 	const string Db = "db GameData simpleplayer1 ";
+	const string Slots = "Canvas2D/PlayerCenterPanel/UILobby/buttomTabParent/SelectArmyItem(Clone)";
 
 	static string Run(string script) => StartRun.RunClean(script);
 
@@ -106,5 +107,34 @@ tick 30
 show Canvas2D/GuideUIEffect(Clone)
 ");
 		Assert.Contains("guideText [Text] text=\"Choose the armour attribute.\"", output);
+	}
+
+	// The second finished upgrade's notice shows once the first has played (a second); then the notice closes.
+	[Fact]
+	public void TechTree_TwoUpgradesFinish_EachNoticeShowsInTurn_ThenItCloses()
+	{
+		string output = Run(Lobby + $@"server TimeOver U003
+tick
+server TimeOver U005
+tick 45
+show {Tree}levelUpUI
+tick 45
+call {Tree}levelUpUI Animator.GetBool isOn
+");
+		Assert.Contains("levelUpUI [Animator, TechLevelUpUIEffect]\n  noticeText [Text] text=\"Grenadiers\"", output);
+		Assert.Contains("Animator.GetBool isOn\n= False", output);
+	}
+
+	// Tutorial C (A and B done, Riflemen not in the army) points at slot 2; the inventory was opened from slot 3 first.
+	[Fact]
+	public void Guide_InventoryOpenedAgainFromTheTutorialSlot_ItsFirstRowMovesItOn()
+	{
+		string output = Run(Db + "CourseSchedule AB\n" + Db + "Teamlist [\"U002\",\"U201\",\"Empty\",\"Empty\",\"Empty\"]\n" + Lobby + $@"click {Slots}[3]/emptyStatePanel/addArmyButton
+tick
+click {Slots}[2]/emptyStatePanel/addArmyButton
+tick 10
+click Canvas2D/PlayerCenterPanel/UIInventoryAndShop/storeUIPanel/inventoryObj/inventoryList/InventoryItem(Clone)/leftButton
+");
+		Assert.Contains(">> server [Server01]: UserCode CourseSchedule C", output);
 	}
 }

@@ -111,6 +111,9 @@ namespace UnityEngine
 
 		public static void Step()
 		{
+			// What a typed command destroyed is gone before this frame, as by the end of the frame of the call;
+			// what was destroyed as it woke (in a new scene or copy, not started yet) still has its first frame.
+			DestroyDue(o => o is GameObject g ? g.components.Any(c => c.started) : !(o is Component c) || c.started);
 			Time.Advance(FrameTime);
 			// Components made by a Start are started too before any Update of the frame.
 			for (List<Component> fresh; (fresh = components.Where(c => !c.started && c.awoken && Runs(c)).ToList()).Count > 0; )
@@ -137,12 +140,7 @@ namespace UnityEngine
 			Camera.RenderAll();
 			RunAll("OnGUI");
 			Input.EndFrame();
-			foreach (var d in destroys.ToList())
-				if (d.at <= Time.time)
-				{
-					destroys.Remove(d);
-					DestroyNow(d.obj);
-				}
+			DestroyDue(o => true);
 			if (pendingScene != null)
 			{
 				string name = pendingScene;
@@ -152,6 +150,16 @@ namespace UnityEngine
 				LoadScene(name);
 				foreach (AsyncOperation op in ops) op.isDone = true;
 			}
+		}
+
+		static void DestroyDue(Predicate<Object> which)
+		{
+			foreach (var d in destroys.ToList())
+				if (d.at <= Time.time && which(d.obj))
+				{
+					destroys.Remove(d);
+					DestroyNow(d.obj);
+				}
 		}
 
 		// Sends OnApplicationQuit to every live component.

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Animator and AnimatorStateInfo (not the engine's code): nothing is
-// animated and there is no state machine; the Animator keeps its parameters, and its current state is
-// the one last played, each state lasting one second of game time.
+// animated; the Animator keeps its parameters and, once a frame, takes the first transition that the
+// start gave it (for the controller the object carries in the engine) from its current state whose bool
+// is true or whose trigger is set (using the trigger up). Each state lasts one second of game time.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -20,6 +21,20 @@ namespace UnityEngine
 		private readonly HashSet<string> _triggers = new HashSet<string>();
 		private string _state;
 		private float _stateStart;
+		private readonly List<(string from, string parameter, string to)> _transitions = new List<(string, string, string)>();
+
+		// From state `from` (null: the entry state) to state `to` (null: back to the entry state).
+		public void AddTransition(string from, string parameter, string to) => _transitions.Add((from, parameter, to));
+
+		void Update()
+		{
+			foreach (var t in _transitions)
+				if (t.from == _state && (GetBool(t.parameter) || _triggers.Remove(t.parameter)))
+				{
+					Play(t.to);
+					return;
+				}
+		}
 
 		public void SetBool(string name, bool value) => _bools[name] = value;
 

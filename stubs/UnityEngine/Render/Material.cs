@@ -8,16 +8,14 @@ namespace UnityEngine
 		public Material(Material source)
 		{
 			name = source.name; shader = source.shader; color = source.color;
-			mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale;
+			mainTextureOffset = source.mainTextureOffset;
 		}
 		/// <summary>A material from shader source text; the shader is held by its source.</summary>
 		public Material(string contents) { shader = new Shader { name = contents }; }
 
 		public Shader shader { get; set; }
 		public Color color { get; set; } = Color.white;
-		public Texture mainTexture { get; set; }
 		public Vector2 mainTextureOffset { get; set; }
-		public Vector2 mainTextureScale { get; set; } = Vector2.one;
 
 		/// <summary>Makes this material's pass the one that GL draws with; nothing draws, so it only reports success.</summary>
 		public bool SetPass(int pass) => true;

@@ -14,18 +14,6 @@ namespace SevenZip.Compression.RangeCoder
 		internal uint code;
 		private Stream input;
 
-		// A range coded stream starts with five bytes: a zero byte, then the first code value.
-		public void Init(Stream stream)
-		{
-			input = stream;
-			range = 0xFFFFFFFF;
-			code = 0;
-			for (int i = 0; i < 5; i++)
-			{
-				code = (code << 8) | (byte)input.ReadByte();
-			}
-		}
-
 		internal void Normalize()
 		{
 			if (range < TopValue)
