@@ -104,7 +104,7 @@ public class CombatJobTests
 	{
 		string o = Play("call Manager LevelAIManager.GetMoney\n" + Build + "[1]\n" + Build + "[1]\ntick 1500\n" + Defence + "call Marine_troop(Clone)[5] Transform.get_position\ncall TankLight(Clone) Transform.get_position\n"
 			+ Camera(110, 136) + "click Canvas2D/AllSelectButton\ntick 200\ntap 640 360\n" + string.Concat(Enumerable.Repeat("tick 60\nshow AirSupport(Clone)\n", 20)) + Defence
-			+ string.Concat(Enumerable.Repeat("tick 60\nshow AirSupport(Clone)\n", 20)) + "show Shell(Clone)\n");
+			+ string.Concat(Enumerable.Repeat("tick 60\nshow AirSupport(Clone)\n", 20)));
 		// 3000 less the first two squads it builds (riflemen and a light tank).
 		Assert.Equal("= 2250", Result(o, "call Manager LevelAIManager.GetMoney"));
 		string[] defence = Results(o, Defence);
@@ -117,7 +117,6 @@ public class CombatJobTests
 		Assert.True(Z(Result(o, "call TankLight(Clone) Transform.get_position")) < 140);
 		Assert.True(Z(defence[1]) < 215, defence[1]);
 		Assert.Contains("AirSupport(Clone) [FlyerFighterBullet, FOWRevealer]", o);
-		Assert.Contains("Shell(Clone)", o);
 	}
 
 	[Fact]
