@@ -245,12 +245,13 @@ public static class Program
 	// else read as a server argument.
 	static void Db(string table, string key, string path, string value)
 	{
+		object v = value.StartsWith('[') || value.StartsWith('{') ? new DataGenerator().TraverseObject(LitJson.JsonMapper.ToObject("{\"v\":" + value + "}")).GetValue("v")
+			: DateTime.TryParseExact(value, "yyyy-MM-dd'T'HH:mm:ssK", CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out DateTime date) ? date
+			: Argument(value);
 		// PATH "." is the whole record: VALUE, a JSON object, is stored under KEY (a new player's record).
 		if (path == ".")
 		{
-			Dictionary<string, DatabaseObject> made = new Dictionary<string, DatabaseObject>();
-			new DataGenerator().toDataBase("{\"" + key + "\":" + value + "}", made);
-			BigDB.Seed(table, key, made[key]);
+			BigDB.Seed(table, key, (DatabaseObject)v);
 			return;
 		}
 		if (!BigDB.Tables.TryGetValue(table, out Dictionary<string, DatabaseObject> objects) || !objects.TryGetValue(key, out DatabaseObject obj))
@@ -259,9 +260,6 @@ public static class Program
 		for (int i = 0; i < names.Length - 1; i++)
 			obj = obj.GetObject(names[i]) ?? throw new CommandError("No object at " + path);
 		string name = names[^1];
-		object v = value.StartsWith('[') || value.StartsWith('{') ? new DataGenerator().TraverseObject(LitJson.JsonMapper.ToObject("{\"v\":" + value + "}")).GetValue("v")
-			: DateTime.TryParseExact(value, "yyyy-MM-dd'T'HH:mm:ssK", CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out DateTime date) ? date
-			: Argument(value);
 		switch (v)
 		{
 			case int n: obj.Set(name, n); break;
