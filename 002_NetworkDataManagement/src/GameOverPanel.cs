@@ -46,7 +46,7 @@ public class GameOverPanel : MonoBehaviour
 			GameObject gameObject2 = UnityEngine.Object.Instantiate(this.victoryEffectPref, this.victoryEffectPref.transform.position, Quaternion.identity) as GameObject;
 			gameObject2.transform.parent = Camera.main.transform;
 			gameObject2.transform.localPosition = new Vector3(0f, 0f, 20f);
-			gameObject2.transform.localRotation = Camera.main.transform.rotation;
+			gameObject2.transform.rotation = Camera.main.transform.rotation;
 			gameObject2.transform.localScale = Vector3.one;
 			if (GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single)
 			{

@@ -63,7 +63,7 @@ public class GuideLevelManager : MonoBehaviour {
 		case "T998":
 			return multiLanguageText.instance.Get("TASK_1");
 		case "T999":
-			return multiLanguageText.instance.Get("TASK_1");
+			return multiLanguageText.instance.Get("TASK_2");
 		}
 		// Unknown quest IDs give a single space, not an empty string.
 		return " ";

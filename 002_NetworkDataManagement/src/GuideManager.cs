@@ -302,11 +302,9 @@ public class GuideManager : MonoBehaviour {
 	public void EndGuide ()
 	{
 
-		// After the last step the listener was already removed in OnClickCallBack, so it is only
-		// removed here when ending early.
-		if (_currentSetpIndex < _currentGuide.guideStepList.Count) {
-			_guideButtonList [_currentSelectObjID].onClick.RemoveListener (OnClickCallBack);
-		}
+		// After the last step's click OnClickCallBack has already removed the listener, so removing
+		// it here does nothing then; ending early, even while the last step is shown, removes it.
+		_guideButtonList [_currentSelectObjID].onClick.RemoveListener (OnClickCallBack);
 
 		_heighLightEffect.CloseSelf ();
 

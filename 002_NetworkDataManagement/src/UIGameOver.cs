@@ -56,7 +56,7 @@ public class UIGameOver : MonoBehaviour
 	{
 		TaskDataManage.instance.LevelConfigClear();
 		this._currentLV = 1;
-		this._startExp = 1200;
+		this._startExp = this._currentExp;
 		this.expBar.SetSliderValue( ( float )this._currentExp / ( float )this.GetMaxExpByLv( this._currentLV ) , false );
 		this.expBar.SetProcessText( this._currentExp + "/" + this.GetMaxExpByLv( this._currentLV ) );
 	}

@@ -97,6 +97,14 @@ show Canvas2D/GuideUIEffect(Clone)
 		Assert.Contains("guideText [Text] text=\"Remove a unit from your army.\"", output);
 	}
 
+	// Tutorial G (the last) ended early while its one step is shown: a later click on its button records nothing more.
+	[Fact]
+	public void Guide_EndedEarly_ItsButtonNoLongerEndsItAgain()
+	{
+		string output = Run(Db + "CourseSchedule ABCDEF\n" + Lobby + "call Canvas2D GuideManager.EndGuide\nclick Canvas2D/PlayerCenterPanel/UILobby/battleButton\ntick 5\n");
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "UserCode CourseSchedule G"));
+	}
+
 	[Fact]
 	public void Guide_ClickOffTheArrow_DoesNotMoveItOn()
 	{

@@ -13,7 +13,8 @@ public class TutorialEndJobTests
 	public void Tutorial_MaskStepsThroughItsTexts_TipsCycle()
 	{
 		string o = StartRun.Run(Join("rookie") + "server Fatigue ReduceFatigue OK\ntick 80\nshow " + Mask + "\nclick GameTips/mask\nshow GameTips\n"
-			+ string.Concat(System.Linq.Enumerable.Repeat("click " + Mask + "/maskButton\nshow " + Mask + "\n", 6)) + "tick 150\nshow Canvas2D/QuestFadeUI(Clone)\nshow root\n");
+			+ string.Concat(System.Linq.Enumerable.Repeat("click " + Mask + "/maskButton\nshow " + Mask + "\n", 6)) + "tick 150\nshow Canvas2D/QuestFadeUI(Clone)\nshow root\n"
+			+ "click Canvas2D/QuestFadeUI(Clone)/ContinueButton\ntick 30\ncall Canvas2D/QuestLogUI QuestLogManager.AddQuestProgress T998\ntick 70\nshow Canvas2D/QuestFadeUI(Clone)\n");
 		Assert.Contains("guideText [Text] text=\"Welcome, commander. This is your base.\"", o);
 		Assert.Contains("touchText [Text] text=\"Skip...(2/4)\"", o);
 		Assert.Contains("guideText [Text] text=\"Build units with these buttons.\"\n  guideArrow", o);
@@ -22,6 +23,8 @@ public class TutorialEndJobTests
 		Assert.Contains("QuestFadeText [Text] text=\"Take the oil rig, then destroy the enemy base.\"", o);
 		// The enemy base keeps its objective (destroy it) until it falls.
 		Assert.Contains("GREBase(Clone) [BoxCollider, building, selectedBuilding, FOWRenderers, QuestElement]", o);
+		// The rig taken, the second quest is announced with its own text.
+		Assert.Contains("QuestFadeText [Text] text=\"Destroy the enemy base.\"", o);
 	}
 
 	[Fact]
@@ -55,6 +58,14 @@ tick 5
 		// Continue leaves the results for the campaign's levels.
 		Assert.Contains("gameOverPanel (inactive) [UIGameOver]", o);
 		Assert.Contains("levelNameText [Text] text=\"Oil field\"", o);
+	}
+
+	// An experience reward (the panel gives none today) counts up from the current experience, 0.
+	[Fact]
+	public void EndOfMatch_ExperienceReward_BarCountsUpToIt()
+	{
+		string o = StartRun.Run(Won.Replace("gameOverButton\n", "gameOverButton\nset GameOverData GameOverData._overRewardExp 500\n") + "tick 210\nshow Canvas2D/gameOverPanel/expBar\n");
+		Assert.Contains("processText [Text] text=\"500/10000\"", o);
 	}
 
 	[Fact]
