@@ -9,18 +9,17 @@ public class PersonnelItem : MonoBehaviour {
 	private string userId;
 
 	/// <summary>
-	/// Adds a listener each call; reusing the row with the button shown makes one click invite more
-	/// than once.
+	/// Replaces the invite listener, so a reused row invites once, and only its current user.
 	/// </summary>
 	public void setInitialize (string userId,string userName,Callback invite,bool isShowButton) { 
 		this.userName.text = userName;
 		this.userId = userId;
 		invitation.gameObject.SetActive (isShowButton);
+		invitation.onClick.RemoveAllListeners ();
 		if (isShowButton) {
 			invitation.onClick.AddListener (() => {
-				// Passes the parameter captured at setup, not the field, so setAttribute does not
-				// retarget the invite.
-				invite (userId,0);
+				// Reads the field at click time, so setAttribute retargets the invite.
+				invite (this.userId,0);
 			});
 		}
 	}

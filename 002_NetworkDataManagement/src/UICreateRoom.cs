@@ -36,7 +36,8 @@ public class UICreateRoom : MonoBehaviour
 		Dictionary<string , string> dictionary = new Dictionary<string , string>();
 		dictionary.Add( "RoomName" , this.MultiplayerRoomName.text );
 		dictionary.Add( "RoomCrew" , roomCrew );
-		UImanage.instance.CreateOrLoadDialog( multiLanguageText.instance.Get( "TITLE_NEW_GAME" ) , multiLanguageText.instance.Get( "TITLE_NEW_GAME" ) , true , false );
+		dictionary.Add( "RoomPassword" , this.MultiplayerpassWord.text );
+		UImanage.instance.CreateOrLoadDialog( multiLanguageText.instance.Get( "TITLE_NEW_GAME" ) , multiLanguageText.instance.Get( "PROMPT_NEW_GAME1" ) , true , false );
 		YaHooNetworkManager.instance.CreateJoinRoom( dictionary , new Callback( this.joinRoomCallBack ) );
 	}
 

@@ -125,7 +125,7 @@ public class UIGameHall : MonoBehaviour
 
 	public void SendChatMessage()
 	{
-		if( this.massageInput.text != null )
+		if( !string.IsNullOrEmpty( this.massageInput.text ) )
 		{
 			yahooNetwork.instance.sendChatMessage( this.massageInput.text );
 			this.massageInput.text = string.Empty;

@@ -49,7 +49,7 @@ public class messageText : MonoBehaviour
 		} );
 		if( isMy )
 		{
-			this.ServerChatList.Add( string.Format( "<color=#F47920>" + message + "</color>" , new object[0] ) );
+			this.ServerChatList.Add( "<color=#F47920>" + message + "</color>" );
 		}
 		else
 		{
@@ -65,7 +65,7 @@ public class messageText : MonoBehaviour
 			this._ServerChatText.text = string.Empty;
 			if( this.ServerChatList.Count > 50 )
 			{
-				this.ServerChatList.RemoveAt( 1 );
+				this.ServerChatList.RemoveAt( 0 );
 			}
 			for( int i = 0 ; i < this.ServerChatList.Count ; i++ )
 			{
@@ -88,7 +88,7 @@ public class messageText : MonoBehaviour
 		}
 		if( isMy )
 		{
-			this.FightingChatList.Add( string.Format( "<color=#F47920>" + text + "</color>" , new object[0] ) );
+			this.FightingChatList.Add( "<color=#F47920>" + text + "</color>" );
 		}
 		else
 		{
@@ -104,7 +104,7 @@ public class messageText : MonoBehaviour
 			this._FightingChatText.text = string.Empty;
 			if( this.FightingChatList.Count > 50 )
 			{
-				this.FightingChatList.RemoveAt( 1 );
+				this.FightingChatList.RemoveAt( 0 );
 			}
 			for( int i = 0 ; i < this.FightingChatList.Count ; i++ )
 			{

@@ -413,7 +413,7 @@ public class yahooNetwork
                 DatabaseObject userDic = obj;
                 userName.Clear();
 
-                userName.Add(_myClient.ConnectUserId, string.Format("<color=#FF0033>" + _MyUserName + "</color>"));
+                userName.Add(_myClient.ConnectUserId, "<color=#FF0033>" + _MyUserName + "</color>");
 
                 foreach (KeyValuePair<string, object> kvp in userDic)
                 {

@@ -1,7 +1,13 @@
+using System.Collections.Generic;
+using System.Linq;
+using PlayerIOClient;
+using UnityEngine;
 using Xunit;
 
 // Jobs 4-6 as a player drives them from the start: pick a server, the game hall, a PvP room.
 // The server's replies are typed (`server @ROOM` when only that room's server sends it).
+// One case drives the create-room form in this process, so the class shares the engine stand-in.
+[Collection("Engine")]
 public class LobbyNetworkJobTests
 {
 	// Registered (server: Init OK), the server list shown and its first server joined.
@@ -55,6 +61,15 @@ show Canvas2D/CombatRoom/StartGameButton
 	}
 
 	[Fact]
+	public void Hall_Chat_OwnBracesShown_OldestDroppedPast50()
+	{
+		string o = StartRun.Run(Join() + StartRun.ToGameHall + "server @Server01 Chat player1 {hi}\nshow Canvas2D/GameHallPanel/massageText\n"
+			+ string.Concat(Enumerable.Range(1, 50).Select(i => "server @Server01 Chat player2 m" + i + "\n")) + "show Canvas2D/GameHallPanel/massageText\n");
+		Assert.Contains("massageText [Text] text=\"<color=#F47920>player1: {hi}\\n</color>\"", o);
+		Assert.Contains("massageText [Text] text=\"player2: m1\\nplayer2: m2\\n", o);
+	}
+
+	[Fact]
 	public void Hall_FullRoom_CannotBeJoined_BackGoesToTheLobby()
 	{
 		string o = StartRun.Run(Join() + StartRun.ToGameHall + "show " + Fights + "[1]\nclick " + Fights + "[1]/JoinButton\nclick Canvas2D/GameHallPanel/backButton\nshow Canvas2D/PlayerCenterPanel/UILobby/PlayerNameText\n");
@@ -87,6 +102,7 @@ click Canvas2D/CombatRoom/DirectlyStartGame
 set Canvas2D/CombatRoom/inputField InputField.text gg
 click Canvas2D/CombatRoom/SendButton
 S Chat player2 hi
+S Chat player1 {gg}
 show Canvas2D/CombatRoom
 S ReadyToStartGame
 tick 30
@@ -95,8 +111,24 @@ tick 30
 		Assert.Contains("StartGameText [Text] text=\"Not ready\"", o);
 		Assert.Contains("]: Mandatory start 0", o);
 		Assert.Contains("]: Chat gg", o);
-		Assert.Contains("textArea [Text] text=\"player2: hi\\n\"", o);
+		Assert.Contains("textArea [Text] text=\"player2: hi\\n<color=#F47920>player1: {gg}\\n</color>\"", o);
 		Assert.Contains("]: GameReady", o);
+	}
+
+	[Fact]
+	public void Room_CreatedWithAPassword_PassesItToTheService()
+	{
+		// No script shows a room's data, so the form is driven here (the dialog it opens needs its prefab).
+		GameObject prompt = EngineHost.NewPrefab("models/UI/PromptPanel");
+		prompt.AddComponent<Canvas>();
+		EngineHost.Place<Prompt>(prompt);
+		YaHooNetworkManager.instance.MyClient = new Client("simpleplayer1");
+		UICreateRoom form = EngineHost.Place<UICreateRoom>(new GameObject("CreateRoomPanel"));
+		form.MultiplayerRoomName.text = "locked";
+		form.MultiplayerpassWord.text = "pw1";
+		form.toggle1V1.isOn = true;
+		form.createJoin();
+		Assert.Contains(Multiplayer.Rooms.Values, r => r.RoomData.GetValueOrDefault("RoomName") == "locked" && r.RoomData.GetValueOrDefault("RoomPassword") == "pw1");
 	}
 
 	[Fact]
