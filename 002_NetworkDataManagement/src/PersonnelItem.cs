@@ -9,7 +9,7 @@ public class PersonnelItem : MonoBehaviour {
 	private string userId;
 
 	/// <summary>
-	/// Replaces the invite listener, so a reused row invites once, and only its current user.
+	/// Replaces the invite listener, so a reused row invites once.
 	/// </summary>
 	public void setInitialize (string userId,string userName,Callback invite,bool isShowButton) { 
 		this.userName.text = userName;
@@ -18,8 +18,9 @@ public class PersonnelItem : MonoBehaviour {
 		invitation.onClick.RemoveAllListeners ();
 		if (isShowButton) {
 			invitation.onClick.AddListener (() => {
-				// Reads the field at click time, so setAttribute retargets the invite.
-				invite (this.userId,0);
+				// Passes the parameter captured at setup, not the field, so setAttribute does not
+				// retarget the invite.
+				invite (userId,0);
 			});
 		}
 	}
