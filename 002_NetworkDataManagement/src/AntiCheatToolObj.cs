@@ -20,6 +20,7 @@ public class AntiCheatToolObj : MonoBehaviour
         if(GameObject.Find("AntiCheatObj").CompareTag("Only"))
         {
             Destroy(gameObject);
+            return;
         }
         gameObject.tag = "Only";
         DontDestroyOnLoad(gameObject);

@@ -35,8 +35,8 @@ public class Compression
     public void DecompressFileLZMA(string inFile, string outFile)
     {
         Decoder coder = new Decoder();
-        FileStream input = new FileStream(inFile, FileMode.Open);
-        FileStream output = new FileStream(outFile, FileMode.Create);
+        using FileStream input = new FileStream(inFile, FileMode.Open);
+        using FileStream output = new FileStream(outFile, FileMode.Create);
 
         // Read the decoder properties
         byte[] properties = new byte[5];
@@ -62,7 +62,7 @@ public class Compression
     {
         Decoder coder = new Decoder();
         MemoryStream input = new MemoryStream(inFile);
-        FileStream output = new FileStream(outFile, FileMode.Create);
+        using FileStream output = new FileStream(outFile, FileMode.Create);
 
         // Read the decoder properties
         byte[] properties = new byte[5];

@@ -8,6 +8,7 @@ public class ConfigManage
     public static readonly ConfigManage instance = new ConfigManage();
 
     private JsonData mainConfig;
+    private AssetBundle bundle;
 
     public JsonData MainConfig
     {
@@ -31,10 +32,14 @@ public class ConfigManage
     {
         Debug.Log("12321");
         Debug.Log(Application.persistentDataPath + "/assets/Scenes/Test.unity3d");
-        // The bundle is opened before the load so the scene inside it can be found. Unload(false)
-        // keeps assets already loaded.
-        AssetBundle bundle = AssetBundle.CreateFromFile(Application.persistentDataPath + "/assets/Scenes/Test.unity3d");
+        // The bundle is opened before the load so the scene inside it can be found, and stays open
+        // until the next skip, as the load happens at the end of the frame. Unload(false) keeps
+        // assets already loaded.
+        if (bundle != null)
+        {
+            bundle.Unload(false);
+        }
+        bundle = AssetBundle.CreateFromFile(Application.persistentDataPath + "/assets/Scenes/Test.unity3d");
         Application.LoadLevel(SceneName);
-        bundle.Unload(false);
     }
 }

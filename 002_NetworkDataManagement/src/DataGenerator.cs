@@ -82,7 +82,7 @@ public class DataGenerator
 	}
 	
 	/// <summary>
-	/// Array elements keep their order. Null elements match no branch and are dropped, so later
+	/// Array elements keep their order. Null elements are skipped, so later
 	/// indexes shift down.
 	/// </summary>
 	public DatabaseArray TraverseArray(JsonData data)
@@ -90,6 +90,10 @@ public class DataGenerator
 		DatabaseArray temp = new DatabaseArray();
 		for(int i = 0;i<data.Count;i++)
 		{
+			if(data[i]==null)
+			{
+				continue;
+			}
 			if(data[i].IsArray)
 			{
 				temp.Add(TraverseArray(data[i]));	

@@ -104,9 +104,9 @@ public sealed class FileHelper
             {
                 // Returns true only when the folder and file both existed and Delete did not
                 // throw; any exception gives false.
-                if (File.Exists(path + "\\" + filesName))
+                if (File.Exists(path + "/" + filesName))
                 {
-                    File.Delete(path + "\\" + filesName);
+                    File.Delete(path + "/" + filesName);
                     isPath = true;
                 }
             }

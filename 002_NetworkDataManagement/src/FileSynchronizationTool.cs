@@ -79,6 +79,12 @@ public class FileSynchronizationTool : MonoBehaviour {
                         }
                         else
                         {
+                            //本地没有这一类时，先添加版本为0的空类，再进行比对
+                            if (!((IDictionary)locConfig).Contains(key))
+                            {
+                                locConfig[key] = JsonMapper.ToObject("{\"Version\":0}");
+                                Config[key] = JsonMapper.ToObject("{}");
+                            }
                             if ((int)netConfig[key]["Version"] != (int)locConfig[key]["Version"])
                             {
                                 // 遍历里面的内容，进行比对
@@ -182,7 +188,7 @@ public class FileSynchronizationTool : MonoBehaviour {
                                     string deleteFileName = (string)locConfig[key][deletekey]["FileName"];
                                     ((IDictionary)locConfig[key]).Remove(deletekey);
                                     CreateFile(Application.persistentDataPath, string.Empty, "/config.txt", locConfig.ToJson());
-                                    if (!IsInsideFolder(Application.persistentDataPath, Application.persistentDataPath + "\\" + deleteFileName)
+                                    if (!IsInsideFolder(Application.persistentDataPath, Application.persistentDataPath + "/" + deleteFileName)
                                         || !DeleteFile(Application.persistentDataPath, deleteFileName))
                                     {
                                         Debug.Log("文件删除失败");
@@ -315,6 +321,7 @@ public class FileSynchronizationTool : MonoBehaviour {
         {
             StreamReader sr = File.OpenText(Application.persistentDataPath + "/config.txt");
             string line = sr.ReadToEnd();
+            sr.Close();
             JsonData config = JsonMapper.ToObject(line);
 
             ResourceManagement.instance.MyConfig = config;
@@ -462,7 +469,7 @@ public class FileSynchronizationTool : MonoBehaviour {
     {
         int size = 0;
 
-        if (!Directory.Exists(FilePath))
+        if (!Directory.Exists(FilePath) || !File.Exists(FilePath + FileName))
         {
             return 0;
         }
@@ -528,9 +535,9 @@ public class FileSynchronizationTool : MonoBehaviour {
         bool isSucceed = false;
         try
         {
-            if (Directory.Exists(path) && File.Exists(path + "\\" + filesName))
+            if (Directory.Exists(path) && File.Exists(path + "/" + filesName))
             {
-                File.Delete(path + "\\" + filesName);
+                File.Delete(path + "/" + filesName);
                 isSucceed = true;
             }
         }

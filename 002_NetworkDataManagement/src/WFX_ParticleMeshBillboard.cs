@@ -19,6 +19,10 @@ public class WFX_ParticleMeshBillboard : MonoBehaviour {
 		rvertices = new Vector3[vertices.Length];
 	}
 	
+	void OnDestroy () {
+		Destroy(mesh);
+	}
+	
 	void OnWillRenderObject () {
 		if(mesh == null || Camera.current == null)
 			return;

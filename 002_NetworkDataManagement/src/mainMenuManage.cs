@@ -16,6 +16,7 @@ public class mainMenuManage : MonoBehaviour
     public UIGameOver gameOverPanel;
 
     public GameObject TestPanel;
+    static AssetBundle bundle;
 
     [System.Serializable]
     public class menuInit
@@ -201,15 +202,19 @@ public class mainMenuManage : MonoBehaviour
             yield return data;
             if (string.IsNullOrEmpty(data.error))
             {
+                // Unload(false) releases the previous bundle container but keeps assets already
+                // loaded from it; the new one stays open, as the scene load happens at the end of
+                // the frame.
+                if (bundle != null)
+                {
+                    bundle.Unload(false);
+                }
                 // The downloaded bytes are decompressed to a fixed file under persistentDataPath,
                 // and the bundle is then loaded from that file. Each download overwrites the
                 // previous one.
                 Compression.instance.DecompressFileLZMA(data.bytes, Application.persistentDataPath + "/Test.unity3d");
-                AssetBundle bundle = AssetBundle.CreateFromFile(Application.persistentDataPath + "/Test.unity3d");
+                bundle = AssetBundle.CreateFromFile(Application.persistentDataPath + "/Test.unity3d");
                 Resources.UnloadUnusedAssets();
-                // Unload(false) releases the bundle container but keeps assets already loaded from
-                // it, so the scene load that follows can still use them.
-                bundle.Unload(false);
                 Application.LoadLevel("Test");
             }
             else

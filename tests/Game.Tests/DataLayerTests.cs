@@ -1,13 +1,15 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using LitJson;
 using NetworkDataManagement;
 using PlayerIOClient;
 using Xunit;
 
-// The data layer through the game's own classes: LZMA files, stored data and its parsers,
+// The data layer through the game's own classes: LZMA files, resource updates, stored data and its parsers,
 // encryption, PvP commands and protobuf batches.
 public class DataLayerTests
 {
@@ -27,6 +29,41 @@ public class DataLayerTests
 		Assert.Equal(original.LongLength, BitConverter.ToInt64(packed, 5));
 		Assert.Equal(original, File.ReadAllBytes(Path.Combine(dir, "out.txt")));
 		Assert.Equal(original, File.ReadAllBytes(Path.Combine(dir, "out2.txt")));
+	}
+
+	[Fact]
+	public void ResourceUpdate_NewCategoryOnTheServer_DownloadedAndTheConfigReplaced()
+	{
+		// The local config lacks the server's "Scenes" (the server's files: the shipped GameFS folder).
+		string dir = UnityEngine.Application.persistentDataPath, config = Path.Combine(dir, "config.txt");
+		File.WriteAllText(config, "{\"Version\":{\"compile\":1,\"resources\":1},\"Language\":{\"Version\":2}}");
+		FieldInfo client = typeof(yahooNetwork).GetField("_myClient", BindingFlags.NonPublic | BindingFlags.Instance);
+		client.SetValue(yahooNetwork.instance, client.GetValue(yahooNetwork.instance) ?? new Client("simpleplayer1"));
+		FileSynchronizationTool tool = new FileSynchronizationTool();
+		List<string> steps = new List<string>();
+		IEnumerator update = (IEnumerator)typeof(FileSynchronizationTool).GetMethod("Wait", BindingFlags.NonPublic | BindingFlags.Instance, new[] { typeof(CallBack) })
+			.Invoke(tool, new object[] { (CallBack)((key, args) => steps.Add(key + " " + string.Join(" ", args))) });
+		while (update.MoveNext()) { }
+
+		Assert.Equal("END 更新完成 点击确定重新开始游戏", steps.Last());
+		Assert.True(File.Exists(Path.Combine(dir, "assets", "Scenes", "Test.unity3d")));
+		Assert.Equal(File.ReadAllText(Path.Combine(GameFS.Folder, "assets", "config.txt")).Trim(), File.ReadAllText(config).Trim());
+
+		// A later launch reads the config and leaves the file free.
+		UnityEngine.PlayerPrefs.SetInt("First", 1);
+		tool.initResources();
+		using (File.Open(config, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+		Assert.Equal(2, (int)ResourceManagement.instance.MyConfig["Scenes"]["Version"]);
+	}
+
+	[Fact]
+	public void FileHelper_DeleteFile_DeletesTheFileInTheFolder()
+	{
+		string dir = Directory.CreateTempSubdirectory("files").FullName;
+		File.WriteAllText(Path.Combine(dir, "old.txt"), "x");
+
+		Assert.True(FileHelper.DeleteFile(dir, "old.txt"));
+		Assert.False(File.Exists(Path.Combine(dir, "old.txt")));
 	}
 
 	[Fact]
@@ -118,7 +155,7 @@ public class DataLayerTests
 	{
 		Dictionary<string, DatabaseObject> tables = new Dictionary<string, DatabaseObject>();
 		new DataGenerator().toDataBase("{\"GameConfig\":{\"IP\":\"127.0.0.1\",\"NetWork\":false,\"DelayTime\":300,\"Weaken\":0.5,\"Big\":5000000000," +
-			"\"Channel\":{\"alipay\":\"Alipay\"},\"Ports\":[8184,1.5,\"x\",true],\"Empty\":null},\"Skipped\":3}", tables);
+			"\"Channel\":{\"alipay\":\"Alipay\"},\"Ports\":[8184,null,1.5,\"x\",true],\"Empty\":null},\"Skipped\":3}", tables);
 
 		DatabaseObject config = Assert.Single(tables).Value;
 		Assert.IsType<string>(config.GetValue("IP"));
