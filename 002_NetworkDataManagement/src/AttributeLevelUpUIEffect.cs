@@ -68,7 +68,7 @@ public class AttributeLevelUpUIEffect : MonoBehaviour {
                 _isLevelUp = true;
                 
             }
-            else if (!info.IsName("LevelUpUI") && _isLevelUp)
+            else if (!info.IsName("AttributeLvAnim") && _isLevelUp)
             {
                 _isLevelUp = false;
             }

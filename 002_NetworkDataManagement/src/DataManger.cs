@@ -89,7 +89,7 @@ public class DataManger
         UpdateUserData((string call) =>
         {
             if (ServerResponse!=null)
-                ServerResponse(type,call);
+                ServerResponse(type,key);
         });
     }
     #endregion
@@ -528,8 +528,8 @@ public class DataManger
         return true;
     }
     /// <summary>
-    /// Returns true once the load has started, not when it succeeds. If the object lacks the field,
-    /// the callback is never called.
+    /// Returns true once the load has started, not when it succeeds. If there is no object or it
+    /// lacks the field, the callback is never called.
     /// </summary>
     public bool GetMissionAccomplished(Callbacks callbacks)
     {
@@ -537,7 +537,7 @@ public class DataManger
         {
             _Client.BigDB.Load("Prompt", "MA_" + _Client.ConnectUserId, (obj) =>
             {
-                if (obj.Contains("MissionAccomplished"))
+                if (obj != null && obj.Contains("MissionAccomplished"))
                 {
                     DatabaseArray intsArray = obj.GetArray("MissionAccomplished");
                     if(intsArray.Count>0)

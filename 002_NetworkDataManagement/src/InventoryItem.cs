@@ -37,6 +37,7 @@ public class InventoryItem : MonoBehaviour
     public void SetItemData(string GID, InventoryItem.ItemType itemType)
     {
         leftButton.onClick.RemoveAllListeners();
+        leftButton.interactable = true;
         _itemID = GID;
         inventoryItemType = itemType;
 		
@@ -122,8 +123,7 @@ public class InventoryItem : MonoBehaviour
                 healthText.text = string.Format("{0:F}",DataManger.instance.getData(GID, UnitDataType.DATA_ATTRIBUTE_HEALTH));
                 speedText.text = string.Format("{0:F}",DataManger.instance.getData(GID, UnitDataType.DATA_ATTRIBUTE_SPEED));
 
-                // An already equipped unit keeps its card but cannot be equipped again. The button
-                // is never set back to interactable here, so a reused card stays disabled.
+                // An already equipped unit keeps its card but cannot be equipped again.
                 if (SelectArmyList.instance.IsEquipmentArmy(GID))
                 {
                     leftButton.interactable = false;

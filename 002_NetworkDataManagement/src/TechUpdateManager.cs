@@ -298,10 +298,10 @@ public class TechUpdateManager
             _rankUpdateTime = new TimerList();
         }
         System.DateTime nowTime = System.DateTime.Now;
-        // Rounds up to the next hour boundary. At 14:37:20, adding 40 s gives 14:38:00, then
-        // adding 22 min gives 15:00:00. At exactly 14:00:00, 60 s and then 59 min are added,
+        // Rounds up to the next hour boundary. At 14:37:20, dropping 20 s gives 14:37:00, then
+        // adding 23 min gives 15:00:00 (at 14:59:20 too). At exactly 14:00:00, 60 min are added,
         // giving 15:00:00, a full hour later rather than now.
-        nowTime = nowTime.AddSeconds(60 - nowTime.Second);
+        nowTime = nowTime.AddSeconds(-nowTime.Second);
         nowTime = nowTime.AddMinutes(60 - nowTime.Minute);
         _rankUpdateTime.SetData("RankUpdate", 1, nowTime);
         Debug.Log("RankUpdate: " + _rankUpdateTime.NodeEndTime);

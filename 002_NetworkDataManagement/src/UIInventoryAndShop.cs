@@ -117,7 +117,7 @@ public class UIInventoryAndShop : MonoBehaviour {
 			UILobby.instance.HiddenAllPanel ();
 			storeUIPanel.SetActive (true);
 			_isOpenShop = true;
-			// This subscribes once per join. ClosePanel does not remove it.
+			// This subscribes once per join. ClosePanel removes it.
 			DataManger.instance.OnDisconnect += OnDisconnect;
 			TechUpdateManager.instance.AddWaitingUI (false);
 			loadingUIObj.SetActive (true);
@@ -332,6 +332,7 @@ public class UIInventoryAndShop : MonoBehaviour {
 	public void ClosePanel(){
 		if (_isOpenShop) {
 			_isOpenShop = false;
+			DataManger.instance.OnDisconnect -= OnDisconnect;
 			ClearList (0);
 			storeUIPanel.SetActive (false);
 		} else {

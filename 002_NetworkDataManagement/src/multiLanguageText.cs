@@ -228,6 +228,10 @@ public class multiLanguageText
 			{
 				this.ChapterData = JsonMapper.ToObject( FileHelper.OpenFile( Application.persistentDataPath + ( string )this._myConfig[ text ][ "FilePath" ] , ( string )this._myConfig[ text ][ "FileName" ] ) )[ "Language" ];
 			}
+			else
+			{
+				this.ChapterData = new JsonData();
+			}
 			this._ChapterFileName = text;
 		}
 	}

@@ -91,6 +91,16 @@ click Canvas2D/PlayerCenterPanel/UILobby/rankButton
 		Assert.Contains("levelSubCompleteEffectObj", After(output, "show"));
 	}
 
+	// rookie, with player1's campaign progress, has no mission prompt stored yet.
+	[Fact]
+	public void TimedRewards_NoMissionPromptStoredYet_EveryLevelIsListed()
+	{
+		string output = Run(StartRun.RegisterPlayer1.Replace("player1", "rookie").Replace("server Init OK", @"db TasksState simplerookie . {""Unlock"":[""CH000XA"",""CH001XA"",""CH001XB""],""Complete"":[""CH000"",""CH001XA""],""Record"":{}}
+db GameData simplerookie CourseSchedule ABC
+server Init OK") + StartRun.JoinServer + "tick 5\nserver Start OK\ntick 5\n" + StartRun.ToCampaignLevels + "tick\nshow Canvas2D/PlayerCenterPanel/UILevelSelect/levelSelectPanel/levelSubPanel\n");
+		Assert.Contains("levelNameText [Text] text=\"Village\"", output);
+	}
+
 	[Fact]
 	public void TimedRewards_FatigueNotDueYet_NothingAskedOfTheServer()
 	{

@@ -62,6 +62,18 @@ click {Store}inventoryObj/inventoryList/InventoryItem(Clone)[0]/leftButton
 	}
 
 	[Fact]
+	public void Lobby_TheServerRefusesAnEquip_TheSlotsHearOfTheFailure()
+	{
+		string output = Run("", $@"click {Slot}[3]/emptyStatePanel/addArmyButton
+tick
+click {Store}inventoryObj/inventoryList/InventoryItem(Clone)[2]/leftButton
+server Teamlist NO
+tick
+");
+		Assert.Contains("修改装备兵种失败 ;Teamlist : NO", output);
+	}
+
+	[Fact]
 	public void Shop_AfterTheConnectionDrops_JoinsTheShopRoom_BuysASlot_SendsAGoldOrderThatStaysUnpaid()
 	{
 		string output = Run("", $@"disconnect

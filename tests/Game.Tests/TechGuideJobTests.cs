@@ -52,7 +52,7 @@ show {Tree}UI_Tech_All/UI_Unit_Tree/U004
 		Assert.Contains("show Canvas2D/GlobalNoticeParent\nGlobalNoticeParent\n>", output);
 		Assert.Contains("noticeText [Text] text=\"Bazooka team\"\n  noticeSubText [Text] text=\"Level up complete\"", output);
 		Assert.Contains("lockTime [Text] text=\"Can unlock\"", output);
-		Assert.Contains("U003Level:<color=#09F738>2</color>", output);
+		Assert.Contains("Needs unit:\\nBazooka team  Level:<color=#09F738>2</color>", output);
 		Assert.Contains("nodeUnlockGoldText [Text] text=\"<color=#09F738>500</color>\"", output);
 		Assert.Contains(">> server [Server01]: UnlockU U004 1\n> show Canvas2D/WaitingForCallback\nWaitingForCallback [Canvas, WaitingForCallback]", output);
 		Assert.Contains("WaitingForCallback (inactive)", output);
@@ -74,6 +74,16 @@ click {Tree}UI_Tech_NodeUnlockPanel/nodeUnlockButton
 		Assert.Contains("nodeUnlockGoldText [Text] text=\"<color=#EE1111>150</color>\"", output);
 		Assert.Contains("nodeUnlockButton can't be clicked now", output);
 		Assert.DoesNotContain("UnlockU", output);
+	}
+
+	[Fact]
+	public void TechTree_UnitDetail_ShowsTheReloadTimeOfTheRateOfFire()
+	{
+		string output = Run(Lobby + Tech + $@"click {Tree}UI_Tech_All/UI_Unit_Tree/U002
+tick 30
+show {Tree}UI_Unit_DetailPanel/reloadSpeedText
+");
+		Assert.Contains("reloadSpeedText [Text] text=\"Reload: 1.000\"", output);
 	}
 
 	[Fact]

@@ -105,11 +105,11 @@ public class ComparisonData
             else if (itemPre.Value > userUnitData[itemPre.Key].Level)
             {
                 Conform = false;
-                preMessage += multiLanguageText.instance.GetUatName(itemPre.Key) + "\n" + itemPre.Key + multiLanguageText.instance.Get("MENU_LEVEL") + "::<color=#EE1111>" + itemPre.Value.ToString() + "</color>";
+                preMessage += "\n" + multiLanguageText.instance.GetUatName(itemPre.Key) + "  " + multiLanguageText.instance.Get("MENU_LEVEL") + ":<color=#EE1111>" + itemPre.Value.ToString() + "</color>";
             }
             else
             {
-                preMessage += multiLanguageText.instance.GetUatName(itemPre.Key) + "\n" + itemPre.Key + multiLanguageText.instance.Get("MENU_LEVEL") + ":<color=#09F738>" + itemPre.Value.ToString() + "</color>";
+                preMessage += "\n" + multiLanguageText.instance.GetUatName(itemPre.Key) + "  " + multiLanguageText.instance.Get("MENU_LEVEL") + ":<color=#09F738>" + itemPre.Value.ToString() + "</color>";
             }
             if (presCollection.IsHaveExtend)
             {
@@ -136,6 +136,7 @@ public class ComparisonData
                 }
                 else
                 {
+                    preMessage += "<color=#EE1111>";
                     for (int num = 0; num < randName.Length; num++)
                     {
                         string key2 = itemPre.Key + randName[num];
@@ -144,8 +145,7 @@ public class ComparisonData
                             preMessage += "\n" + GetExtendName(randName[num]) + ":" + presCollection.ExtendPre[key2];
                         }
                     }
-                    // The closing tag is appended even though this branch opens no colour tag of
-                    // its own.
+                    // Closes the colour tag opened before the list.
                     preMessage += "</color>";
                 }
             }

@@ -87,7 +87,7 @@ namespace NetworkDataManagement
                 case UnitDataType.DATA_ATTRIBUTE_FIRERANGE:
                     return data.UserUnitStats[UID].Attribute["P005"];
                 case UnitDataType.DATA_ATTRIBUTE_RELOAD_SPEED:
-                    return data.UserUnitStats[UID].Attribute["P007"];
+                    return data.UserUnitStats[UID].Attribute["P006"];
                     #region 提示信息显示专用
                 case UnitDataType.DATA_UNIT_PRE:
                     return data.UserUnitData[UID].PreData;
