@@ -34,9 +34,8 @@ public class NetWorkActingManager : MonoBehaviour
 
     public void UnitStateMachine(unitData data)
     {
-        // Here a forced move ends while the unit is still moving, the reverse of the offline
-        // check.
-        if (data.isForcedMove && this.isMoving(data))
+        // As offline, a forced move ends once the unit stops moving.
+        if (data.isForcedMove && !this.isMoving(data))
         {
             data.isForcedMove = false;
         }

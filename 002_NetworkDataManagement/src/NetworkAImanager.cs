@@ -139,6 +139,10 @@ public class NetworkAImanager : MonoBehaviour {
 
     public void SetOccupation(int netID, string methodName, string playerID, bool isholding)
     {
+        if (getUnitOBj(netID) == null)
+        {
+            return;
+        }
 
         if (methodName == "Back")
         {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class PVPCommandJsonManage {
     public List<AttackItem> Attackitems = new List<AttackItem>();
@@ -42,10 +43,10 @@ public class PVPCommandJsonManage {
             itemJson.Add("IID", item.UnitID);
             itemJson.Add("TID", item.TeamID);
             itemJson.Add("IN", item.instantieName);
-            itemJson.Add("PX", item.PointX.ToString());
-            itemJson.Add("PY", item.PointY.ToString());
-            itemJson.Add("PZ", item.PointZ.ToString());
-            itemJson.Add("AY", item.AngleY.ToString());
+            itemJson.Add("PX", item.PointX.ToString(CultureInfo.InvariantCulture));
+            itemJson.Add("PY", item.PointY.ToString(CultureInfo.InvariantCulture));
+            itemJson.Add("PZ", item.PointZ.ToString(CultureInfo.InvariantCulture));
+            itemJson.Add("AY", item.AngleY.ToString(CultureInfo.InvariantCulture));
 
             commandList.Add(itemJson);
         }
@@ -65,7 +66,7 @@ public class PVPCommandJsonManage {
             itemJson.Add("BAID", item.ByAttackerID);
             itemJson.Add("BUID", item.BeingAttacked);
             itemJson.Add("AT", item.AttackTypes);
-            itemJson.Add("AD", item.AttackDamage.ToString());
+            itemJson.Add("AD", item.AttackDamage.ToString(CultureInfo.InvariantCulture));
             commandList.Add(itemJson);
         }
         ((IDictionary)JsonObject).Add("Command", commandList);
@@ -85,17 +86,17 @@ public class PVPCommandJsonManage {
             ci.TeamID = (int)commandJsonData.Inst_Object["TID"];
             ci.instantieName = (string)commandJsonData.Inst_Object["IN"];
             tempString = (string)commandJsonData.Inst_Object["HP"];
-            ci.HP = float.Parse(tempString);
+            ci.HP = float.Parse(tempString, CultureInfo.InvariantCulture);
             tempString = (string)commandJsonData.Inst_Object["MS"];
-            ci.MovementSpeed = float.Parse(tempString);
+            ci.MovementSpeed = float.Parse(tempString, CultureInfo.InvariantCulture);
             tempString = (string)commandJsonData.Inst_Object["PX"];
-            ci.PointX = float.Parse(tempString);
+            ci.PointX = float.Parse(tempString, CultureInfo.InvariantCulture);
             tempString = (string)commandJsonData.Inst_Object["PY"];
-            ci.PointY = float.Parse(tempString);
+            ci.PointY = float.Parse(tempString, CultureInfo.InvariantCulture);
             tempString = (string)commandJsonData.Inst_Object["PZ"];
-            ci.PointZ = float.Parse(tempString);
+            ci.PointZ = float.Parse(tempString, CultureInfo.InvariantCulture);
             tempString = (string)commandJsonData.Inst_Object["AY"];
-            ci.AngleY = float.Parse(tempString);
+            ci.AngleY = float.Parse(tempString, CultureInfo.InvariantCulture);
             items.Add(ci);
         }
     }
@@ -111,7 +112,7 @@ public class PVPCommandJsonManage {
             ci.ByAttacker = (string)commandJsonData.Inst_Object["BAID"];
             ci.AttackerID = (string)commandJsonData.Inst_Object["AID"];
             tempString = (string)commandJsonData.Inst_Object["HP"];
-            ci.HP = float.Parse(tempString);
+            ci.HP = float.Parse(tempString, CultureInfo.InvariantCulture);
             items.Add(ci);
         }
     }

@@ -595,6 +595,8 @@ public static readonly YaHooNetworkManager instance = new YaHooNetworkManager();
 		teamColor.Clear ();
 		_netAI.Clear();
 		_buildObj.Clear();
+		_isMaster = false;
+		_isStartFight = false;
 	}
 #endregion
 
@@ -740,7 +742,7 @@ public static readonly YaHooNetworkManager instance = new YaHooNetworkManager();
 		g.GetComponent<NetworkViewOBJ>().myOwnerID = CItem.CreatorID;
 		g.GetComponent<NetworkViewOBJ>().networkViewID = CItem.UnitID;
 
-		GameObject temp = Instantiate(g,g.transform.position, Quaternion.identity) as GameObject;
+		GameObject temp = Instantiate(g,g.transform.position, g.transform.rotation) as GameObject;
 
 		if(CItem.instantieName.Substring(4,CItem.instantieName.Length - 4) != "Base_01" && CItem.CreatorID != _userID)
 		{

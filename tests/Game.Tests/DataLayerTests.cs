@@ -98,6 +98,32 @@ public class DataLayerTests
 	}
 
 	[Fact]
+	public void PVPCommands_OnADeviceWithCommaDecimals_WriteAndReadPointNumbers()
+	{
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			PVPCommandJsonManage commands = new PVPCommandJsonManage();
+			commands.AddCommandCreate("U001", "simpleA", 7, 2, "tank", 1.5f, 0f, -3f, 90f);
+			commands.AddCommandAttack("simpleA", 7, "simpleB", 9, 12.5f, "Bullet");
+			List<CreateUnit> units = new List<CreateUnit>();
+			commands.ParseCommandCreate(units, "{\"Command\":[{\"CID\":\"simpleB\",\"UID\":3,\"TID\":1,\"IN\":\"plane\",\"HP\":\"80\",\"MS\":\"4.5\",\"PX\":\"1.5\",\"PY\":\"2\",\"PZ\":\"3\",\"AY\":\"180\"}]}");
+			List<DamageItem> damages = new List<DamageItem>();
+			commands.ParseCommandDamage(damages, "{\"Command\":[{\"BUID\":3,\"BAID\":\"simpleB\",\"AID\":\"simpleA\",\"HP\":\"55.5\"}]}");
+
+			Assert.Equal("1.5", (string)JsonMapper.ToObject(commands.GetCommandCreate())["Command"][0]["PX"]);
+			Assert.Equal("12.5", (string)JsonMapper.ToObject(commands.GetCommandAttack())["Command"][0]["AD"]);
+			Assert.Equal((4.5f, 1.5f), (units[0].MovementSpeed, units[0].PointX));
+			Assert.Equal(55.5f, damages[0].HP);
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	[Fact]
 	public void Serialization_ProtobufMoveBatch_RoundTrip()
 	{
 		NewMoveData batch = new NewMoveData();

@@ -44,6 +44,7 @@ tick 160
 show simpleplayer2
 call Marine_troop(Clone) Component.CompareTag Player
 call Marine_troop(Clone)[1] Component.CompareTag npc
+call Marine_troop(Clone)[1] Transform.get_eulerAngles
 show Canvas2D/ScoreCardUI
 ");
 		Assert.Contains("]: GameReady", o);
@@ -53,6 +54,7 @@ show Canvas2D/ScoreCardUI
 		Assert.Contains("simpleplayer2 [NetworkAImanager, NetworkTeamControll]", o);
 		Assert.Contains("CompareTag Player\n= True", o);
 		Assert.Contains("CompareTag npc\n= True", o);
+		Assert.Matches(@"get_eulerAngles\n= \(-?0\.0, 180\.0, 0\.0\)", o);   // the angle the server sends
 		Assert.Contains("name [Text] text=\"player2\"", o);
 	}
 
@@ -108,11 +110,47 @@ show Canvas2D
 	}
 
 	[Fact]
+	public void Sync_CaptureBatchNamingAnUnknownPoint_TheRestStillApplies()
+	{
+		var batch = new OccupationData();
+		batch.setData(99, "SetHoldedName", "simpleplayer1", true);
+		batch.setData(2, "SetHoldedName", "simpleplayer1", true);
+		string o = Run(Started + "S Occupation " + B64(batch) + "\ntick\nshow Canvas2D/NoticeTextUI(Clone)\n");
+		Assert.Contains("NoticeTextUI(Clone) [Text, NoticeTextUI] text=\"Oil rig captured\"", o);
+	}
+
+	[Fact]
 	public void Leaving_Defeated_WhileTheRivalsSquadLives_BackToTheMenu()
 	{
 		string o = StartRun.RunClean((Started + Units(Unit("simpleplayer2", 4001, 0, "GER/Marine_troop", 200, 170))
 			+ "tick\nS DestroyObjAll simpleplayer1\ntick 150\nclick Canvas2D/GameOverPanel/gameOverButton\ntick 5\nshow Canvas2D\n").Replace("\nS ", "\nserver @UnityFightrooms "));
 		Assert.Contains("Canvas2D [Canvas, mainMenuManage", o);
+	}
+
+	[Fact]
+	public void Leaving_TheMasterWinsAndJoinsPlayer2sGame_IsNotItsMaster()
+	{
+		string o = Run(Started + @"S DestroyObjAll simpleplayer2
+tick 150
+click Canvas2D/GameOverPanel/gameOverButton
+tick 150
+click Canvas2D/gameOverPanel/continueButton
+tick 10
+click Canvas2D/GameHallPanel/fightingRoomGroup/FightingRoomItem(Clone)/JoinButton
+S IamJoined player1
+tick
+S UserChoice player2 0 player2
+S UserChoice player1 3 player2
+click Canvas2D/CombatRoom/StartGameButton
+S ReadyToStartGame
+tick 30
+S SetPersonal simpleplayer2 0 simpleplayer1 3
+" + "S SetupGameData simpleplayer2 \"\" \"\" simpleplayer1 \"\" \"\" simpleplayer2\nS ChooseMaster simpleplayer2\n"
+			+ Units(Unit("simpleplayer2", 1000, 0, "USA/Base_01", 100, 60), Unit("simpleplayer1", 4000, 0, "GER/Base_01", 100, 240))
+			+ "S StartGame\ntick 30\nS Occupation " + Capture(2, "Holding", "simpleplayer2", true) + "\ntick 10\n");
+		// The capture's progress is the master's (player2's) to send.
+		Assert.Contains(">> server [Fight01]: InitGame", o);
+		Assert.DoesNotContain(">> server [Fight01]: Occupation", o);
 	}
 
 	[Fact]
