@@ -49,7 +49,7 @@ public class LoadSceneFadeTool : MonoBehaviour
         }
         switch (textNum){
             case 0:
-                return multiLanguageText.instance.Get("SCENE_PROMPT_3");
+                return multiLanguageText.instance.Get("SCENE_PROMPT_2");
             case 1:
                 return multiLanguageText.instance.Get("SCENE_PROMPT_3");
             case 2:

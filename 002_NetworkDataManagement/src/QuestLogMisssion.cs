@@ -141,6 +141,7 @@ public class QuestElement : MonoBehaviour
 					escortTarget.GetComponent<unitManager> ().MoveToTargetPosition (escortTarget.transform.position);
 				} else if (escortTarget == null && _hasEscortTarget) {
 					Destroy (this);
+					return;
 				}
 
 				// Fixed 10 second delay before the escort starts moving; this timer is reset to
@@ -172,6 +173,7 @@ public class QuestElement : MonoBehaviour
 						// waypoint already reached.
 						_lastIndex = _currenetIndex;
 						_currenetIndex++;
+						_startWaitingTime = 0f;
 						// Reaching the last waypoint makes _currenetIndex equal _wayPoint.Length,
 						// which OnDestroy takes as success rather than failure.
 						if (_currenetIndex == _wayPoint.Length) {
@@ -316,7 +318,7 @@ public class QuestLog
 
 		// Progress made while the quest was still inactive is applied on activation;
 		// MissionComplete does nothing while isActive is false.
-		if (_progress == limit) {
+		if (_progress >= limit) {
 			MissionComplete ();
 		}
 

@@ -338,7 +338,7 @@ public static class R
         public const string SCENE_TITLE_1 = "SCENE_TITLE_1";
         public const string SCENE_TITLE_2 = "SCENE_TITLE_2";
         public const string SCENE_PROMPT_1 = "SCENE_PROMPT_1";
-        public const string SCENE_PROMPT_2 = "SCENE_PROMPT_3";
+        public const string SCENE_PROMPT_2 = "SCENE_PROMPT_2";
         public const string SCENE_PROMPT_3 = "SCENE_PROMPT_3";
         public const string SCENE_PROMPT_4 = "SCENE_PROMPT_4";
         public const string SCENE_PROMPT_5 = "SCENE_PROMPT_5";

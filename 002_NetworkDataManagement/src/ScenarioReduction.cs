@@ -1,6 +1,7 @@
 using LitJson;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -76,17 +77,17 @@ public class ScenarioReduction : MonoBehaviour
                         Vector3 rot = Vector3.zero;
                         Vector3 scale = Vector3.zero;
 
-                        pos.x = float.Parse((string)SceneTree[faName][name]["Transform"]["posX"]);
-                        pos.y = float.Parse((string)SceneTree[faName][name]["Transform"]["posY"]);
-                        pos.z = float.Parse((string)SceneTree[faName][name]["Transform"]["posZ"]);
+                        pos.x = float.Parse((string)SceneTree[faName][name]["Transform"]["posX"], CultureInfo.InvariantCulture);
+                        pos.y = float.Parse((string)SceneTree[faName][name]["Transform"]["posY"], CultureInfo.InvariantCulture);
+                        pos.z = float.Parse((string)SceneTree[faName][name]["Transform"]["posZ"], CultureInfo.InvariantCulture);
 
-                        rot.x = float.Parse((string)SceneTree[faName][name]["Transform"]["rotX"]);
-                        rot.y = float.Parse((string)SceneTree[faName][name]["Transform"]["rotY"]);
-                        rot.z = float.Parse((string)SceneTree[faName][name]["Transform"]["rotZ"]);
+                        rot.x = float.Parse((string)SceneTree[faName][name]["Transform"]["rotX"], CultureInfo.InvariantCulture);
+                        rot.y = float.Parse((string)SceneTree[faName][name]["Transform"]["rotY"], CultureInfo.InvariantCulture);
+                        rot.z = float.Parse((string)SceneTree[faName][name]["Transform"]["rotZ"], CultureInfo.InvariantCulture);
 
-                        scale.x = float.Parse((string)SceneTree[faName][name]["Transform"]["scaleX"]);
-                        scale.y = float.Parse((string)SceneTree[faName][name]["Transform"]["scaleY"]);
-                        scale.z = float.Parse((string)SceneTree[faName][name]["Transform"]["scaleZ"]);
+                        scale.x = float.Parse((string)SceneTree[faName][name]["Transform"]["scaleX"], CultureInfo.InvariantCulture);
+                        scale.y = float.Parse((string)SceneTree[faName][name]["Transform"]["scaleY"], CultureInfo.InvariantCulture);
+                        scale.z = float.Parse((string)SceneTree[faName][name]["Transform"]["scaleZ"], CultureInfo.InvariantCulture);
 
                         temp = ((GameObject)Instantiate(Resources.Load(prefabPath), pos, Quaternion.Euler(rot))).transform;
 
@@ -265,7 +266,7 @@ public class ScenarioReduction : MonoBehaviour
             script.isWork = (bool)nodeJs["isWork"];
             // delayTime is stored as a string and parsed, unlike the other number fields, which
             // are read as JSON ints.
-            script.delayTime = float.Parse((string)nodeJs["delayTime"]);
+            script.delayTime = float.Parse((string)nodeJs["delayTime"], CultureInfo.InvariantCulture);
             script.wayPointName = (string)nodeJs["wayPointName"];
             script.waitingTime = (int)nodeJs["waitingTime"];
         }

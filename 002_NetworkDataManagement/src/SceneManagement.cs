@@ -71,6 +71,7 @@ public class SceneManagement : MonoBehaviour {
 		}
 		else
 		{
+			GetComponent<LoadSceneFadeTool>().CloseSelf();
 			UImanage.instance.CreateOrLoadDialog(multiLanguageText.instance.Get("MENU_LOAD_SCENE"),multiLanguageText.instance.Get("FAILED_TO_LOAD_DATA"),false,true);
 			return false;
 		}

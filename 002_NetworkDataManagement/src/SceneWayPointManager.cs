@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using LitJson;
 
 public class SceneWayPointManager : MonoBehaviour
@@ -38,10 +39,10 @@ public class SceneWayPointManager : MonoBehaviour
             foreach(string t_pos in ((IDictionary)_wayPointData[name]).Keys)
             {
                 Vector3 posTemp = Vector3.zero;
-                // float.Parse follows the current culture's decimal separator.
-                posTemp.x = float.Parse((string)_wayPointData[name][t_pos]["PosX"]);
-                posTemp.y = float.Parse((string)_wayPointData[name][t_pos]["PosY"]);
-                posTemp.z = float.Parse((string)_wayPointData[name][t_pos]["PosZ"]);
+                // The stored numbers are written with a decimal point, whatever the device's culture.
+                posTemp.x = float.Parse((string)_wayPointData[name][t_pos]["PosX"], CultureInfo.InvariantCulture);
+                posTemp.y = float.Parse((string)_wayPointData[name][t_pos]["PosY"], CultureInfo.InvariantCulture);
+                posTemp.z = float.Parse((string)_wayPointData[name][t_pos]["PosZ"], CultureInfo.InvariantCulture);
 
                 vTemp[int.Parse(t_pos)] = posTemp;                        
             }

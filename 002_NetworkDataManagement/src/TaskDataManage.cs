@@ -136,8 +136,9 @@ public class TaskDataManage
     public void initialization(PlayerIOClient.DatabaseObject obj)
     {
         // Replaces the whole container, which drops any chapter data already loaded. _loadChapter
-        // is not reset here, so a later loadChapterData for the same chapter still returns early.
+        // is reset with it, so a later loadChapterData for the same chapter loads it again.
         taskDataContainer = new TaskDataContainer();
+        _loadChapter = null;
         taskDataAnalysis.initialization(taskDataContainer.UserRecord, taskDataContainer.Contents, obj);
     }
     #endregion

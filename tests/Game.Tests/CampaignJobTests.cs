@@ -1,3 +1,4 @@
+using System.Text.Json;
 using Xunit;
 
 // Jobs 10 (level select), 15 (mission set-up) and 16 (objectives), run from the start: player1
@@ -11,7 +12,7 @@ public class CampaignJobTests
 	const string Dialog = "Canvas2D/QuestFadeUI(Clone)";
 	const string Continue = "click " + Dialog + "/ContinueButton\ntick 20\n";
 
-	static string Run(string stored, string script)
+	static string Run(string stored, string script, string locale = "en_US.UTF-8")
 		=> StartRun.RunClean(stored + StartRun.ToLobby + $@"tick 5
 click Canvas2D/PlayerCenterPanel/UILobby/battleButton
 click Canvas2D/PlayerCenterPanel/UILobby/selectGameModelPanel/singlePlayButton
@@ -22,7 +23,7 @@ tick
 show {Levels}levelDetailTextObj
 click {Levels}levelStartButton
 tick
-" + script);
+" + script, null, locale);
 
 	// Starts the level picked last and lets the server take one command point.
 	static string Start(string level) => (level == null ? "" : $"click {Levels}levelSubPanel/levelSubParent/LevelSubSingleUI(Clone)[{level}]/levelButton\n")
@@ -31,11 +32,13 @@ tick
 	[Fact]
 	public void LevelSelect_ShowsChapterNodeAndLevels_StartsTheVillageInFightScene()
 	{
-		string output = Run("", $"show {Levels}levelSubPanel\nshow {Levels}levelMissionEnemyObj/levelMissioParent\n" + Start(null) + "show Manager\n");
+		string output = Run("", $"show {Levels}levelSubPanel\nshow {Levels}levelMissionEnemyObj/levelMissioParent\ncall \"Main Camera\" LoadSceneFadeTool.GetNoticeText 0\n"
+			+ Start(null) + "show Manager\n");
 		foreach (string text in new[] { "chapterNameText [Text] text=\"Chapter 1: Beachhead\"", "processText [Text] text=\"1/2\"",
 			"Normandy</color>\\nLand on the coast", "levelNameText [Text] text=\"Oil field\"", "levelNameText [Text] text=\"Village\"",
 			"missionText [Text] text=\"Rescue the prisoners\"", "missionText [Text] text=\"Destroy the enemy base\"",
-			">> server [Server01]: UserCode ReduceFatigue", "sceneNameText [Text] text=\"Village\"", "Manager [ScenarioReduction" })
+			">> server [Server01]: UserCode ReduceFatigue", "sceneNameText [Text] text=\"Village\"", "Manager [ScenarioReduction",
+			"= Tip: build units at your base to reinforce your squads." })
 			Assert.Contains(text, output);
 	}
 
@@ -57,16 +60,29 @@ tick
 	}
 
 	[Fact]
+	public void MissionSetup_UnderACommaDecimalLocale_ReadsTheSceneConfigsPoints()
+	{
+		// The stored scene config writes its numbers with a decimal point; en-DE writes 150,5.
+		string config = """{"SceneTree":{"hasSceneTree":true,"root":{"USABase":{"Parent":["root"],"Transform":{"isKeep":false,"Prefab":"USABase","posX":"150.5","posY":"0","posZ":"100","rotX":"0","rotY":"0","rotZ":"0","scaleX":"1","scaleY":"1","scaleZ":"1","SiblingIndex":"0"}}}},"Active":{},"Way":{"Way_02":{"0":{"PosX":"120","PosY":"0","PosZ":"120.5"}}}}""";
+		string output = Run("db Config CH001XB . " + JsonSerializer.Serialize(new { json = config }) + "\n",
+			Start(null) + "call root/USABase Transform.get_position\ncall Manager SceneWayPointManager.LoadWayPointByIndex Way_02\n", "en_DE.UTF-8");
+		Assert.Contains("= (150,5, 0,0, 100,0)", output);
+		Assert.Contains("= (120,0, 0,0, 120,5)", output);
+	}
+
+	[Fact]
 	public void LockedLevel_IsNotSetUp()
 	{
 		string output = Run("db TasksState simpleplayer1 Unlock [\"CH000XA\",\"CH001XA\"]\n", $@"click {Levels}levelSubPanel/levelSubParent/LevelSubSingleUI(Clone)[1]/levelButton
 call ""Main Camera"" SceneManagement.SceneChange CH001XB
 tick
 show Canvas2D/PromptPanel(Clone)
+show ""Main Camera""
 ");
 		Assert.Contains("levelButton can't be clicked now", output);
 		Assert.Contains("= False", output);
 		Assert.Contains("tipText [Text] text=\"Failed to load the mission data.\"", output);
+		Assert.DoesNotContain("loadSceneFadeObj", output);
 		Assert.DoesNotContain("ReduceFatigue", output);
 	}
 
@@ -80,13 +96,16 @@ call root/Prisoners QuestElement.AddQuestProgress
 tick 90
 {Continue}tick 900
 show Canvas2D/QuestLogUI
-tick 990
+tick 525
+show Canvas2D/QuestLogUI
+tick 465
 {Continue}call root/GREBase(Clone) building.takeDamage 100000
 tick 150
 show Canvas2D/GameOverPanel
 ");
+		// The convoy waits 3 s at each waypoint, so 47.5 s into the escort it has not reached the last one yet.
 		foreach (string text in new[] { "QuestFadeText [Text] text=\"Rescue the prisoners\"", "Rescue the prisoners <color=#ffffff>(0/1)</color>",
-			"Escort the convoy <color=#ffffff>(1/3)</color>", "Mission Complete!T112", "Mission Complete!T113",
+			"Escort the convoy <color=#ffffff>(1/3)</color>", "Escort the convoy <color=#ffffff>(2/3)</color>", "Mission Complete!T112", "Mission Complete!T113",
 			">> server [Server01]: Task CompleteLevel CH001XB", "gameoverText [Text] text=\"Victory\"" })
 			Assert.Contains(text, output);
 	}

@@ -12,7 +12,7 @@ public static class StartRun
 	/// <summary>A fresh folder for persistentDataPath (PlayerPrefs, accounts); pass it again to start the game a second time on the same device.</summary>
 	public static string NewDevice() => Directory.CreateTempSubdirectory("game-device").FullName;
 
-	public static string Run(string script, string device = null)
+	public static string Run(string script, string device = null, string locale = "en_US.UTF-8")
 	{
 		device ??= NewDevice();
 		string file = Path.Combine(device, "script.txt");
@@ -21,7 +21,7 @@ public static class StartRun
 		psi.ArgumentList.Add(Path.Combine(System.AppContext.BaseDirectory, "Start.dll"));
 		psi.ArgumentList.Add(file);
 		psi.Environment["GAME_DATA_PATH"] = device;
-		psi.Environment["LC_ALL"] = "en_US.UTF-8";   // the device's system language: English (the game's first start picks it)
+		psi.Environment["LC_ALL"] = locale;   // the device's system language: English unless a test names another (the game's first start picks it)
 		psi.WorkingDirectory = Repo();
 		using Process p = Process.Start(psi);
 		var err = p.StandardError.ReadToEndAsync();
@@ -32,9 +32,9 @@ public static class StartRun
 	}
 
 	/// <summary>Run, checking that the game threw nothing on the way.</summary>
-	public static string RunClean(string script, string device = null)
+	public static string RunClean(string script, string device = null, string locale = "en_US.UTF-8")
 	{
-		string output = Run(script, device);
+		string output = Run(script, device, locale);
 		Assert.DoesNotContain("Exception", output);
 		return output;
 	}
