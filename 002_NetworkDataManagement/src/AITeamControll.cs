@@ -246,9 +246,9 @@ public class AITeamControll : MonoBehaviour {
 				}
 
 				if(!_isPause){
-					// Within 10 units the target is cleared, and the next frame searches by tag
-					// again.
-					if(Vector3.Distance(_targetTransf.position, _centPos) <= 10){
+					// With no target, or within 10 units of it, the target is cleared, and the next
+					// frame searches by tag again.
+					if(_targetTransf == null || Vector3.Distance(_targetTransf.position, _centPos) <= 10){
 						_targetTransf = null;				//清空目标
 						_isPatrol = false;
 					}
@@ -412,6 +412,7 @@ public class AITeamControll : MonoBehaviour {
 	public void DelayTimeWork(){
 		Debug.Log("已启动延迟："+delayTime);
 		isWork = true;
+		delayTime = 0;
 		CancelInvoke("DelayTimeWork");
 	}
 

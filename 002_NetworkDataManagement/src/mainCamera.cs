@@ -488,7 +488,7 @@ public class mainCamera : MonoBehaviour
     }
 
 
-    void OnDestroy()
+    void OnDisable()
     {
 
         EasyTouch.On_SimpleTap -= On_SimpleTap;
@@ -499,7 +499,8 @@ public class mainCamera : MonoBehaviour
         if(objectSelected)
         {
             Ray ray = UnityEngine.Camera.main.ScreenPointToRay(gesture.position);
-            Physics.Raycast(ray, out TouchHit);
+            if(!Physics.Raycast(ray, out TouchHit))
+                return;
 
             // A visible enemy or npc makes the tap an attack order rather than a move.
             if(TouchHit.collider.CompareTag("npc") || TouchHit.collider.CompareTag("eBuilding") || TouchHit.collider.CompareTag("nEnemy"))
@@ -547,11 +548,11 @@ public class mainCamera : MonoBehaviour
         else
         {
             Ray ray = UnityEngine.Camera.main.ScreenPointToRay(gesture.position);
-            Physics.Raycast(ray, out TouchHit);
+            bool hit = Physics.Raycast(ray, out TouchHit);
 
             // With nothing of ours selected, tapping a target only shows it; buildings are
             // selected only when the list is empty.
-            if(TouchHit.collider.CompareTag("npc") && TouchHit.collider.GetComponent<FOWRenderers>().isVisible)
+            if(hit && TouchHit.collider.CompareTag("npc") && TouchHit.collider.GetComponent<FOWRenderers>().isVisible)
             {
                 if(selectedManager.temp.objects.Count == 0)
                 {
@@ -569,7 +570,7 @@ public class mainCamera : MonoBehaviour
                     }
                 }
             }
-            else if((TouchHit.collider.CompareTag("eBuilding") || TouchHit.collider.CompareTag("nEnemy")) && TouchHit.collider.GetComponent<FOWRenderers>().isVisible)
+            else if(hit && (TouchHit.collider.CompareTag("eBuilding") || TouchHit.collider.CompareTag("nEnemy")) && TouchHit.collider.GetComponent<FOWRenderers>().isVisible)
             {
                 if(selectedManager.temp.objects.Count == 0)
                 {
@@ -578,7 +579,7 @@ public class mainCamera : MonoBehaviour
                     tUnitSelected = false;
                 }
             }
-            else if(TouchHit.collider.CompareTag("fBuilding"))
+            else if(hit && TouchHit.collider.CompareTag("fBuilding"))
             {
                 if(selectedManager.temp.objects.Count == 0)
                 {

@@ -131,6 +131,14 @@ public class CombatJobTests
 	}
 
 	[Fact]
+	public void AI_CounterAttackWave_WaitsInFormationCentredOnItsPost()
+	{
+		// Three riflemen at (110, 200) wait out their delay in a triangle: one in front, two 2.5 behind.
+		string o = Play("call root/AttackWave AITeamControll.GetTeamLocation\n");
+		Assert.Equal("= (110.0, 0.0, 201.7)", Result(o, "call root/AttackWave AITeamControll.GetTeamLocation"));
+	}
+
+	[Fact]
 	public void AI_SquadOutsideTheBaseRange_DefendersHoldTheirPost()
 	{
 		string o = Play(Build + "[1]\ntick 330\n" + Camera(110, 123) + Team + "tap 640 360\ntick 900\n" + Defence);

@@ -55,6 +55,41 @@ public class SquadTests
 		AssertLeads(team, units[1], units[2]);
 	}
 
+	// A tap whose ray meets no collider (this scene has no ground): with the squad selected it
+	// orders nothing, with nothing selected it leaves the selection empty.
+	[Fact]
+	public void TapOnNothing_OrdersNothing_ThenSelectsNothing()
+	{
+		List<GameObject> units = new List<GameObject>();
+		NewSquad(units);
+		selectedManager.temp.addObject(units[1]);
+		EngineHost.Step();
+		EasyTouch.RaiseSimpleTap(new Vector2(640, 360));
+		Assert.Equal(3, selectedManager.temp.objects.Count);
+
+		selectedManager.temp.deselectAll();
+		EngineHost.Step();
+		EasyTouch.RaiseSimpleTap(new Vector2(640, 360));
+		Assert.Empty(selectedManager.temp.objects);
+	}
+
+	// An enemy attack squad with no player unit or building left to find waits without throwing.
+	[Fact]
+	public void AttackSquad_NothingToAttack_Waits()
+	{
+		FightSetup.Load("SquadTests");
+		AITeamControll ai = new GameObject("AITeam").AddComponent<AITeamControll>();
+		ai.action = AITeamControll.TeamAction.attack;
+		ai.isWork = true;
+		ai.teamUnits.Add(Object.Instantiate(Resources.Load("USA/" + FightSetup.Unit) as GameObject));
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		try { EngineHost.RunFrames(2); }
+		finally { System.Console.SetOut(console); }
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
 	[Fact]
 	public void SelectingOneUnit_SelectsItsSquad_DeselectAllClears()
 	{
