@@ -140,7 +140,7 @@ internal class AttackManager : MonoBehaviour
             // A one-shot flash drops any looping flame left from a type 2 scheme.
             if (data.flame != null)
             {
-                data.flame.gameObject.SetActive(false);
+                Destroy(data.flame.gameObject);
                 data.flame = null;
             }
             this.Particles.Spawn(FlameName, data.gun.position, data.gun.rotation);
@@ -216,12 +216,12 @@ internal class AttackManager : MonoBehaviour
     {
         if (data._isNetwork)
         {
-            GameEventHandle.instance.Damage(bulletType, data.damage, data._netView.myOwnerID, (int)data._netView.networkViewID, AttackTypes, data.unitToAttack.transform.position, 3f, data._myTransf.gameObject.layer);
+            GameEventHandle.instance.Damage(bulletType, data.damage, data._netView.myOwnerID, (int)data._netView.networkViewID, AttackTypes, data.unitToAttack.transform.position, 3f, data._myTransf.gameObject.layer, data._myTransf.position);
         }
         else
         {
             // Area damage uses a fixed radius of 3.
-            GameEventHandle.instance.Damage(bulletType, data.damage, string.Empty, 0, AttackTypes, data.unitToAttack.transform.position, 3f, data._myTransf.gameObject.layer);
+            GameEventHandle.instance.Damage(bulletType, data.damage, string.Empty, 0, AttackTypes, data.unitToAttack.transform.position, 3f, data._myTransf.gameObject.layer, data._myTransf.position);
         }
     }
 
@@ -229,11 +229,11 @@ internal class AttackManager : MonoBehaviour
     {
         if (data._isNetwork)
         {
-            GameEventHandle.instance.DirectAttack((int)data._netView.networkViewID, data._netView.myOwnerID, (int)data._netView.networkViewID, data.attackRange, data.unitToAttack, bulletType, AttackTypes);
+            GameEventHandle.instance.DirectAttack(data.damage, data._netView.myOwnerID, (int)data._netView.networkViewID, data.attackRange, data.unitToAttack, bulletType, AttackTypes, data._myTransf);
         }
         else
         {
-            GameEventHandle.instance.DirectAttack(data.damage, string.Empty, 0, data.attackRange, data.unitToAttack, bulletType, AttackTypes);
+            GameEventHandle.instance.DirectAttack(data.damage, string.Empty, 0, data.attackRange, data.unitToAttack, bulletType, AttackTypes, data._myTransf);
         }
     }
 

@@ -16,18 +16,18 @@ public class Buffer_Speed : BufferBase {
 		// Both move speeds get the same amount so the path follower and RVO agent stay in step.
 		GetComponent<FollowMove>().moveSpeed += _moveSpeedBuff;
 		GetComponent<Pathfinding.RVO.RVOController>().maxSpeed += _moveSpeedBuff;
-		GetComponent<unitManager>().data.rateOfFire += _attackSpeedBuff;
+		GetComponent<unitManager>().data.rateOfFire -= _attackSpeedBuff;
 		Debug.Log("速度增益BEGIN!" + Time.time +  "  持续时间:" + lifeTime);
 	}
 	
 	/// <summary>
-	/// Subtracts exactly the amounts added in SetupData.
+	/// Takes back exactly the amounts applied in SetupData.
 	/// </summary>
 	public override void OnEndBuffer()
 	{
 		Debug.Log("速度增益Over！" + Time.time);
 		GetComponent<FollowMove>().moveSpeed -= _moveSpeedBuff;
 		GetComponent<Pathfinding.RVO.RVOController>().maxSpeed -= _moveSpeedBuff;
-		GetComponent<unitManager>().data.rateOfFire -= _attackSpeedBuff;
+		GetComponent<unitManager>().data.rateOfFire += _attackSpeedBuff;
 	}
 }

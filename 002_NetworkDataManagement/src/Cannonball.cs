@@ -27,9 +27,9 @@ public class Cannonball : MonoBehaviour {
         if (isflight) {
 
             // Moves along local forward, which setTargetFire aims at the target with LookAt.
-            transform.Translate(0,0,flightSpeed * Time.deltaTime);
-            // Impact counts within 1 unit of the target; a frame step longer than 2 units can jump
-            // across that window.
+            transform.Translate(0,0,Mathf.Min(flightSpeed * Time.deltaTime, Vector3.Distance(transform.position, targetPos)));
+            // Impact counts within 1 unit of the target; a frame step stops at the target, so it
+            // cannot jump across that window.
             if (Vector3.Distance(transform.position, targetPos) < 1)
             {
                 if (explosion)
@@ -59,6 +59,7 @@ public class Cannonball : MonoBehaviour {
                     case ShellType.BurningBomb:
                         // Burning ground ticks every 2 s starting 2 s after impact; the shell is
                         // deactivated at 10 s.
+                        isflight = false;
                         Invoke("seTexplosionEnd", 10);
                         InvokeRepeating("continueToHurt", 2, 2);
                         break;
@@ -74,6 +75,7 @@ public class Cannonball : MonoBehaviour {
     {
         myShellType = shellType;
         this.damage = damage;
+        this.range = range;
         this.targetPos = targetPos;
         _myLayer = layer;
         transform.LookAt(targetPos);

@@ -30,7 +30,7 @@ public class GameEventHandle : MonoBehaviour
     /// <summary>
     /// Event 通过监听完成直接伤害(即时命中，无弹道)
     /// </summary>
-    public void DirectAttack(float damage, string attackName, int attackID, float attackRange, GameObject target, int attackType,string AttackTypes)
+    public void DirectAttack(float damage, string attackName, int attackID, float attackRange, GameObject target, int attackType,string AttackTypes, Transform attacker)
     {
         // Only type 4 produces a hit here; the other listed types break out with no effect.
         switch (attackType)
@@ -43,7 +43,7 @@ public class GameEventHandle : MonoBehaviour
 
                 break;
             case 4://Sector  扇形攻击
-                sectorHit(damage, attackName, attackID, target.transform.position, attackRange, attackType, AttackTypes);
+                sectorHit(damage, attackName, attackID, target.transform.position, attackRange, attacker.gameObject.layer, AttackTypes, attacker.position);
                 break;
             case 5://Circular  圆形攻击
                 break;
@@ -57,20 +57,20 @@ public class GameEventHandle : MonoBehaviour
     /// <summary>
     /// Event 抛物弹道伤害
     /// </summary>
-    public void Damage(int bulletType, float damage, string attackName, int attackID, string AttackTypes, Vector3 damagePos, float damageDist = 3, int attackerLayer = 0)
+    public void Damage(int bulletType, float damage, string attackName, int attackID, string AttackTypes, Vector3 damagePos, float damageDist = 3, int attackerLayer = 0, Vector3 attackerPos = default(Vector3))
     {
-        AttackRangeCalculation(bulletType, damage, attackName, attackID, damagePos, damageDist, attackerLayer, AttackTypes);
+        AttackRangeCalculation(bulletType, damage, attackName, attackID, damagePos, damageDist, attackerLayer, AttackTypes, attackerPos);
     }
     /// <summary>
     /// Type 4 is a cone and type 5 a circle; any other type does nothing.
     /// </summary>
-    public void AttackRangeCalculation(int bulletType, float damage, string attackName, int attackID, Vector3 damagePos, float damageDist, int layer, string AttackTypes)
+    public void AttackRangeCalculation(int bulletType, float damage, string attackName, int attackID, Vector3 damagePos, float damageDist, int layer, string AttackTypes, Vector3 attackerPos)
     {
         switch (bulletType)
         {
             case 4:
                 //扇形
-                sectorHit(damage, attackName, attackID, damagePos, damageDist, layer, AttackTypes);
+                sectorHit(damage, attackName, attackID, damagePos, damageDist, layer, AttackTypes, attackerPos);
                 break;
             case 5:
                 //圆形
@@ -100,12 +100,13 @@ public class GameEventHandle : MonoBehaviour
         }
     }
     //扇形攻击
-    public void sectorHit(float damage, string attackName, int attackID, Vector3 position, float attackRange, int layer, string AttackTypes)
+    public void sectorHit(float damage, string attackName, int attackID, Vector3 position, float attackRange, int layer, string AttackTypes, Vector3 attackerPos)
     {
         Collider[] hit = Physics.OverlapSphere(position, attackRange, AttackLayer(layer));
         for (int i = 0; i < hit.Length; i++)
         {
-            if (Vector3.Dot(position, hit[i].transform.position - position) > 0.85f)
+            // The cone opens from the attacker through the impact point.
+            if (Vector3.Dot((position - attackerPos).normalized, (hit[i].transform.position - attackerPos).normalized) > 0.85f)
             {
                 // Cone hits are not scaled by distance.
                 Damage(damage, attackName, attackID, hit[i].gameObject, AttackTypes);

@@ -54,6 +54,8 @@ public class shellTrajectory : BaseShell {
 		// Throws if target is null. The target's position is captured once at fire time.
 		targetPos = target.position;
 		targetTransform = target;
+		this.isDamage = isDamage;
+		this.damage = damage;
 		this.ownerID = ownerID;
 		this.AttackTypes = AttackTypes;
 		this.attackID =attackID;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 // Jobs 19 (combat), 20 (support skills), 22 (enemy AI) and 25 (match tools) as a player drives them
@@ -10,7 +12,9 @@ using Xunit;
 // at the enemy's defence post (150, 221), 110 136 at the patrol's road (150, 179), 110 123 at
 // (150, 159.5), 96 116 at the oil rig (129, 149). Looking at the defence post, a drag from 640 152
 // to 640 522 runs from (150, 216) to (150, 228). Player riflemen have 126.67 health, the enemy's
-// 86.67.
+// 86.67. Where no run reaches a class, or reaches it only by chance, it is called directly in a
+// scene of its own.
+[Collection("Engine")]
 public class CombatJobTests
 {
 	const string Build = "click Canvas2D/BuildingUnitsMask/BuildingUnitsList/BuildButtonBG(Clone)";
@@ -18,8 +22,33 @@ public class CombatJobTests
 	const string Skill = "Canvas2D/SpecialSkillParent/";
 	const string Defence = "call root/EnemyCommand AITeamControll.GetTeamLocation\n";
 
-	static string Play(string script)
-		=> StartRun.RunClean(StartRun.ToOilField + script);
+	// stored: what the server holds before the run; Flamers gives player1 the flame squad (U006) as
+	// its only build button.
+	static string Play(string script, string stored = "")
+		=> StartRun.RunClean(stored + StartRun.ToOilField + script);
+
+	const string Flamers = "db GameData simpleplayer1 Unit.U006 1\ndb GameData simpleplayer1 Teamlist [\"U006\",\"Empty\",\"Empty\",\"Empty\",\"Empty\"]\n";
+
+	// A scene with the damage events and a main camera far above, for the classes called directly.
+	static void Scene()
+	{
+		EngineHost.RegisterScene(nameof(CombatJobTests), () =>
+		{
+			new GameObject("GameEventHandle").AddComponent<GameEventHandle>();
+			GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
+			cam.transform.position = new Vector3(0, 200, 0);
+			cam.AddComponent<Camera>();
+		});
+		EngineHost.LoadScene(nameof(CombatJobTests));
+	}
+
+	static GameObject Body(int layer, float x, float z)
+	{
+		GameObject g = new GameObject("Body") { layer = layer };
+		g.transform.position = new Vector3(x, 0, z);
+		g.AddComponent<BoxCollider>();
+		return g;
+	}
 
 	static string Camera(int x, int y) => $"tap {x} {y}\nclick Canvas2D/MiniMap\n";
 
@@ -53,6 +82,62 @@ public class CombatJobTests
 		Assert.Equal(10, Count(o, "= npc"));
 	}
 
+	// A rocket squad sent at the bunker fires at it only if the bunker's gun leaves it time, so the
+	// rocket (the pools' "Bullet") is fired directly.
+	[Fact]
+	public void Combat_Rocket_DealsTheDamageItIsFiredWith_OrNoneWhenTold()
+	{
+		Scene();
+		GameObject target = Body(9, 0, 10);
+		List<float> damage = new List<float>();
+		GameEventHandle.instance.DamageEvent += (d, t, n, id, types) => damage.Add(d);
+		foreach (bool isDamage in new[] { true, false })
+		{
+			new GameObject("Bullet").AddComponent<shellTrajectory>().Attack(target.transform, isDamage, 30, string.Empty, 0, 8, 14, 1, "1");
+			EngineHost.RunFrames(15);
+		}
+		Assert.Equal(new[] { 30f }, damage);
+	}
+
+	[Fact]
+	public void Combat_BurningShell_HurtsOnceOnImpact_ThenBurnsWithinItsRange()
+	{
+		Scene();
+		Body(12, 0, 10).AddComponent<building>().health = 1000;
+		building far = Body(12, 0, 25).AddComponent<building>();
+		int hits = 0;
+		GameEventHandle.instance.DamageEvent += (d, t, n, id, types) => hits++;
+		Cannonball shell = new GameObject("Cannonball").AddComponent<Cannonball>();
+		shell.flightSpeed = 10;
+		shell.setTargetFire(new Vector3(0, 0, 10), 30, 20, 9, ShellType.BurningBomb);
+		EngineHost.RunFrames(100);
+		// The impact hurts what is at the target once; 2 s later the fire reaches 15 units out.
+		Assert.Equal(1, hits);
+		Assert.True(far.health < 100);
+	}
+
+	[Fact]
+	public void Combat_FlameSquadAtTheBunker_BurnsIt()
+	{
+		string o = Play(Build + "\n" + Build + "\ntick 700\n" + Camera(136, 123) + "click Canvas2D/AllSelectButton\ntap 640 360\ntick 1200\ncall root/Bunker building.getHealthRatio\n", Flamers);
+		// Two flame squads' cones reach the bunker that they attack: it is damaged or destroyed.
+		Assert.NotEqual("= 1", Result(o, "call root/Bunker building.getHealthRatio"));
+	}
+
+	[Fact]
+	public void Combat_SectorAttack_HitsTheAttackersEnemiesInItsCone()
+	{
+		Scene();
+		GameObject attacker = Body(8, 0, 0), target = Body(9, 0, 10);
+		Body(9, 7, 10);
+		Body(8, 0, 11);
+		List<GameObject> hit = new List<GameObject>();
+		GameEventHandle.instance.DamageEvent += (d, t, n, id, types) => hit.Add(t);
+		GameEventHandle.instance.DirectAttack(10, string.Empty, 0, 8, target, 4, "4", attacker.transform);
+		// Of the enemies within 8 of the target only those in the cone from the attacker, and no friend.
+		Assert.Equal(new[] { target }, hit);
+	}
+
 	[Fact]
 	public void Combat_SquadHaltedOutOfRange_NeitherSideFires()
 	{
@@ -74,6 +159,19 @@ public class CombatJobTests
 		Assert.True(o.IndexOf("兴奋剂Over") > o.IndexOf("> show Canvas2D/MoneyLabel"));
 		// The gun run, dragged along the enemy's defence post, cuts most of the defenders down.
 		Assert.True(Count(o, "= Death") >= 3);
+	}
+
+	[Fact]
+	public void Skills_SpeedBuff_ShortensTheFireInterval()
+	{
+		Scene();
+		GameObject unit = new GameObject("Unit");
+		foreach (System.Type t in new[] { typeof(FollowMove), typeof(Pathfinding.RVO.RVOController), typeof(unitManager) })
+			unit.AddComponent(t);
+		unit.GetComponent<unitManager>().data.rateOfFire = 2;
+		// Half a second more attack speed: the unit fires every 1.5 s instead of every 2 s.
+		unit.AddComponent<Buffer_Speed>().SetupData(5, 1, 0.5f);
+		Assert.Equal(1.5f, unit.GetComponent<unitManager>().data.rateOfFire);
 	}
 
 	[Fact]
