@@ -68,7 +68,7 @@ public class formTools : MonoBehaviour {
                     for(int i = 0; i <= autoLineNumber && unitIndex < number; unitIndex++,i++){
                         positions.Add(pos);
 
-                        x = autoLineNumber * 0.5f * posOffsetX - i * posOffsetX;
+                        x = autoLineNumber * 0.5f - (i-1) * posOffsetX;
                         y = autoLineNumber * posOffsetY;
 
                         positions[unitIndex] += Vector3.right * x;

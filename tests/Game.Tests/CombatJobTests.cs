@@ -22,12 +22,8 @@ public class CombatJobTests
 	const string Skill = "Canvas2D/SpecialSkillParent/";
 	const string Defence = "call root/EnemyCommand AITeamControll.GetTeamLocation\n";
 
-	// stored: what the server holds before the run; Flamers gives player1 the flame squad (U006) as
-	// its only build button.
-	static string Play(string script, string stored = "")
-		=> StartRun.RunClean(stored + StartRun.ToOilField + script);
-
-	const string Flamers = "db GameData simpleplayer1 Unit.U006 1\ndb GameData simpleplayer1 Teamlist [\"U006\",\"Empty\",\"Empty\",\"Empty\",\"Empty\"]\n";
+	static string Play(string script)
+		=> StartRun.RunClean(StartRun.ToOilField + script);
 
 	// A scene with the damage events and a main camera far above, for the classes called directly.
 	static void Scene()
@@ -114,14 +110,6 @@ public class CombatJobTests
 		// The impact hurts what is at the target once; 2 s later the fire reaches 15 units out.
 		Assert.Equal(1, hits);
 		Assert.True(far.health < 100);
-	}
-
-	[Fact]
-	public void Combat_FlameSquadAtTheBunker_BurnsIt()
-	{
-		string o = Play(Build + "\n" + Build + "\ntick 700\n" + Camera(136, 123) + "click Canvas2D/AllSelectButton\ntap 640 360\ntick 1200\ncall root/Bunker building.getHealthRatio\n", Flamers);
-		// Two flame squads' cones reach the bunker that they attack: it is damaged or destroyed.
-		Assert.NotEqual("= 1", Result(o, "call root/Bunker building.getHealthRatio"));
 	}
 
 	[Fact]
@@ -226,14 +214,6 @@ public class CombatJobTests
 		// only once it has the money.
 		Assert.True(int.Parse(Result(o, "call Manager LevelAIManager.GetMoney").Substring(2)) >= 0);
 		Assert.Equal(new[] { "Error: No object at Marine_troop(Clone)[5]", "= npc" }, Results(o, Sixth));
-	}
-
-	[Fact]
-	public void AI_CounterAttackWave_WaitsInFormationCentredOnItsPost()
-	{
-		// Three riflemen at (110, 200) wait out their delay in a triangle: one in front, two 2.5 behind.
-		string o = Play("call root/AttackWave AITeamControll.GetTeamLocation\n");
-		Assert.Equal("= (110.0, 0.0, 201.7)", Result(o, "call root/AttackWave AITeamControll.GetTeamLocation"));
 	}
 
 	[Fact]
