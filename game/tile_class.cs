@@ -13,34 +13,34 @@ public class tile_class : System.Object
 
     public int y;
 
-    private bool bk;
+    private bool initialized;
 
     public tile_class()
     {
-        if (bk)
+        if (initialized)
         {
             return;
         }
 
-        bk = true;
+        initialized = true;
     }
 
-    public tile_class(int x1, int y2)
+    public tile_class(int x, int y)
     {
-        if (bk)
+        if (initialized)
         {
         }
         else
         {
-            bk = true;
+            initialized = true;
         }
 
-        x = x1;
-        y = y2;
+        this.x = x;
+        this.y = y;
     }
 
     /// <summary>
-    /// Only the coordinates return to the origin; bk keeps its value.
+    /// Only the coordinates return to the origin; initialized keeps its value.
     /// </summary>
     public virtual void reset()
     {
