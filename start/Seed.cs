@@ -1,5 +1,5 @@
 // Seeds the online service stand-in from the shipped data, as the live service would hold it:
-// the BigDB tables (002_NetworkDataManagement/Data/tables.json names the JSON file of each table;
+// the BigDB tables (game/Data/tables.json names the JSON file of each table;
 // each file goes through the game's own DataGenerator, one object a top-level key) and the
 // running rooms that the game lists and joins (Data/rooms.json, else the rooms the code names).
 using System.Collections.Generic;
@@ -9,7 +9,7 @@ using PlayerIOClient;
 
 public static class Seed
 {
-	/// <summary>002_NetworkDataManagement/Data/: the folder above the service's file store.</summary>
+	/// <summary>game/Data/: the folder above the service's file store.</summary>
 	public static string DataFolder => Path.GetDirectoryName(GameFS.Folder.TrimEnd('/', '\\'));
 
 	public static void All()

@@ -1,6 +1,6 @@
 // Stand-in for the online game service's file store (not the service's code): a path in the store
 // becomes a file:// URL into a local folder, GAME_FS_PATH if set, else
-// 002_NetworkDataManagement/Data/GameFS/ found above the program's folder.
+// game/Data/GameFS/ found above the program's folder.
 using System;
 using System.IO;
 
@@ -17,9 +17,9 @@ namespace PlayerIOClient
 				if (!string.IsNullOrEmpty(path))
 					return Path.GetFullPath(path);
 				for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-					if (Directory.Exists(Path.Combine(dir.FullName, "002_NetworkDataManagement")))
-						return Path.Combine(dir.FullName, "002_NetworkDataManagement", "Data", "GameFS");
-				return Path.GetFullPath(Path.Combine("002_NetworkDataManagement", "Data", "GameFS"));
+					if (Directory.Exists(Path.Combine(dir.FullName, "game", "Data", "GameFS")))
+						return Path.Combine(dir.FullName, "game", "Data", "GameFS");
+				return Path.GetFullPath(Path.Combine("game", "Data", "GameFS"));
 			}
 		}
 

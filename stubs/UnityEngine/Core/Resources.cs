@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Resources and TextAsset (not the engine's code): Load gives a
-// prefab registered by the host; else a text file under 002_NetworkDataManagement/Resources/ (any
+// prefab registered by the host; else a text file under game/Resources/ (any
 // extension) as a TextAsset; else a blank placeholder of the asked type (art, sound, materials)
 // named after the path. The folder is the setting GAME_RESOURCES_PATH, else found by walking up
 // from the program's folder, else taken from the working folder.
@@ -30,10 +30,10 @@ namespace UnityEngine
 				folder = Environment.GetEnvironmentVariable("GAME_RESOURCES_PATH");
 				for (var dir = new DirectoryInfo(AppContext.BaseDirectory); string.IsNullOrEmpty(folder) && dir != null; dir = dir.Parent)
 				{
-					string candidate = Path.Combine(dir.FullName, "002_NetworkDataManagement", "Resources");
+					string candidate = Path.Combine(dir.FullName, "game", "Resources");
 					if (Directory.Exists(candidate)) folder = candidate;
 				}
-				return folder ??= Path.GetFullPath(Path.Combine("002_NetworkDataManagement", "Resources"));
+				return folder ??= Path.GetFullPath(Path.Combine("game", "Resources"));
 			}
 		}
 
