@@ -86,8 +86,8 @@ public class FightingRoomItem : ItemBasis {
 		}
 	}
 
-	public override void setButtonDisable(bool isDisable){
+	public override void setButtonDisable(bool isEnable){
 		// Despite the name, true enables the button.
-		JoinButton.interactable = isDisable;
+		JoinButton.interactable = isEnable;
 	}
 }

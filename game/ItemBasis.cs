@@ -10,6 +10,6 @@ public abstract class ItemBasis :MonoBehaviour {
 
 	public abstract void setAttribute (string key, string Name, int number, int maxNumber, string Describe);
 
-	public abstract void setButtonDisable (bool isDisable);
+	public abstract void setButtonDisable (bool isEnable);
 
 }

@@ -44,8 +44,8 @@ public class ServerItem : ItemBasis
 		
 	}
 	
-	public override void setButtonDisable(bool isDisable){
+	public override void setButtonDisable(bool isEnable){
 		// True enables the button.
-		JoinButton.interactable = isDisable;
+		JoinButton.interactable = isEnable;
 	}
 }

@@ -37,7 +37,7 @@ public class TopUpItem : ItemBasis {
 		itemDescribe.text = this.Describe;
 	}
 	
-	public override void setButtonDisable(bool isDisable){
-		TopUpButton.interactable = isDisable;
+	public override void setButtonDisable(bool isEnable){
+		TopUpButton.interactable = isEnable;
 	}
 }

@@ -29,14 +29,14 @@ public class UserItem : MonoBehaviour {
 	private float maxTimer = 0.25f;
 	private int maxFlashingNumber = 6;
 
-	public void setButtonDisable(bool isDisable){
-		JoinButton.interactable = isDisable;
+	public void setButtonDisable(bool isEnable){
+		JoinButton.interactable = isEnable;
 	}
 
-	public void setInitialize(string Name,int location, string isHomeowners, Callback callback){ 
+	public void setInitialize(string Name,int location, string homeowners, Callback callback){ 
 		JoinButtonText.text = JoinButtonText.text = multiLanguageText.instance.Get("MENU_JOIN");
 		this.location = location; 
-		setAttribute (Name, false, isHomeowners);
+		setAttribute (Name, false, homeowners);
 		JoinButton.onClick.AddListener (	() => {
 			// Sends the slot index instead of a key, so the handler learns which seat was clicked.
 			callback (null, this.location);
