@@ -49,13 +49,13 @@ public class AIBuildManager : MonoBehaviour {
 		}
 
 		for (int j=0; j<defenseTeamLimit; j++) {
-			AITeamControll temp =  gameObject.AddComponent<AITeamControll>();
-			temp.defenceObj = buildCnter;
-			temp.buildAI = this;
-			temp.isWork = true;
-			temp.areaOfDefence = defenseRange;
-			temp.action = AITeamControll.TeamAction.defend;
-			_defenseTeamList.Add(temp);
+			AITeamControll team =  gameObject.AddComponent<AITeamControll>();
+			team.defenceObj = buildCnter;
+			team.buildAI = this;
+			team.isWork = true;
+			team.areaOfDefence = defenseRange;
+			team.action = AITeamControll.TeamAction.defend;
+			_defenseTeamList.Add(team);
 		}
 
 		// Routes are handed out round-robin. With 3 patrol teams and 2 routes, the teams get 0, 1,
@@ -63,24 +63,24 @@ public class AIBuildManager : MonoBehaviour {
 		for (int j=0; j<patrolTeamLimit; j++) {
 			if(i>=wayPointList.Length)
 				i=0;
-			AITeamControll temp =  gameObject.AddComponent<AITeamControll>();
-			temp.defenceObj = buildCnter;
-			temp.buildAI = this;
-			temp.isWork = true;
-			temp.waitingTime = wayPointList[i].waitingTime;
-			temp.wayPoint = wayPointList[i].WayPointArray;
+			AITeamControll team =  gameObject.AddComponent<AITeamControll>();
+			team.defenceObj = buildCnter;
+			team.buildAI = this;
+			team.isWork = true;
+			team.waitingTime = wayPointList[i].waitingTime;
+			team.wayPoint = wayPointList[i].WayPointArray;
 			i++;
-			temp.action = AITeamControll.TeamAction.patrol;
-			_patrolTeamList.Add(temp);
+			team.action = AITeamControll.TeamAction.patrol;
+			_patrolTeamList.Add(team);
 		}
 
 		for (int j=0; j<attackTeamLimit; j++) {
-			AITeamControll temp =  gameObject.AddComponent<AITeamControll>();
-			temp.defenceObj = buildCnter;
-			temp.buildAI = this;
-			temp.isWork = true;
-			temp.action = AITeamControll.TeamAction.attack;
-			_attackTeamList.Add(temp);
+			AITeamControll team =  gameObject.AddComponent<AITeamControll>();
+			team.defenceObj = buildCnter;
+			team.buildAI = this;
+			team.isWork = true;
+			team.action = AITeamControll.TeamAction.attack;
+			_attackTeamList.Add(team);
 		}
 	}
 
@@ -97,13 +97,13 @@ public class AIBuildManager : MonoBehaviour {
 				LevelAIManager.BuildItemInfo buildUnitInfo = LevelAIManager.instance.GetBuildUnitInfoByCode(buildUnitCode[i]);
 				if(buildUnitInfo!=null)
 				{
-					item temp;
-					temp = itemDataBase.temp.returnItem(manager.temp.GetNameByCode(buildUnitInfo.buildUnitName));
-					temp.unitLv = buildUnitInfo.buildUnitLv;
-					temp.builtByAI = true;
-					temp.buildAI = this;
-					temp.parent = buildCnter.gameObject;
-					_buildUnitList.Add(buildUnitCode[i],temp);
+					item buildItem;
+					buildItem = itemDataBase.temp.returnItem(manager.temp.GetNameByCode(buildUnitInfo.buildUnitName));
+					buildItem.unitLv = buildUnitInfo.buildUnitLv;
+					buildItem.builtByAI = true;
+					buildItem.buildAI = this;
+					buildItem.parent = buildCnter.gameObject;
+					_buildUnitList.Add(buildUnitCode[i],buildItem);
 				}
 			}
 			firstRun = false;

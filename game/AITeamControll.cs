@@ -86,13 +86,13 @@ public class AITeamControll : MonoBehaviour {
 					// wider. Index 3 gives layer 1 at 135 degrees: x = 20*sin(135°) ≈ 14.1, z =
 					// 20*cos(135°) ≈ -14.1. Index 9 gives layer 2 at 405 degrees, which points the
 					// same way as 45 degrees, at radius 40.
-					int layer =(int)(number / 8) + 1;						//计算圈数
+					int layer =number / 8 + 1;						//计算圈数
 					
 					int total = number * 45;								//每个小队偏移距离
 												
-					// 0.017453292 converts degrees to radians. Index 0 lies on +z from defenceObj.
-					vectorPoint.x = layer * radius * Mathf.Sin(total * 0.017453292f); 		
-					vectorPoint.z = layer * radius * Mathf.Cos(total * 0.017453292f);
+					// Index 0 lies on +z from defenceObj.
+					vectorPoint.x = layer * radius * Mathf.Sin(total * Mathf.Deg2Rad); 		
+					vectorPoint.z = layer * radius * Mathf.Cos(total * Mathf.Deg2Rad);
 							
 					_defencePos = defenceObj.position + vectorPoint;
 

@@ -125,10 +125,10 @@ public class ActingManager : MonoBehaviour
                 {
                     data.RotateForm.rotation = Quaternion.Slerp(data.RotateForm.rotation, Quaternion.LookRotation(to - data.RotateForm.position), data.turretSpeed * Time.deltaTime);
                 }
-                float num = Vector3.Angle(data.RotateForm.forward, to - data.RotateForm.position);
+                float angle = Vector3.Angle(data.RotateForm.forward, to - data.RotateForm.position);
                 // Firing needs the turret within 1 degree of the target; AttackManager checks
                 // locked.
-                if (num <= 1f)
+                if (angle <= 1f)
                 {
                     data.locked = true;
                 }
@@ -189,15 +189,15 @@ public class ActingManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Orders an attack on g; attackToDie makes the unit chase beyond sight range.
+    /// Orders an attack on target; attackToDie makes the unit chase beyond sight range.
     /// </summary>
-    public void attack(GameObject g, bool attackToDie, unitData data)
+    public void attack(GameObject target, bool attackToDie, unitData data)
     {
         data.isChase = false;
         data.isChase2 = false;
         data.moveToAttack = attackToDie;
         data.isForcedMove = false;
-        data.unitToAttack = g;
+        data.unitToAttack = target;
         data.attacking = true;
         // Movement is redirected only when chasing to the death or already moving; a standing unit
         // waits until ChasingTarget runs.

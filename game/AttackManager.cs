@@ -38,7 +38,6 @@ internal class AttackManager : MonoBehaviour
         attack = this.attacksResultsDecision(data);
         if (attack && !data.isDeath)
         {
-            List<string> list = new List<string>();
             // Uniform pick: listing a key more than once gives it more weight.
             string key = this.RandomBuilder(data.weightSchemes);
             this.AttackScheme = this.AttackGroup[key];
@@ -114,19 +113,18 @@ internal class AttackManager : MonoBehaviour
     /// </summary>
     private void playMuzzleFlash(string FlameName, int FlameType, unitData data)
     {
-        int num = FlameType;
-        if (num != 1)
+        if (FlameType != 1)
         {
-            if (num != 2)
+            if (FlameType != 2)
             {
                 return;
             }
             data.isFire = true;
             if (data.flame == null)
             {
-                GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Flame/" + FlameName)) as GameObject;
-                gameObject.transform.SetParent(data.gun);
-                data.flame = gameObject.transform;
+                GameObject flame = UnityEngine.Object.Instantiate(Resources.Load("Flame/" + FlameName)) as GameObject;
+                flame.transform.SetParent(data.gun);
+                data.flame = flame.transform;
                 data.flame.localPosition = Vector3.zero;
                 data.flame.localRotation = Quaternion.identity;
             }
@@ -181,22 +179,22 @@ internal class AttackManager : MonoBehaviour
     //单位放出子弹（球）
     public void SendBullet(unitData data, string BulletName, int bulletType, string AttackTypes)
     {
-        Transform transform = this.BulletPool.Spawn(BulletName, data.gun.position, data.gun.rotation);       
+        Transform shell = this.BulletPool.Spawn(BulletName, data.gun.position, data.gun.rotation);       
         if (data._isNetwork)
         {//联网 发送网络攻击信息
             // Only the owner's shell deals damage; copies on other clients are visual only.
             if (data._netView.IsMine)
             {
-                transform.GetComponentInChildren<BaseShell>().Attack(data.unitToAttack.transform, true, data.damage, data._netView.myOwnerID, (int)data._netView.networkViewID, ((Component)data._myTransf).gameObject.layer, data.attackRange, bulletType, AttackTypes);
+                shell.GetComponentInChildren<BaseShell>().Attack(data.unitToAttack.transform, true, data.damage, data._netView.myOwnerID, data._netView.networkViewID, data._myTransf.gameObject.layer, data.attackRange, bulletType, AttackTypes);
             }
             else
             {
-                transform.GetComponentInChildren<BaseShell>().Attack(data.unitToAttack.transform, false, data.damage, string.Empty, (int)data._netView.networkViewID, ((Component)data._myTransf).gameObject.layer, data.attackRange, bulletType, AttackTypes);
+                shell.GetComponentInChildren<BaseShell>().Attack(data.unitToAttack.transform, false, data.damage, string.Empty, data._netView.networkViewID, data._myTransf.gameObject.layer, data.attackRange, bulletType, AttackTypes);
             }
         }
         else
         {   //非联网下只会发生伤害传给blank的子弹脚本
-            transform.GetComponentInChildren<BaseShell>().Attack(data.unitToAttack.transform, true, data.damage, string.Empty, 0, ((Component)data._myTransf).gameObject.layer, data.attackRange, bulletType, AttackTypes);
+            shell.GetComponentInChildren<BaseShell>().Attack(data.unitToAttack.transform, true, data.damage, string.Empty, 0, data._myTransf.gameObject.layer, data.attackRange, bulletType, AttackTypes);
         }
     }
 
@@ -204,7 +202,7 @@ internal class AttackManager : MonoBehaviour
     {
         if (data._isNetwork)
         {
-            GameEventHandle.instance.Damage(data.damage, data._netView.myOwnerID, (int)data._netView.networkViewID, data.unitToAttack, AttackTypes);
+            GameEventHandle.instance.Damage(data.damage, data._netView.myOwnerID, data._netView.networkViewID, data.unitToAttack, AttackTypes);
         }
         else
         {
@@ -216,7 +214,7 @@ internal class AttackManager : MonoBehaviour
     {
         if (data._isNetwork)
         {
-            GameEventHandle.instance.Damage(bulletType, data.damage, data._netView.myOwnerID, (int)data._netView.networkViewID, AttackTypes, data.unitToAttack.transform.position, 3f, data._myTransf.gameObject.layer, data._myTransf.position);
+            GameEventHandle.instance.Damage(bulletType, data.damage, data._netView.myOwnerID, data._netView.networkViewID, AttackTypes, data.unitToAttack.transform.position, 3f, data._myTransf.gameObject.layer, data._myTransf.position);
         }
         else
         {
@@ -229,7 +227,7 @@ internal class AttackManager : MonoBehaviour
     {
         if (data._isNetwork)
         {
-            GameEventHandle.instance.DirectAttack(data.damage, data._netView.myOwnerID, (int)data._netView.networkViewID, data.attackRange, data.unitToAttack, bulletType, AttackTypes, data._myTransf);
+            GameEventHandle.instance.DirectAttack(data.damage, data._netView.myOwnerID, data._netView.networkViewID, data.attackRange, data.unitToAttack, bulletType, AttackTypes, data._myTransf);
         }
         else
         {
@@ -242,7 +240,6 @@ internal class AttackManager : MonoBehaviour
     /// </summary>
     public string RandomBuilder(string[] scheme)
     {
-        int num = UnityEngine.Random.Range(0, scheme.Length);
-        return scheme[num];
+        return scheme[UnityEngine.Random.Range(0, scheme.Length)];
     }
 }

@@ -46,9 +46,9 @@ public class CameraShake : MonoBehaviour
     /// <summary>
     /// Restarts rather than adds: a new call replaces any time left.
     /// </summary>
-    public void SetShake(float i)
+    public void SetShake(float duration)
     {
         _isShake = true;
-        _shakeTime = i;
+        _shakeTime = duration;
     }
 }

@@ -13,13 +13,13 @@ public class DamageManager : MonoBehaviour
         instance = this;
     }
 
-    public void takeDamage(float d, string attackName, unitData data)
+    public void takeDamage(float damage, string attackName, unitData data)
     {
         if (!data.isDeath)
         {
             // Scores the attacker only on the hit that takes health from positive to zero or
             // below, so overkill hits do not score twice.
-            if (data.health > 0f && (data._isNetwork ? d : data.health - d / data.armour) <= 0f)
+            if (data.health > 0f && (data._isNetwork ? damage : data.health - damage / data.armour) <= 0f)
             {
                 if (ScoreCardUI.instance != null)
                 {
@@ -31,11 +31,11 @@ public class DamageManager : MonoBehaviour
                 }
 
             }
-            takeDamage(d, data);
+            takeDamage(damage, data);
         }
     }
 
-    public void takeDamage(float d, unitData data)
+    public void takeDamage(float damage, unitData data)
     {
         if (data.isDeath)
         {
@@ -46,19 +46,19 @@ public class DamageManager : MonoBehaviour
         // 30 damage with armour 2 takes 15.
         if (!data._isNetwork)
         {
-            if (d < 0f)
+            if (damage < 0f)
             {
-                data.health -= d;
+                data.health -= damage;
             }
             else
             {
-                data.health -= d / data.armour;
+                data.health -= damage / data.armour;
             }
         }
         else
         {
-            // Online, d is the new health value set elsewhere, not an amount to subtract.
-            data.health = d;
+            // Online, damage is the new health value set elsewhere, not an amount to subtract.
+            data.health = damage;
         }
         if (data.health >= data.maxHealth)
         {

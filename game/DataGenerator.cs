@@ -39,46 +39,46 @@ public class DataGenerator
 	
 	public DatabaseObject TraverseObject(JsonData data)
 	{
-		DatabaseObject temp = new DatabaseObject();
-		foreach (string str in data.Inst_Object.Keys)
+		DatabaseObject result = new DatabaseObject();
+		foreach (string key in data.Inst_Object.Keys)
 		{
 			// JSON null becomes an empty DatabaseObject, so the key is still present.
-			if(data[str]==null)
+			if(data[key]==null)
 			{
-				temp.Set(str, new DatabaseObject());	
+				result.Set(key, new DatabaseObject());	
 			}
-			else if(data[str].IsArray)
+			else if(data[key].IsArray)
 			{
-				temp.Set(str, TraverseArray(data[str]));	
+				result.Set(key, TraverseArray(data[key]));	
 			}
-			else if(data[str].IsBoolean)
+			else if(data[key].IsBoolean)
 			{
-				temp.Set(str,(bool)data[str]);	
+				result.Set(key,(bool)data[key]);	
 			}
-			else if(data[str].IsDouble)
+			else if(data[key].IsDouble)
 			{
 				// Doubles are narrowed to float, so values beyond float precision lose digits.
-				temp.Set(str,(float)(double)data[str]);	
+				result.Set(key,(float)(double)data[key]);	
 			}
-			else if(data[str].IsInt)
+			else if(data[key].IsInt)
 			{
-				temp.Set(str,(int)data[str]);	
+				result.Set(key,(int)data[key]);	
 			}
-			else if(data[str].IsLong)
+			else if(data[key].IsLong)
 			{
-				temp.Set(str,(Int64)data[str]);	
+				result.Set(key,(Int64)data[key]);	
 			}
-			else if(data[str].IsObject)
+			else if(data[key].IsObject)
 			{
-				temp.Set(str, TraverseObject(data[str]));	
+				result.Set(key, TraverseObject(data[key]));	
 			}
-			else if(data[str].IsString)
+			else if(data[key].IsString)
 			{
-				temp.Set(str,(string)data[str]);	
+				result.Set(key,(string)data[key]);	
 			}
 		}
 		
-		return temp;
+		return result;
 	}
 	
 	/// <summary>
@@ -87,7 +87,7 @@ public class DataGenerator
 	/// </summary>
 	public DatabaseArray TraverseArray(JsonData data)
 	{
-		DatabaseArray temp = new DatabaseArray();
+		DatabaseArray result = new DatabaseArray();
 		for(int i = 0;i<data.Count;i++)
 		{
 			if(data[i]==null)
@@ -96,35 +96,35 @@ public class DataGenerator
 			}
 			if(data[i].IsArray)
 			{
-				temp.Add(TraverseArray(data[i]));	
+				result.Add(TraverseArray(data[i]));	
 			}
 			else if(data[i].IsBoolean)
 			{
-				temp.Add((bool)data[i]);	
+				result.Add((bool)data[i]);	
 			}
 			else if(data[i].IsDouble)
 			{
-				temp.Add((float)(double)data[i]);	
+				result.Add((float)(double)data[i]);	
 			}
 			else if(data[i].IsInt)
 			{
-				temp.Add((int)data[i]);	
+				result.Add((int)data[i]);	
 			}
 			else if(data[i].IsLong)
 			{
-				temp.Add((Int64)data[i]);	
+				result.Add((Int64)data[i]);	
 			}
 			else if(data[i].IsObject)
 			{
-				temp.Add(TraverseObject(data[i]));	
+				result.Add(TraverseObject(data[i]));	
 			}
 			else if(data[i].IsString)
 			{
-				temp.Add((string)data[i]);	
+				result.Add((string)data[i]);	
 			}
 		}
 		
-		return temp;
+		return result;
 	}
 
     /// <summary>

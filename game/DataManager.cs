@@ -113,41 +113,41 @@ public class EnemyListParsing
 
 			EnemyLists.Add (key, list);
 
-			ManagerConfig x = new ManagerConfig ();
-			x.startingMoney = obj.GetInt ("startingMoney");
-			x.defaultArmyNumber = obj.GetInt ("defaultArmyNumber");
-			x.AIstartMoney = obj.GetInt ("AIstartMoney");
-			x.costMoney = obj.GetBool ("costMoney");
+			ManagerConfig config = new ManagerConfig ();
+			config.startingMoney = obj.GetInt ("startingMoney");
+			config.defaultArmyNumber = obj.GetInt ("defaultArmyNumber");
+			config.AIstartMoney = obj.GetInt ("AIstartMoney");
+			config.costMoney = obj.GetBool ("costMoney");
 
 			// Each optional group is read only when its flag key is present; otherwise the
 			// ManagerConfig field keeps its default.
 			if(obj.Contains("canShooting")){
-				x.canShooting = obj.GetBool ("canShooting");
+				config.canShooting = obj.GetBool ("canShooting");
 				// Convert.ChangeType accepts a number stored as an int or a double and yields a
 				// float, e.g. 15 becomes 15.0f.
-				x.shootDamage = (float)Convert.ChangeType(obj.GetValue("shootDamage"), typeof(float));
-				x.cycleShoot = (float)Convert.ChangeType(obj.GetValue("cycleShoot"), typeof(float));
+				config.shootDamage = (float)Convert.ChangeType(obj.GetValue("shootDamage"), typeof(float));
+				config.cycleShoot = (float)Convert.ChangeType(obj.GetValue("cycleShoot"), typeof(float));
 			}
 
 			if(obj.Contains("canBomber")){
-				x.canBomber = obj.GetBool ("canBomber");
-				x.bombDamage = (float)Convert.ChangeType(obj.GetValue("bombDamage"), typeof(float));
-				x.cycleBomb = (float)Convert.ChangeType(obj.GetValue("cycleBomb"), typeof(float));
+				config.canBomber = obj.GetBool ("canBomber");
+				config.bombDamage = (float)Convert.ChangeType(obj.GetValue("bombDamage"), typeof(float));
+				config.cycleBomb = (float)Convert.ChangeType(obj.GetValue("cycleBomb"), typeof(float));
 			}
 
 			if(obj.Contains("canMissle")){
-				x.canMissle = obj.GetBool ("canMissle");
-				x.missleDamage = (float)Convert.ChangeType(obj.GetValue("missleDamage"), typeof(float));
-				x.cycleMissle = (float)Convert.ChangeType(obj.GetValue("cycleMissle"), typeof(float));
+				config.canMissle = obj.GetBool ("canMissle");
+				config.missleDamage = (float)Convert.ChangeType(obj.GetValue("missleDamage"), typeof(float));
+				config.cycleMissle = (float)Convert.ChangeType(obj.GetValue("cycleMissle"), typeof(float));
 			}
 
 			if(obj.Contains("canReHealth")){
-				x.canReHealth = obj.GetBool ("canReHealth");
-				x.reHealth = (float)Convert.ChangeType(obj.GetValue("reHealth"), typeof(float));
-				x.cycleReHealth = (float)Convert.ChangeType(obj.GetValue("cycleReHealth"), typeof(float));
+				config.canReHealth = obj.GetBool ("canReHealth");
+				config.reHealth = (float)Convert.ChangeType(obj.GetValue("reHealth"), typeof(float));
+				config.cycleReHealth = (float)Convert.ChangeType(obj.GetValue("cycleReHealth"), typeof(float));
 			}
 
-			ManagerConfigs.Add (key, x);
+			ManagerConfigs.Add (key, config);
 		}
 	}
 }
@@ -309,9 +309,9 @@ public class MatchingParsing
 		foreach (KeyValuePair<string,object> item in obj) {
 			string id = item.Key;
 			List<string> value = new List<string>();
-			DatabaseArray obj1 = obj.GetArray(item.Key);
-			for (int i = 0; i < obj1.Count; i++) {
-				value.Add(obj1.GetString(i));
+			DatabaseArray valueArray = obj.GetArray(item.Key);
+			for (int i = 0; i < valueArray.Count; i++) {
+				value.Add(valueArray.GetString(i));
 			}
 
 			DownloadMatching.Add(id, value);

@@ -382,7 +382,6 @@ public class DataManger
     {
         if (_Client != null)
         {          
-            DatabaseObject databaseObject = new DatabaseObject();
              _Client.BigDB.Load("GameData", _Client.ConnectUserId, (userObj) =>
             {
                 if (UpdateData(userObj))
@@ -539,13 +538,13 @@ public class DataManger
             {
                 if (obj != null && obj.Contains("MissionAccomplished"))
                 {
-                    DatabaseArray intsArray = obj.GetArray("MissionAccomplished");
-                    if(intsArray.Count>0)
+                    DatabaseArray missionArray = obj.GetArray("MissionAccomplished");
+                    if(missionArray.Count>0)
                     {
-                        string[] _MissionAccomplished=new string[intsArray.Count];
-                        for (int i = 0; i < intsArray.Count; i++)
+                        string[] _MissionAccomplished=new string[missionArray.Count];
+                        for (int i = 0; i < missionArray.Count; i++)
                         {
-                            _MissionAccomplished[i] = (string)intsArray[i];
+                            _MissionAccomplished[i] = (string)missionArray[i];
                         }
                         // Clears and saves the server array after copying it, so each completed
                         // mission is delivered once; the copy is handed out only after the save

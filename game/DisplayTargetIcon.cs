@@ -46,17 +46,17 @@ public class DisplayTargetIcon : MonoBehaviour
 		}
 	}
 
-	public void SetupTime(Vector3 p)
+	public void SetupTime(Vector3 targetPos)
 	{
 		if (this.is3D)
 		{
 			this._startTime = 2f;
-			this._myTransf.position = p;
+			this._myTransf.position = targetPos;
 		}
 		else
 		{
 			this._startTime = 1f;
-			this._targetPos = p;
+			this._targetPos = targetPos;
 		}
 		this._isActive = true;
 	}
