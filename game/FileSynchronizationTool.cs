@@ -301,17 +301,17 @@ public class FileSynchronizationTool : MonoBehaviour {
         if (!PlayerPrefs.HasKey("First"))
         {
             //加载资源并生成文件,修改文件名称
-            TextAsset bin = (TextAsset)Resources.Load("config", typeof(TextAsset));
-            CreateFile(Application.persistentDataPath, string.Empty, "/config.txt", ((TextAsset)bin).text);
+            TextAsset configAsset = (TextAsset)Resources.Load("config", typeof(TextAsset));
+            CreateFile(Application.persistentDataPath, string.Empty, "/config.txt", configAsset.text);
 
-            JsonData temp = JsonMapper.ToObject(((TextAsset)bin).text);
-            ResourceManagement.instance.MyConfig = temp;
-            foreach (string key in temp["Language"].Inst_Object.Keys)
+            JsonData config = JsonMapper.ToObject(configAsset.text);
+            ResourceManagement.instance.MyConfig = config;
+            foreach (string key in config["Language"].Inst_Object.Keys)
             {
                 if(!"Version".Equals(key))
                 {
                     TextAsset text = (TextAsset)Resources.Load(key, typeof(TextAsset));
-                    CreateFile(Application.persistentDataPath, (string)temp["Language"][key]["FilePath"], (string)temp["Language"][key]["FileName"], text.text);
+                    CreateFile(Application.persistentDataPath, (string)config["Language"][key]["FilePath"], (string)config["Language"][key]["FileName"], text.text);
                 }
             }
 
@@ -418,8 +418,7 @@ public class FileSynchronizationTool : MonoBehaviour {
         if (w.isDone == true)
         {
             byte[] model = w.bytes;
-            int length = model.Length;
-            CreateassetbundleFile(Application.persistentDataPath, "Model.assetbundle", model, length);
+            CreateassetbundleFile(Application.persistentDataPath, "Model.assetbundle", model, model.Length);
         }
     }
 

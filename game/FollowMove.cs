@@ -94,16 +94,16 @@ public class FollowMove : MonoBehaviour
 		}
 		if (this._hasTarget)
 		{
-			Vector3 vector = new Vector3(this._targetPosition.x, this._myTransf.position.y, this._targetPosition.z);
+			Vector3 levelTarget = new Vector3(this._targetPosition.x, this._myTransf.position.y, this._targetPosition.z);
 			// A plain move ends within 0.5 units but holds on while the leader is still moving.
-			if (!this._moveToAttack && Vector3.Distance(vector, this._myTransf.position) <= 0.5f)
+			if (!this._moveToAttack && Vector3.Distance(levelTarget, this._myTransf.position) <= 0.5f)
 			{
 				if (!this.leader.isMoving())
 				{
 					this._hasTarget = false;
 				}
 			}
-			else if (this._moveToAttack && Vector3.Distance(vector, this._myTransf.position) <= this._range)
+			else if (this._moveToAttack && Vector3.Distance(levelTarget, this._myTransf.position) <= this._range)
 			{
 				this._hasTarget = false;
 			}
@@ -126,8 +126,8 @@ public class FollowMove : MonoBehaviour
 	private void MoveTo(Vector3 pos)
 	{
 		pos = new Vector3(pos.x, this._myTransf.position.y, pos.z);
-		Vector3 normalized = (pos - this._myTransf.position).normalized;
-		this._myTransf.Translate(normalized * this.moveSpeed * Time.deltaTime, Space.World);
+		Vector3 direction = (pos - this._myTransf.position).normalized;
+		this._myTransf.Translate(direction * this.moveSpeed * Time.deltaTime, Space.World);
 		this._myTransf.rotation = Quaternion.Lerp(this._myTransf.rotation, Quaternion.LookRotation(pos - this._myTransf.position), this.rotationSpeed * Time.deltaTime);
 	}
 

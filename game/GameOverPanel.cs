@@ -34,20 +34,20 @@ public class GameOverPanel : MonoBehaviour
 	public void SetGameOverPanel(bool isVictory)
 	{
 		musicPlaylist.instance.StopMusicOrVoice(false, 0);
-		GameObject gameObject = new GameObject();
-		gameObject.name = "GameOverData";
+		GameObject gameOverDataObj = new GameObject();
+		gameOverDataObj.name = "GameOverData";
 		// Kept across the scene load so the main menu can read the result.
-		UnityEngine.Object.DontDestroyOnLoad(gameObject);
-		object[] array = new object[2];
+		UnityEngine.Object.DontDestroyOnLoad(gameOverDataObj);
+		object[] reward = new object[2];
 		if (isVictory)
 		{
 			this._isvictory = "VICTORY";
 			this.victoryEffectObj.SetActive(true);
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(this.victoryEffectPref, this.victoryEffectPref.transform.position, Quaternion.identity) as GameObject;
-			gameObject2.transform.parent = Camera.main.transform;
-			gameObject2.transform.localPosition = new Vector3(0f, 0f, 20f);
-			gameObject2.transform.rotation = Camera.main.transform.rotation;
-			gameObject2.transform.localScale = Vector3.one;
+			GameObject victoryEffect = UnityEngine.Object.Instantiate(this.victoryEffectPref, this.victoryEffectPref.transform.position, Quaternion.identity) as GameObject;
+			victoryEffect.transform.parent = Camera.main.transform;
+			victoryEffect.transform.localPosition = new Vector3(0f, 0f, 20f);
+			victoryEffect.transform.rotation = Camera.main.transform.rotation;
+			victoryEffect.transform.localScale = Vector3.one;
 			if (GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single)
 			{
 				this.gameoverText_sub.text = multiLanguageText.instance.Get("MENU_MISSION_COMPLETE");
@@ -60,20 +60,20 @@ public class GameOverPanel : MonoBehaviour
 			// "CH000XA" and network wins use fixed values.
 			if (TaskDataManage.instance.Mission != "CH000XA" && GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single)
 			{
-				array = TaskDataManage.instance.getAdditional();
+				reward = TaskDataManage.instance.getAdditional();
 			}
 			else if (TaskDataManage.instance.Mission == "CH000XA")
 			{
-				array[0] = 6200;
-				array[1] = 0;
+				reward[0] = 6200;
+				reward[1] = 0;
 			}
 			else
 			{
-				array[0] = 500;
-				array[1] = 0;
+				reward[0] = 500;
+				reward[1] = 0;
 			}
 			this.gameoverText.text = multiLanguageText.instance.Get("MENU_VICTORY");
-			gameObject.AddComponent<GameOverData>().SetGameOverData(this.gameoverText.text, (int)array[0], (int)array[1], 0);
+			gameOverDataObj.AddComponent<GameOverData>().SetGameOverData(this.gameoverText.text, (int)reward[0], (int)reward[1], 0);
 		}
 		else
 		{
@@ -88,7 +88,7 @@ public class GameOverPanel : MonoBehaviour
 				this.gameoverText_sub.text = multiLanguageText.instance.Get("PROMPT_LOST");
 			}
 			this.gameoverText.text = multiLanguageText.instance.Get("MENU_DEFEAT");
-			gameObject.AddComponent<GameOverData>().SetGameOverData(this.gameoverText.text, 0, 0, 0);
+			gameOverDataObj.AddComponent<GameOverData>().SetGameOverData(this.gameoverText.text, 0, 0, 0);
 		}
 		musicPlaylist.instance.PlayVoiceByName(this._isvictory, false);
 		this.gameoverButtonText.text = multiLanguageText.instance.Get("MENU_CONTINUE");

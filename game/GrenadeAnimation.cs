@@ -78,17 +78,17 @@ public class GrenadeAnimation : MonoBehaviour
     IEnumerator WaitFire(float t)
     {
         yield return new WaitForSeconds(t);
-        var bTemp = PoolManager.Pools["BulletPool"].Spawn(_grenadePref, _gun.position, _gun.rotation);
+        var grenade = PoolManager.Pools["BulletPool"].Spawn(_grenadePref, _gun.position, _gun.rotation);
         if (_isNetwork)
         {
             // The network view ID travels with the projectile in network mode; the local game
             // passes 0.
-            bTemp.GetComponentInChildren<v3missileTrajectory>().setTarget(_targetPos, damage, gameObject.layer, false, _isDamage, _ID, GetComponent<NetworkViewOBJ>().networkViewID, "building");
+            grenade.GetComponentInChildren<v3missileTrajectory>().setTarget(_targetPos, damage, gameObject.layer, false, _isDamage, _ID, GetComponent<NetworkViewOBJ>().networkViewID, "building");
             _myAnimator.SetBool("Grenade", false);
         }
         else
         { 
-            bTemp.GetComponentInChildren<v3missileTrajectory>().setTarget(_targetPos, damage, gameObject.layer, false, _isDamage, _ID, 0, "building");
+            grenade.GetComponentInChildren<v3missileTrajectory>().setTarget(_targetPos, damage, gameObject.layer, false, _isDamage, _ID, 0, "building");
             _myAnimator.SetBool("Grenade", false);
         }
     }

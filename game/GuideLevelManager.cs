@@ -113,11 +113,11 @@ public class GuideLevelManager : MonoBehaviour {
 
 		if(_isCallRehealth == false){
 			//used to show call recovery button
-			GameObject[] TEMP_ListPlayerR = GameObject.FindGameObjectsWithTag("Player");
+			GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 			// Only the first Player-tagged object is checked; the prompt fires once its health
 			// ratio drops to 0.7 or below.
-			if(TEMP_ListPlayerR.Length > 0 && TEMP_ListPlayerR[0].GetComponent<unitManager>().getHealthRatio() <= 0.7f){
-				_rehealthPos = TEMP_ListPlayerR[0].transform.position;
+			if(players.Length > 0 && players[0].GetComponent<unitManager>().getHealthRatio() <= 0.7f){
+				_rehealthPos = players[0].transform.position;
 				_isCallRehealth = true;
 				OnStepExcute("ShowRehealth",0);
 			}
@@ -306,18 +306,18 @@ public class GuideLevelManager : MonoBehaviour {
 	 
 	public GameObject AddGuideSceneMask(){
 		GameObject sence2D = GameObject.Find("Canvas2D");
-        GameObject Cube = Instantiate(Resources.Load("models/UI/GuideSceneMask") as GameObject) as GameObject;
+        GameObject maskObj = Instantiate(Resources.Load("models/UI/GuideSceneMask") as GameObject) as GameObject;
         // If "Canvas2D" is missing, the mask is returned but left unparented.
-        if (Cube != null && sence2D != null) {
-            Transform transForm = Cube.transform;
+        if (maskObj != null && sence2D != null) {
+            Transform transForm = maskObj.transform;
             transForm.SetParent(sence2D.transform);
             transForm.localPosition = Vector3.zero;
             transForm.localRotation = Quaternion.identity;
             transForm.localScale = Vector3.one;
             // Copying the canvas layer keeps the mask on the same layer as the UI it overlays.
-            Cube.layer = sence2D.layer;
+            maskObj.layer = sence2D.layer;
         }
-        return Cube;
+        return maskObj;
 	}
 
 	void OnApplicationQuit (){

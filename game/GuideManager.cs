@@ -380,15 +380,15 @@ public class GuideManager : MonoBehaviour {
 	GameObject AddHeighLightMask ()
 	{
 		// When "Canvas2D" is not found the mask is still returned, just left unparented.
-		GameObject guideObj = GameObject.Find ("Canvas2D");
+		GameObject canvas2D = GameObject.Find ("Canvas2D");
 		GameObject maskObj = Instantiate (heighLightMaskPref) as GameObject;
-		if (maskObj != null && guideObj != null) {
+		if (maskObj != null && canvas2D != null) {
 			Transform maskTransform = maskObj.transform;
-			maskTransform.SetParent (guideObj.transform);
+			maskTransform.SetParent (canvas2D.transform);
 			maskTransform.localPosition = Vector3.zero;
 			maskTransform.localRotation = Quaternion.identity;
 			maskTransform.localScale = Vector3.one;
-			maskObj.layer = guideObj.layer;
+			maskObj.layer = canvas2D.layer;
 		}
 		return maskObj;
 	}

@@ -83,10 +83,10 @@ public class LevelAIManager : MonoBehaviour {
 				{
 					if(_startTimeShoot >= cycleShoot)
 					{
-						Vector3[] aA = _battleSituation.JudgeShootSituation(_battleTeamList) ;
-						if(aA[0] != Vector3.zero)
+						Vector3[] attackPosTable = _battleSituation.JudgeShootSituation(_battleTeamList) ;
+						if(attackPosTable[0] != Vector3.zero)
 						{
-							RequestAirSupport(aA[0],aA[1]);
+							RequestAirSupport(attackPosTable[0],attackPosTable[1]);
 						}
 						
 					}
@@ -96,10 +96,10 @@ public class LevelAIManager : MonoBehaviour {
 				{
 					if(_startTimeBomber >= cycleBomb)
 					{
-						Vector3[] aA = _battleSituation.JudgeBomberSituation(_battleTeamList) ;
-						if(aA[0] != Vector3.zero)
+						Vector3[] attackPosTable = _battleSituation.JudgeBomberSituation(_battleTeamList) ;
+						if(attackPosTable[0] != Vector3.zero)
 						{
-							RequestAirSupport(aA[0],aA[1],1);
+							RequestAirSupport(attackPosTable[0],attackPosTable[1],1);
 						}
 						
 					}
@@ -109,10 +109,10 @@ public class LevelAIManager : MonoBehaviour {
 				{
 					if(_startTimeMissle >= cycleMissle)
 					{
-						Vector3 aA = _battleSituation.JudgeMissleSituation(_battleTeamList) ;
-						if(aA != Vector3.zero)
+						Vector3 targetPos = _battleSituation.JudgeMissleSituation(_battleTeamList) ;
+						if(targetPos != Vector3.zero)
 						{
-							RequestMissleBomber(aA);
+							RequestMissleBomber(targetPos);
 						}
 						
 					}

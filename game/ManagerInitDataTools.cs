@@ -17,41 +17,41 @@ public class ManagerInitDataTools : MonoBehaviour {
 			YaHooNetworkManager.instance.teamColor.Add("testuser02", 3);
 		}
         
-		DataGenerator tempDG = new DataGenerator();
+		DataGenerator dataGenerator = new DataGenerator();
 		// The file must hold every key read below; a missing key makes the indexer throw and stops
 		// the setup.
 		string fixtures = System.Environment.GetEnvironmentVariable("GAME_FIXTURES_PATH");
-		tempDG.CreateBaseData(fixtures, "unitytestgame.json");
+		dataGenerator.CreateBaseData(fixtures, "unitytestgame.json");
 		
 		
 		// The array order is the order DataManger.initialization receives, so keep the slots
 		// fixed.
-		DatabaseObject[] TD = new DatabaseObject[7];
-		TD[0] = tempDG.testData["DataBase"];
-		TD[1] = tempDG.testData["unitDataCollection"];
-		TD[2] = tempDG.testData["PreData"];
-		TD[3] = tempDG.testData["testuser03"];
-		TD[4] = tempDG.testData["AttackScenario"];
-		TD[5] = tempDG.testData["UnitsCreateData"];
-		TD[6] = tempDG.testData["ChargeItem"];
+		DatabaseObject[] dataObjects = new DatabaseObject[7];
+		dataObjects[0] = dataGenerator.testData["DataBase"];
+		dataObjects[1] = dataGenerator.testData["unitDataCollection"];
+		dataObjects[2] = dataGenerator.testData["PreData"];
+		dataObjects[3] = dataGenerator.testData["testuser03"];
+		dataObjects[4] = dataGenerator.testData["AttackScenario"];
+		dataObjects[5] = dataGenerator.testData["UnitsCreateData"];
+		dataObjects[6] = dataGenerator.testData["ChargeItem"];
 		
 		// The config is saved before initialization, which may read it.
-		DataManger.instance.SaveConfig(tempDG.testData["GameConfig"]);
-		DataManger.instance.initialization (TD, null);
+		DataManger.instance.SaveConfig(dataGenerator.testData["GameConfig"]);
+		DataManger.instance.initialization (dataObjects, null);
 
         // A fresh generator keeps TasksState keys apart from the first file, so a shared name like
         // testuser03 cannot make Add throw.
-        tempDG = new DataGenerator();
-        tempDG.CreateBaseData(fixtures, "TasksState.json");
-        TaskDataManage.instance.initialization(tempDG.testData["Task"]);
-        TD = new DatabaseObject[6];
-        TD[0] = tempDG.testData["CH001_Task"];
-        TD[1] = tempDG.testData["CH001_LevelConfig"];
-        TD[2] = tempDG.testData["CH001_EnemyList"];
-        TD[3] = tempDG.testData["CH001_Additional"];
-        TD[4] = tempDG.testData["CH001_TaskList"];
-        TD[5] = tempDG.testData["testuser03"];
-        TaskDataManage.instance.UpdateTaskData(TD);
+        dataGenerator = new DataGenerator();
+        dataGenerator.CreateBaseData(fixtures, "TasksState.json");
+        TaskDataManage.instance.initialization(dataGenerator.testData["Task"]);
+        dataObjects = new DatabaseObject[6];
+        dataObjects[0] = dataGenerator.testData["CH001_Task"];
+        dataObjects[1] = dataGenerator.testData["CH001_LevelConfig"];
+        dataObjects[2] = dataGenerator.testData["CH001_EnemyList"];
+        dataObjects[3] = dataGenerator.testData["CH001_Additional"];
+        dataObjects[4] = dataGenerator.testData["CH001_TaskList"];
+        dataObjects[5] = dataGenerator.testData["testuser03"];
+        TaskDataManage.instance.UpdateTaskData(dataObjects);
         SelectArmyList.instance.SelectArmyArray.Add("U001");
         SelectArmyList.instance.SelectArmyArray.Add("U002");
     }

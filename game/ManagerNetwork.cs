@@ -135,7 +135,7 @@ public class ManagerNetwork : MonoBehaviour {
     /// </summary>
     public void CreateFriend(object key, object place)
     {
-        Dictionary<int, string> placeTemp = place as Dictionary<int, string>;
+        Dictionary<int, string> seats = place as Dictionary<int, string>;
         int myPlace = YaHooNetworkManager.instance.Location;
 
         //add 2 friends
@@ -143,21 +143,21 @@ public class ManagerNetwork : MonoBehaviour {
         if (myPlace < 3)
         {
 
-            if (placeTemp.ContainsKey(0) && myPlace != 0)
+            if (seats.ContainsKey(0) && myPlace != 0)
             {
-                YaHooNetworkManager.instance.FriendsID.Add(placeTemp[0]);
+                YaHooNetworkManager.instance.FriendsID.Add(seats[0]);
 
             }
 
-            if (placeTemp.ContainsKey(1) && myPlace != 1)
+            if (seats.ContainsKey(1) && myPlace != 1)
             {
-                YaHooNetworkManager.instance.FriendsID.Add(placeTemp[1]);
+                YaHooNetworkManager.instance.FriendsID.Add(seats[1]);
 
             }
 
-            if (placeTemp.ContainsKey(2) && myPlace != 2)
+            if (seats.ContainsKey(2) && myPlace != 2)
             {
-                YaHooNetworkManager.instance.FriendsID.Add(placeTemp[2]);
+                YaHooNetworkManager.instance.FriendsID.Add(seats[2]);
 
             }
 
@@ -165,21 +165,21 @@ public class ManagerNetwork : MonoBehaviour {
         else
         {
 
-            if (placeTemp.ContainsKey(3) && myPlace != 3)
+            if (seats.ContainsKey(3) && myPlace != 3)
             {
-                YaHooNetworkManager.instance.FriendsID.Add(placeTemp[3]);
+                YaHooNetworkManager.instance.FriendsID.Add(seats[3]);
 
             }
 
-            if (placeTemp.ContainsKey(4) && myPlace != 4)
+            if (seats.ContainsKey(4) && myPlace != 4)
             {
-                YaHooNetworkManager.instance.FriendsID.Add(placeTemp[4]);
+                YaHooNetworkManager.instance.FriendsID.Add(seats[4]);
 
             }
 
-            if (placeTemp.ContainsKey(5) && myPlace != 5)
+            if (seats.ContainsKey(5) && myPlace != 5)
             {
-                YaHooNetworkManager.instance.FriendsID.Add(placeTemp[5]);
+                YaHooNetworkManager.instance.FriendsID.Add(seats[5]);
 
             }
 
