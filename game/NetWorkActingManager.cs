@@ -54,7 +54,7 @@ public class NetWorkActingManager : MonoBehaviour
     private void SearchTarget(unitData data)
     {
         this.objectsInRange = null;
-        GameObject obj = null;
+        GameObject nearest = null;
         // isSendSearchAttackUnit blocks a second request until attack() answers the first.
         if (data.unitToAttack == null && !data.isSendSearchAttackUnit)
         {
@@ -74,21 +74,21 @@ public class NetWorkActingManager : MonoBehaviour
             {
                 for (int i = 0; i < this.objectsInRange.Length; i++)
                 {
-                    if (obj == null)
+                    if (nearest == null)
                     {
-                        obj = this.objectsInRange[i].gameObject;
+                        nearest = this.objectsInRange[i].gameObject;
                     }
-                    else if (Vector3.Distance(data._myTransf.position, this.objectsInRange[i].transform.position) < Vector3.Distance(data._myTransf.position, obj.transform.position))
+                    else if (Vector3.Distance(data._myTransf.position, this.objectsInRange[i].transform.position) < Vector3.Distance(data._myTransf.position, nearest.transform.position))
                     {
-                        obj = this.objectsInRange[i].gameObject;
+                        nearest = this.objectsInRange[i].gameObject;
                     }
                 }
-                if (obj != null)
+                if (nearest != null)
                 {
                     data.isSendSearchAttackUnit = true;
                     // The target is not set locally; it is sent on the network and arrives back
                     // through attack().
-                    data._netView.SendAttackTarget(obj, false);
+                    data._netView.SendAttackTarget(nearest, false);
                 }
             }
         }
@@ -108,13 +108,13 @@ public class NetWorkActingManager : MonoBehaviour
                 {
                     data.isAttackRange = false;
                 }
-                Vector3 vector = new Vector3(data.unitToAttack.transform.position.x, data.RotateForm.position.y, data.unitToAttack.transform.position.z);
+                Vector3 lookPoint = new Vector3(data.unitToAttack.transform.position.x, data.RotateForm.position.y, data.unitToAttack.transform.position.z);
                 if (!this.isMoving(data) || data.isRotateTuret)
                 {
-                    data.RotateForm.rotation = Quaternion.Slerp(data.RotateForm.rotation, Quaternion.LookRotation(vector - data.RotateForm.position), data.turretSpeed * Time.deltaTime);
+                    data.RotateForm.rotation = Quaternion.Slerp(data.RotateForm.rotation, Quaternion.LookRotation(lookPoint - data.RotateForm.position), data.turretSpeed * Time.deltaTime);
                 }
-                float num = Vector3.Angle(data.RotateForm.forward, vector - data.RotateForm.position);
-                if (num <= 1f)
+                float angle = Vector3.Angle(data.RotateForm.forward, lookPoint - data.RotateForm.position);
+                if (angle <= 1f)
                 {
                     data.locked = true;
                 }
@@ -216,12 +216,12 @@ public class NetWorkActingManager : MonoBehaviour
         }
     }
 
-    public void attack(GameObject g, bool attackToDie, unitData data)
+    public void attack(GameObject target, bool attackToDie, unitData data)
     {
         data.isChase = false;
         data.isChase2 = false;
         data.moveToAttack = attackToDie;
-        data.unitToAttack = g;
+        data.unitToAttack = target;
         data.attacking = true;
         // Clears the pending-request flag so a search can run again after this target ends.
         data.isSendSearchAttackUnit = false;

@@ -56,10 +56,10 @@ public class NetworkViewOBJ : MonoBehaviour{
 					gameObject.AddComponent<FOWRenderers>();
 				}
 				
-				ColorControll[] cs = GetComponentsInChildren<ColorControll>();
-				if(cs.Length > 0){
-					for(int i = 0 ; i < cs.Length;i++){
-						Destroy(cs[i].gameObject);
+				ColorControll[] colorControls = GetComponentsInChildren<ColorControll>();
+				if(colorControls.Length > 0){
+					for(int i = 0 ; i < colorControls.Length;i++){
+						Destroy(colorControls[i].gameObject);
 					}
 				}
 			}
@@ -99,8 +99,8 @@ public class NetworkViewOBJ : MonoBehaviour{
 
 				if(objType == ObjType.Type_Unit){
 
-					foreach(string i in YaHooNetworkManager.instance.FriendsID){
-						if(myOwnerID == i)
+					foreach(string friendID in YaHooNetworkManager.instance.FriendsID){
+						if(myOwnerID == friendID)
 						{
 							isFriend = true;
 							break;
@@ -139,8 +139,8 @@ public class NetworkViewOBJ : MonoBehaviour{
 				}
 				else if(objType == ObjType.Type_Building)
 				{
-					foreach(string i in YaHooNetworkManager.instance.FriendsID){
-						if(myOwnerID == i){
+					foreach(string friendID in YaHooNetworkManager.instance.FriendsID){
+						if(myOwnerID == friendID){
 							isFriend = true;
 							break;
 						}
@@ -187,11 +187,11 @@ public class NetworkViewOBJ : MonoBehaviour{
 			if(myOwnerID != "Master"){
 
 				int teamColor = YaHooNetworkManager.instance.teamColor[myOwnerID];
-				ColorControll[] cs = GetComponentsInChildren<ColorControll>();
+				ColorControll[] colorControls = GetComponentsInChildren<ColorControll>();
 
-				if(cs.Length > 0){
-					for(int i = 0 ; i < cs.Length;i++){
-						cs[i].SetTeamColor(teamColor);
+				if(colorControls.Length > 0){
+					for(int i = 0 ; i < colorControls.Length;i++){
+						colorControls[i].SetTeamColor(teamColor);
 					}
 				}
 			}

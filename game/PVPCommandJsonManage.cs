@@ -8,28 +8,28 @@ public class PVPCommandJsonManage {
     public List<CreateItem> CreateItems = new List<CreateItem>();
 
     public void AddCommandAttack(string AttackerID, int AttackUnitID, string ByAttackerID, int BeingAttacked, float AttackDamage, string AttackTypes) {
-        AttackItem ap = new AttackItem();
-        ap.AttackerID = AttackerID;
-        ap.AttackUnitID = AttackUnitID;
-        ap.ByAttackerID = ByAttackerID;
-        ap.BeingAttacked = BeingAttacked;
-        ap.AttackTypes = AttackTypes;
-        ap.AttackDamage = AttackDamage;
-        Attackitems.Add(ap);
+        AttackItem attackItem = new AttackItem();
+        attackItem.AttackerID = AttackerID;
+        attackItem.AttackUnitID = AttackUnitID;
+        attackItem.ByAttackerID = ByAttackerID;
+        attackItem.BeingAttacked = BeingAttacked;
+        attackItem.AttackTypes = AttackTypes;
+        attackItem.AttackDamage = AttackDamage;
+        Attackitems.Add(attackItem);
     }
 
     public void AddCommandCreate(string UID, string CreatorID, int UnitID, int TeamID, string instantieName, float PointX, float PointY, float PointZ, float AngleY) {
-        CreateItem ap = new CreateItem();
-        ap.CreatorID = CreatorID;
-        ap.UID = UID;
-        ap.UnitID = UnitID;
-        ap.TeamID = TeamID;
-        ap.instantieName = instantieName;
-        ap.PointX = PointX;
-        ap.PointY = PointY;
-        ap.PointZ = PointZ;
-        ap.AngleY = AngleY;
-        CreateItems.Add(ap);
+        CreateItem createItem = new CreateItem();
+        createItem.CreatorID = CreatorID;
+        createItem.UID = UID;
+        createItem.UnitID = UnitID;
+        createItem.TeamID = TeamID;
+        createItem.instantieName = instantieName;
+        createItem.PointX = PointX;
+        createItem.PointY = PointY;
+        createItem.PointZ = PointZ;
+        createItem.AngleY = AngleY;
+        CreateItems.Add(createItem);
     }
 
     public string GetCommandCreate() {
@@ -80,24 +80,24 @@ public class PVPCommandJsonManage {
         LitJson.JsonData commandList = Message.Inst_Object["Command"];
         string tempString;
         foreach (LitJson.JsonData commandJsonData in (IEnumerable)commandList) {
-            CreateUnit ci = new CreateUnit();
-            ci.CreatorID = (string)commandJsonData.Inst_Object["CID"];
-            ci.UnitID = (int)commandJsonData.Inst_Object["UID"];
-            ci.TeamID = (int)commandJsonData.Inst_Object["TID"];
-            ci.instantieName = (string)commandJsonData.Inst_Object["IN"];
+            CreateUnit createUnit = new CreateUnit();
+            createUnit.CreatorID = (string)commandJsonData.Inst_Object["CID"];
+            createUnit.UnitID = (int)commandJsonData.Inst_Object["UID"];
+            createUnit.TeamID = (int)commandJsonData.Inst_Object["TID"];
+            createUnit.instantieName = (string)commandJsonData.Inst_Object["IN"];
             tempString = (string)commandJsonData.Inst_Object["HP"];
-            ci.HP = float.Parse(tempString, CultureInfo.InvariantCulture);
+            createUnit.HP = float.Parse(tempString, CultureInfo.InvariantCulture);
             tempString = (string)commandJsonData.Inst_Object["MS"];
-            ci.MovementSpeed = float.Parse(tempString, CultureInfo.InvariantCulture);
+            createUnit.MovementSpeed = float.Parse(tempString, CultureInfo.InvariantCulture);
             tempString = (string)commandJsonData.Inst_Object["PX"];
-            ci.PointX = float.Parse(tempString, CultureInfo.InvariantCulture);
+            createUnit.PointX = float.Parse(tempString, CultureInfo.InvariantCulture);
             tempString = (string)commandJsonData.Inst_Object["PY"];
-            ci.PointY = float.Parse(tempString, CultureInfo.InvariantCulture);
+            createUnit.PointY = float.Parse(tempString, CultureInfo.InvariantCulture);
             tempString = (string)commandJsonData.Inst_Object["PZ"];
-            ci.PointZ = float.Parse(tempString, CultureInfo.InvariantCulture);
+            createUnit.PointZ = float.Parse(tempString, CultureInfo.InvariantCulture);
             tempString = (string)commandJsonData.Inst_Object["AY"];
-            ci.AngleY = float.Parse(tempString, CultureInfo.InvariantCulture);
-            items.Add(ci);
+            createUnit.AngleY = float.Parse(tempString, CultureInfo.InvariantCulture);
+            items.Add(createUnit);
         }
     }
 
@@ -107,13 +107,13 @@ public class PVPCommandJsonManage {
         LitJson.JsonData commandList = Message.Inst_Object["Command"];
         string tempString;
         foreach (LitJson.JsonData commandJsonData in (IEnumerable)commandList) {
-            DamageItem ci = new DamageItem();
-            ci.BeingAttacked = (int)commandJsonData.Inst_Object["BUID"];
-            ci.ByAttacker = (string)commandJsonData.Inst_Object["BAID"];
-            ci.AttackerID = (string)commandJsonData.Inst_Object["AID"];
+            DamageItem damageItem = new DamageItem();
+            damageItem.BeingAttacked = (int)commandJsonData.Inst_Object["BUID"];
+            damageItem.ByAttacker = (string)commandJsonData.Inst_Object["BAID"];
+            damageItem.AttackerID = (string)commandJsonData.Inst_Object["AID"];
             tempString = (string)commandJsonData.Inst_Object["HP"];
-            ci.HP = float.Parse(tempString, CultureInfo.InvariantCulture);
-            items.Add(ci);
+            damageItem.HP = float.Parse(tempString, CultureInfo.InvariantCulture);
+            items.Add(damageItem);
         }
     }
 }

@@ -82,7 +82,7 @@ public class PlayerRankObj : MonoBehaviour
 							" -- 胜：" + _t_userScore.victory + " - 负：" + _t_userScore.failure + 
 							" - 逃：" + _t_userScore.escape;
 		switch (rankIndex) {
-		case 0:
+		case GameConstDefine.RANK_LIST_SELECT_TYPE_RANK:
 			rankSortNumberText.text = SetSortNumber (_t_userScore.ranking);
 			SetRaiseOrFallIconAndText (_t_userScore.Floating);
 			UIRankList.instance.HeighLightWeekRankLevel (_t_userScore.Rank);
@@ -101,7 +101,7 @@ public class PlayerRankObj : MonoBehaviour
 			}
 			break;
 		// Only the weekly view, case 0, updates the rank level highlight and effect.
-		case 2:
+		case GameConstDefine.RANK_LIST_SELECT_TYPE_TOTAL:
 			rankSortNumberText.text = SetSortNumber (_t_userScore.rankingAll);
 			SetRaiseOrFallIconAndText (_t_userScore.FloatingAll);
 			break;

@@ -21,17 +21,17 @@ namespace NetworkDataManagement
 	        foreach (KeyValuePair<string, object> item in obj)
 	        {
 	            // Each top-level entry must itself be an object, or the cast throws.
-	            DatabaseObject Singleobj = (DatabaseObject)item.Value;
+	            DatabaseObject schemeObj = (DatabaseObject)item.Value;
 	            SchemeData scheme = new SchemeData();
 	            DatabaseObject singleObj = null;
 
 	            //音效
-                if (Singleobj.Contains("Audio"))
+                if (schemeObj.Contains("Audio"))
 	            {
 	                scheme.isAudio = true;
                     // The stored index must fall inside audioList, or an out-of-range exception
                     // stops the whole parse.
-                    scheme.audioName = audioList[Singleobj.GetInt("Audio")];
+                    scheme.audioName = audioList[schemeObj.GetInt("Audio")];
 	            }
                 else
                 {
@@ -41,10 +41,10 @@ namespace NetworkDataManagement
 	            // another's sub-object.
 	            singleObj = null;
 	            //火焰
-                if (Singleobj.Contains("Flame"))
+                if (schemeObj.Contains("Flame"))
 	            {
 	                scheme.isFlame = true;
-                    singleObj = Singleobj.GetObject("Flame");
+                    singleObj = schemeObj.GetObject("Flame");
                     // As with audio, FlameName is an index into flameList and must be in range.
                     scheme.flameName = flameList[singleObj.GetInt("FlameName")];
                     scheme.flameType = singleObj.GetInt("FlameType");
@@ -55,10 +55,10 @@ namespace NetworkDataManagement
 	            }
 	            singleObj = null;
 	            //子弹
-                if (Singleobj.Contains("Bullet"))
+                if (schemeObj.Contains("Bullet"))
 	            {
 	                scheme.isBullet = true;
-                    singleObj = Singleobj.GetObject("Bullet");
+                    singleObj = schemeObj.GetObject("Bullet");
                     // BulletName indexes bulletList and must be in range.
                     scheme.bulletName = bulletList[singleObj.GetInt("BulletName")];
                     scheme.bulletType = singleObj.GetInt("BulletType");
@@ -68,10 +68,10 @@ namespace NetworkDataManagement
 	                scheme.isBullet = false;
 	            }
 
-	            if (Singleobj.Contains("AdditionalName"))
+	            if (schemeObj.Contains("AdditionalName"))
 	            {
 	                scheme.isAdditionalAttacks = true;
-	                scheme.AdditionalName = Singleobj.GetString("AdditionalName");
+	                scheme.AdditionalName = schemeObj.GetString("AdditionalName");
 	            }
                 else
                 {

@@ -88,7 +88,7 @@ public class ComparisonData
     {
         // Suffixes appended to a prerequisite UID form the keys of its four add-on attributes,
         // e.g. "U001" + "E002".
-        string[] randName = new string[4] { "E001", "E002", "E003", "E004" };
+        string[] extendSuffixes = new string[4] { "E001", "E002", "E003", "E004" };
         bool Conform = true;
         foreach (KeyValuePair<string, int> itemPre in presCollection.UnitPre)
         {
@@ -115,9 +115,9 @@ public class ComparisonData
             {
                 if (CheckExtend)
                 {
-                    for (int num = 0; num < randName.Length; num++)
+                    for (int i = 0; i < extendSuffixes.Length; i++)
                     {
-                        string key = itemPre.Key + randName[num];
+                        string key = itemPre.Key + extendSuffixes[i];
                         if (presCollection.ExtendPre.ContainsKey(key))
                         {
                             // The combined key must exist in userUnitData whenever ExtendPre names
@@ -125,11 +125,11 @@ public class ComparisonData
                             if (presCollection.ExtendPre[key] > userUnitData[key].Level)
                             {
                                 Conform = false;
-                                preMessage += "\n" + GetExtendName(randName[num]) + ":<color=#EE1111>" + presCollection.ExtendPre[key] + "</color>";
+                                preMessage += "\n" + GetExtendName(extendSuffixes[i]) + ":<color=#EE1111>" + presCollection.ExtendPre[key] + "</color>";
                             }
                             else
                             {
-                                preMessage += "\n" + GetExtendName(randName[num]) + ":<color=#09F738>" + presCollection.ExtendPre[key] + "</color>";
+                                preMessage += "\n" + GetExtendName(extendSuffixes[i]) + ":<color=#09F738>" + presCollection.ExtendPre[key] + "</color>";
                             }
                         }
                     }
@@ -137,12 +137,12 @@ public class ComparisonData
                 else
                 {
                     preMessage += "<color=#EE1111>";
-                    for (int num = 0; num < randName.Length; num++)
+                    for (int i = 0; i < extendSuffixes.Length; i++)
                     {
-                        string key2 = itemPre.Key + randName[num];
-                        if (presCollection.ExtendPre.ContainsKey(itemPre.Key + randName[num]))
+                        string key = itemPre.Key + extendSuffixes[i];
+                        if (presCollection.ExtendPre.ContainsKey(itemPre.Key + extendSuffixes[i]))
                         {
-                            preMessage += "\n" + GetExtendName(randName[num]) + ":" + presCollection.ExtendPre[key2];
+                            preMessage += "\n" + GetExtendName(extendSuffixes[i]) + ":" + presCollection.ExtendPre[key];
                         }
                     }
                     // Closes the colour tag opened before the list.

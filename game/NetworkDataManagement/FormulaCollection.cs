@@ -76,8 +76,8 @@ public class FormulaCollection
         // The unit's share of growth at this level is spread over 1..(level+2). With level 1 and
         // ratio 1: sum ≈ 1.667, divided by 6 ≈ 0.278 per step.
         float sum = ratio * stageRatio * level;
-        int temp=level +2;
-        float average = sum/ (temp*(temp+1)/2);
+        int steps=level +2;
+        float average = sum/ (steps*(steps+1)/2);
         // Triangular sum over attribute levels. For example, attribute level 1 gives 1 × 0.278.
         result = attributeLevel * (attributeLevel + 1) / 2 *average;
         if(level>1)
@@ -110,8 +110,8 @@ public class FormulaCollection
         float result=0;
         float stageRatio =600f/360;
         float sum =ratio*stageRatio*level;
-        int temp = level + 2;
-        float average = sum/ (temp*(temp+1)/2);
+        int steps = level + 2;
+        float average = sum/ (steps*(steps+1)/2);
         // Linear in attributeLevel, unlike formula 2's triangular sum, so this gives a single
         // step's value.
         result = average*attributeLevel;

@@ -55,7 +55,7 @@ namespace NetworkDataManagement
 	            // not be a listed UID. Every other key here must be, or the indexer throws.
 	            if (!value.Key.Equals("R003"))
 	            {
-	                userUnitData[value.Key].UnitState = 4;
+	                userUnitData[value.Key].UnitState = (int)UnitState.UNIT_UPDATE;
 	            }
 	                // The stored value must be a DateTime, or the cast throws. It is converted to
 	                // local time before being kept.
