@@ -85,7 +85,7 @@ public class ResourceUpdateTools : MonoBehaviour {
         //分别进行下载，失败时每个文件最多重试三次
         for (int i=0;i<versions.Count;i++)
         {
-            using (www = WWW.LoadFromCacheOrDownload(FilePaths[i], (int)versions[i]))
+            using (www = WWW.LoadFromCacheOrDownload(FilePaths[i], versions[i]))
             {
                 if (!DownloadSceneName.Equals(FilePaths[i])) {
                     DownloadNumber = 0;

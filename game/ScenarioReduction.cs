@@ -12,8 +12,7 @@ public class ScenarioReduction : MonoBehaviour
     private void Start()
     {
         //尝试读取配置文件
-        JsonData nodeJs = TaskDataManage.instance.GetSceneConfig();
-        RestoreScene(nodeJs);
+        RestoreScene(TaskDataManage.instance.GetSceneConfig());
     }
 
     /// <summary>
@@ -45,7 +44,7 @@ public class ScenarioReduction : MonoBehaviour
                     //遍历结点名
 
                     //查找自设设置的父节点
-                    GameObject obj = root;
+                    GameObject parent = root;
                     for (int i = 0; i < SceneTree[faName][name]["Parent"].Count; i++)
                     {
                         //排除默认root和逻辑命名
@@ -54,19 +53,19 @@ public class ScenarioReduction : MonoBehaviour
                         // root. Every other entry is looked up under the previous one, and a
                         // missing name throws.
                         if (!pName.Equals("root"))
-                            obj = obj.transform.Find(pName).gameObject;
+                            parent = parent.transform.Find(pName).gameObject;
                     }
 
-                    Transform temp;
+                    Transform child;
                     //是否存在
                     if ((bool)SceneTree[faName][name]["Transform"]["isKeep"])
                     {
                         //替代默认对象属性
-                        temp = obj.transform.Find(name);
+                        child = parent.transform.Find(name);
 
                         // An object that is kept only moves to its saved sibling index. Its saved
                         // position, rotation and scale are not read.
-                        temp.SetSiblingIndex(int.Parse((string)SceneTree[faName][name]["Transform"]["SiblingIndex"]));
+                        child.SetSiblingIndex(int.Parse((string)SceneTree[faName][name]["Transform"]["SiblingIndex"]));
                     }
                     else
                     {
@@ -89,33 +88,33 @@ public class ScenarioReduction : MonoBehaviour
                         scale.y = float.Parse((string)SceneTree[faName][name]["Transform"]["scaleY"], CultureInfo.InvariantCulture);
                         scale.z = float.Parse((string)SceneTree[faName][name]["Transform"]["scaleZ"], CultureInfo.InvariantCulture);
 
-                        temp = ((GameObject)Instantiate(Resources.Load(prefabPath), pos, Quaternion.Euler(rot))).transform;
+                        child = ((GameObject)Instantiate(Resources.Load(prefabPath), pos, Quaternion.Euler(rot))).transform;
 
-                        temp.transform.localScale = scale;
-                        temp.name = name;
+                        child.transform.localScale = scale;
+                        child.name = name;
                         // SetParent keeps world values here, so the saved position, rotation and
                         // scale act as world values. The object's local values change to match the
                         // parent's transform.
-                        temp.SetParent(obj.transform);
+                        child.SetParent(parent.transform);
 
                         // SetParent puts the object last among its new siblings, so the saved
                         // index is applied after parenting.
-                        temp.SetSiblingIndex(int.Parse((string)SceneTree[faName][name]["Transform"]["SiblingIndex"]));
+                        child.SetSiblingIndex(int.Parse((string)SceneTree[faName][name]["Transform"]["SiblingIndex"]));
                     }
 
-                    if (temp != null)
+                    if (child != null)
                     {
                         //赋值二次加工所需要的对象
                         if (SceneTree[faName][name].Contains("Target"))
                         {
                             // Each target name must be unique, because Dictionary.Add throws on a
                             // duplicate key.
-                            targetPoint.Add((string)SceneTree[faName][name]["Target"], temp);
+                            targetPoint.Add((string)SceneTree[faName][name]["Target"], child);
                         }
                         //添加脚本，复制数据
                         if (SceneTree[faName][name].Contains("Script"))
                         {
-                            SetScript(SceneTree[faName][name]["Script"], temp, AIBuildManagers, QuestElements, AITeamControlls);
+                            SetScript(SceneTree[faName][name]["Script"], child, AIBuildManagers, QuestElements, AITeamControlls);
                         }
                     }
                 }
@@ -179,10 +178,10 @@ public class ScenarioReduction : MonoBehaviour
     /// <param name="AITeamControlls"></param>
     private void LoadScripts(Dictionary<string, Transform> targetPoint, Dictionary<GameObject, JsonData> AIBuildManagers, Dictionary<GameObject, JsonData> QuestElements, Dictionary<GameObject, JsonData> AITeamControlls)
     {
-        foreach (KeyValuePair<GameObject, JsonData> rect in AIBuildManagers)
+        foreach (KeyValuePair<GameObject, JsonData> pair in AIBuildManagers)
         {
-            GameObject obj = rect.Key;
-            JsonData nodeJs = rect.Value;
+            GameObject obj = pair.Key;
+            JsonData nodeJs = pair.Value;
 
             // AddComponent gives each listed object a new component every time. Awake runs before
             // these fields are set, so only later callbacks see the loaded values.
@@ -224,10 +223,10 @@ public class ScenarioReduction : MonoBehaviour
 
         }
 
-        foreach (KeyValuePair<GameObject, JsonData> rect in QuestElements)
+        foreach (KeyValuePair<GameObject, JsonData> pair in QuestElements)
         {
-            GameObject obj = rect.Key;
-            JsonData nodeJs = rect.Value;
+            GameObject obj = pair.Key;
+            JsonData nodeJs = pair.Value;
 
             QuestElement script = obj.AddComponent<QuestElement>();
             
@@ -250,10 +249,10 @@ public class ScenarioReduction : MonoBehaviour
             script.waitingTime = (int)nodeJs["waitingTime"];
         }
 
-        foreach (KeyValuePair<GameObject, JsonData> rect in AITeamControlls)
+        foreach (KeyValuePair<GameObject, JsonData> pair in AITeamControlls)
         {
-            GameObject obj = rect.Key;
-            JsonData nodeJs = rect.Value;
+            GameObject obj = pair.Key;
+            JsonData nodeJs = pair.Value;
 
             AITeamControll script = obj.AddComponent<AITeamControll>();
 

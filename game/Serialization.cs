@@ -44,8 +44,7 @@ public static class Serialization {
 	{
 		using(MemoryStream re = new MemoryStream(bytes))
 		{
-			T t=Serializer.Deserialize<T>(re);
-			return t;
+			return Serializer.Deserialize<T>(re);
 		}
 	}
 

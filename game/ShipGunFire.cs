@@ -125,11 +125,11 @@ public class ShipGunFire : MonoBehaviour
             }
         }
 
-        Vector3 temp;
-        temp.x = (float)param[0];
-        temp.y = (float)param[1];
-        temp.z = (float)param[2];
-        GameObject myBullet = Instantiate(bullet, temp, Quaternion.identity) as GameObject;
+        Vector3 firePosition;
+        firePosition.x = (float)param[0];
+        firePosition.y = (float)param[1];
+        firePosition.z = (float)param[2];
+        GameObject myBullet = Instantiate(bullet, firePosition, Quaternion.identity) as GameObject;
         myBullet.GetComponent<ShipBullet>().myOwnerID = param[3].ToString();
         myBullet.GetComponent<ShipBullet>().IsDamage = isDamage;
         

@@ -175,7 +175,7 @@ public class SkillManager : MonoBehaviour {
 		else{
 			// Type 2 tells NetFire to spawn the missile; the target position travels in the
 			// start-position slots and no end position is sent.
-			GetComponent<NetworkViewOBJ>().MyConnection.Send("CallMethod", "Master", GetComponent<NetworkViewOBJ>().networkViewID, "NetFire", _ownerID, damageValue, targetPos.x, targetPos.y, targetPos.z, 2);
+			GetComponent<NetworkViewOBJ>().MyConnection.Send("CallMethod", "Master", GetComponent<NetworkViewOBJ>().networkViewID, "NetFire", _ownerID, damageValue, targetPos.x, targetPos.y, targetPos.z, (int)CallSkillUI.TriggerSkillType.TYPE_MISSLEBOMB);
 		}
 	}
 
@@ -199,7 +199,7 @@ public class SkillManager : MonoBehaviour {
 		else{
 			Debug.Log("回血技能调用");
 			// Type 3 selects recovery in NetFire, with the same payload layout as the missile.
-			GetComponent<NetworkViewOBJ>().MyConnection.Send("CallMethod", "Master", GetComponent<NetworkViewOBJ>().networkViewID, "NetFire", _ownerID, damageValue, targetPos.x, targetPos.y, targetPos.z, 3);
+			GetComponent<NetworkViewOBJ>().MyConnection.Send("CallMethod", "Master", GetComponent<NetworkViewOBJ>().networkViewID, "NetFire", _ownerID, damageValue, targetPos.x, targetPos.y, targetPos.z, (int)CallSkillUI.TriggerSkillType.TYPE_RECOVERY);
 		}
 	}
 
@@ -258,7 +258,7 @@ public class SkillManager : MonoBehaviour {
 		Vector3 startPos = new Vector3((float)param[2], (float)param[3], (float)param[4]);
 
 		switch ((int)param[5]) {
-		case 0:
+		case (int)CallSkillUI.TriggerSkillType.TYPE_FIGHTGUN:
 			Vector3 flyEndPos = new Vector3((float)param[6], (float)param[7], (float)param[8]);
 			GameObject fightObj = GameObject.Instantiate(flyFightPref, startPos, Quaternion.identity) as GameObject;
 			fightObj.GetComponent<FlyerFighterBullet>().SetFightData(0, flyEndPos, (float)param[1], isFriend, param[0].ToString(), isOwner, 8);
@@ -270,7 +270,7 @@ public class SkillManager : MonoBehaviour {
 				_currentCall = null;
 			}
 			break;
-		case 1:
+		case (int)CallSkillUI.TriggerSkillType.TYPE_FIGHTBOMB:
 			flyEndPos = new Vector3((float)param[6], (float)param[7], (float)param[8]);
 			fightObj = GameObject.Instantiate(flyFightPref, startPos, Quaternion.identity) as GameObject;
 			fightObj.GetComponent<FlyerFighterBullet>().SetFightData(1, flyEndPos, (float)param[1], isFriend, param[0].ToString(), isOwner, 8);
@@ -280,7 +280,7 @@ public class SkillManager : MonoBehaviour {
 				_currentCall = null;
 			}
 			break;
-		case 2:
+		case (int)CallSkillUI.TriggerSkillType.TYPE_MISSLEBOMB:
 			fightObj =  GameObject.Instantiate(misslePref, startPos, Quaternion.identity) as GameObject;
 			fightObj.GetComponent<MissleBomberBullet>().SetMissleData((float)param[1], isFriend, param[0].ToString(), isOwner, 8);
 				
@@ -289,7 +289,7 @@ public class SkillManager : MonoBehaviour {
 				_currentCall = null;
 			}
 			break;
-		case 3:
+		case (int)CallSkillUI.TriggerSkillType.TYPE_RECOVERY:
 			fightObj =  GameObject.Instantiate(recoveryPref, startPos, Quaternion.identity) as GameObject;
 			fightObj.GetComponent<ReHealthEffect>().SetRecoveryData((float)param[1], param[0].ToString(), isOwner, 8);
 			

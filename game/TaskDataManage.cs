@@ -224,10 +224,10 @@ public class TaskDataManage
     /// </summary>
     public int[] GetIntegrity(string key)           //任务完成
     {
-        int[] num = new int[2];
-        num[0] = taskDataContainer.UserRecord[key].complete;
-        num[1] = taskDataContainer.UserRecord[key].AllTask;
-        return num;
+        int[] integrity = new int[2];
+        integrity[0] = taskDataContainer.UserRecord[key].complete;
+        integrity[1] = taskDataContainer.UserRecord[key].AllTask;
+        return integrity;
     }
     public Dictionary<string, LevelConfigData> getLevelData()
     {
@@ -383,10 +383,10 @@ public class TaskDataManage
 
     public object[] getAdditional()
     {
-        object[] obj = new object[2];
-        obj[0] = taskDataContainer.Additionals[_mission].Money;
-        obj[1] = taskDataContainer.Additionals[_mission].Feats;
-        return obj;
+        object[] additional = new object[2];
+        additional[0] = taskDataContainer.Additionals[_mission].Money;
+        additional[1] = taskDataContainer.Additionals[_mission].Feats;
+        return additional;
     }
     
 }

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Reparents itself under the scene object named "GlobalNoticeParent", which must exist, otherwise
-/// obj is null and this throws.
+/// noticeParent is null and this throws.
 /// </summary>
 public class TechLevelUpGlobalNotice : MonoBehaviour {
 
@@ -17,13 +17,13 @@ public class TechLevelUpGlobalNotice : MonoBehaviour {
     {
         noticeSubText.text = multiLanguageText.instance.Get("MENU_LEVELUP_COMPLETE");
         noticeText.text = multiLanguageText.instance.GetUatName(nodeID);
-        GameObject obj = GameObject.Find("GlobalNoticeParent");
-        transform.SetParent(obj.transform);
+        GameObject noticeParent = GameObject.Find("GlobalNoticeParent");
+        transform.SetParent(noticeParent.transform);
         transform.localPosition = Vector3.zero;
         transform.localRotation = Quaternion.identity;
         transform.localScale = Vector3.one;
         // Copies the parent's layer so the notice is drawn by the same camera as the parent.
-        gameObject.layer = obj.layer;
+        gameObject.layer = noticeParent.layer;
         GetComponentInChildren<Animator>().SetTrigger("Trigger_begin");
     }
 

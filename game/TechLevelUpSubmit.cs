@@ -44,14 +44,14 @@ public class TechLevelUpSubmit : MonoBehaviour
             nodeLevelupGoldImage.sprite = levelGoldIcon[0];
         }
 
-        // Despite the names, maxLevel holds DATA_UNIT_LEVEL (the current level) and level holds
-        // DATA_UNIT_UPDATE_MAX (the cap). Example: 3 and 10 show "3/10" and a slider at 0.3.
-        int maxLevel = (int)DataManger.instance.getData(_nodeID, UnitDataType.DATA_UNIT_LEVEL);
-        int level = (int)DataManger.instance.getData(_nodeID, UnitDataType.DATA_UNIT_UPDATE_MAX);
+        // currentLevel holds DATA_UNIT_LEVEL and maxLevel holds DATA_UNIT_UPDATE_MAX (the cap).
+        // Example: 3 and 10 show "3/10" and a slider at 0.3.
+        int currentLevel = (int)DataManger.instance.getData(_nodeID, UnitDataType.DATA_UNIT_LEVEL);
+        int maxLevel = (int)DataManger.instance.getData(_nodeID, UnitDataType.DATA_UNIT_UPDATE_MAX);
 
-        levelProcess.SetProcessText(maxLevel + "/" + level);
+        levelProcess.SetProcessText(currentLevel + "/" + maxLevel);
         // A cap of 0 gives a division by zero, which yields Infinity or NaN for the float slider.
-        levelProcess.SetSliderValue((float)maxLevel / level, true);
+        levelProcess.SetSliderValue((float)currentLevel / maxLevel, true);
 
 
         if (UITechTree.instance.IsMoneyEnough(_nodeID, 1))
@@ -66,7 +66,7 @@ public class TechLevelUpSubmit : MonoBehaviour
 
         // Runs after the price check, so at the cap the dashes replace the price text and the
         // button is disabled.
-        if (maxLevel >= level)
+        if (currentLevel >= maxLevel)
         {
             nodeLevelupGoldText.text = "<color=#09F738>----</color>";
             nodeLevelupButton.interactable = false;

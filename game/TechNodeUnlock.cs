@@ -72,7 +72,7 @@ public class TechNodeUnlock : MonoBehaviour
 
         // State 3 disables unlocking even when gold is sufficient. The state check runs last so it
         // can override the money branch.
-        if ((int)DataManger.instance.getData(_nodeID, UnitDataType.DATA_UNIT_STATE) == 3)//判断这个科技树的解锁条件是否满足
+        if ((int)DataManger.instance.getData(_nodeID, UnitDataType.DATA_UNIT_STATE) == (int)UnitState.UNIT_NO_MEET)//判断这个科技树的解锁条件是否满足
         {
             nodeUnlockButton.interactable = false;                                                                        //如果没有满足 不能解锁 按钮不能用
             nodeIcon.color = Color.gray;                                                                                  //图标置灰

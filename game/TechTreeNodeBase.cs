@@ -96,17 +96,17 @@ public class TechTreeNodeBase : MonoBehaviour
                     nodeIcon.color = Color.gray;
                     switch ((int)DataManger.instance.getData(_nodeID, UnitDataType.DATA_UNIT_STATE))
                     {
-                        case 2:
+                        case (int)UnitState.UNIT_MEET:
                             lockTime.text = multiLanguageText.instance.Get("MENU_CAN_UNLOCK");   //未解锁 显示当前状态
                             break;
-                        case 3:
+                        case (int)UnitState.UNIT_NO_MEET:
                             lockTime.text = multiLanguageText.instance.Get("MENU_NOT_UNLOCK");
                             break;
                     }
                     break;
                 case 1:
                     _isUnLock = true;                                                               //解锁成功
-                    if ((int)DataManger.instance.getData(_nodeID, UnitDataType.DATA_UNIT_STATE) == 4)       //判断当前刷新状态
+                    if ((int)DataManger.instance.getData(_nodeID, UnitDataType.DATA_UNIT_STATE) == (int)UnitState.UNIT_UPDATE)       //判断当前刷新状态
                     {
                         _isLevelup = true;
                         nodeIcon.color = Color.gray;

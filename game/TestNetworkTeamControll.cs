@@ -95,26 +95,26 @@ public class TestNetworkTeamControll : MonoBehaviour {
     #region Distributed
     IEnumerator WaitDamageMessage()
     {
-        List<DamageItem> d = new List<DamageItem>();
+        List<DamageItem> damageItems = new List<DamageItem>();
 
         // Builds two damage items on the leader with HP 90 (210-120) and -30 (210-240). The same
         // list is sent twice, 6 seconds apart.
         for (int i = 0; i < 2; i++)
         { 
-           DamageItem dd = new DamageItem();
-           dd.ByAttacker = "testuser01";
-           dd.BeingAttacked = teamC.Leader.GetComponent<NetworkViewOBJ>().networkViewID;
-           dd.AttackerID = "testuser02";
-           dd.HP = 210 - (i + 1) * 120;
-           d.Add(dd);
+           DamageItem damageItem = new DamageItem();
+           damageItem.ByAttacker = "testuser01";
+           damageItem.BeingAttacked = teamC.Leader.GetComponent<NetworkViewOBJ>().networkViewID;
+           damageItem.AttackerID = "testuser02";
+           damageItem.HP = 210 - (i + 1) * 120;
+           damageItems.Add(damageItem);
         }
 
         yield return new WaitForSeconds(2); 
         Debug.Log("First Damage!");
-        YaHooNetworkManager.instance.CallUnitMessageEvent("FightDamage", d);
+        YaHooNetworkManager.instance.CallUnitMessageEvent("FightDamage", damageItems);
         yield return new WaitForSeconds(6); 
         Debug.Log("Second Damage!");
-        YaHooNetworkManager.instance.CallUnitMessageEvent("FightDamage", d);
+        YaHooNetworkManager.instance.CallUnitMessageEvent("FightDamage", damageItems);
         
 
         

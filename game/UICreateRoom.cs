@@ -33,12 +33,12 @@ public class UICreateRoom : MonoBehaviour
 		{
 			roomCrew = "6";
 		}
-		Dictionary<string , string> dictionary = new Dictionary<string , string>();
-		dictionary.Add( "RoomName" , this.MultiplayerRoomName.text );
-		dictionary.Add( "RoomCrew" , roomCrew );
-		dictionary.Add( "RoomPassword" , this.MultiplayerpassWord.text );
+		Dictionary<string , string> roomData = new Dictionary<string , string>();
+		roomData.Add( "RoomName" , this.MultiplayerRoomName.text );
+		roomData.Add( "RoomCrew" , roomCrew );
+		roomData.Add( "RoomPassword" , this.MultiplayerpassWord.text );
 		UImanage.instance.CreateOrLoadDialog( multiLanguageText.instance.Get( "TITLE_NEW_GAME" ) , multiLanguageText.instance.Get( "PROMPT_NEW_GAME1" ) , true , false );
-		YaHooNetworkManager.instance.CreateJoinRoom( dictionary , new Callback( this.joinRoomCallBack ) );
+		YaHooNetworkManager.instance.CreateJoinRoom( roomData , new Callback( this.joinRoomCallBack ) );
 	}
 
 	public void joinRoomCallBack( string key , int value )

@@ -12,18 +12,18 @@ public class UIDepth : MonoBehaviour
 	{
 		if (isUI)
 		{
-			Canvas r = GetComponent<Canvas>();
-			if (r == null)
+			Canvas canvas = GetComponent<Canvas>();
+			if (canvas == null)
 			{
-				r = gameObject.AddComponent<Canvas>();
+				canvas = gameObject.AddComponent<Canvas>();
 			}
-			r.overrideSorting = true;
-			r.sortingOrder = order;
+			canvas.overrideSorting = true;
+			canvas.sortingOrder = order;
 		}
 		else 
 		{
-			Renderer [] r = GetComponentsInChildren<Renderer>();
-			foreach (Renderer t_r in r)
+			Renderer [] renderers = GetComponentsInChildren<Renderer>();
+			foreach (Renderer t_r in renderers)
 			{
 				t_r.sortingOrder = order;
 			}

@@ -70,9 +70,9 @@ public class UIGameHall : MonoBehaviour
 			}
 			if( this.fightingitems.Count <= index )
 			{
-				ItemBasis component = UImanage.instance.AddChild( this.fightingRoomGroup , this.fightingListItem ).GetComponent<ItemBasis>();
-				component.setInitialize( roomId , roomName , playerCount , maxPlayers , roomExtra , new CallBack( this.joinRoom ) );
-				this.fightingitems.Add( component );
+				ItemBasis roomItem = UImanage.instance.AddChild( this.fightingRoomGroup , this.fightingListItem ).GetComponent<ItemBasis>();
+				roomItem.setInitialize( roomId , roomName , playerCount , maxPlayers , roomExtra , new CallBack( this.joinRoom ) );
+				this.fightingitems.Add( roomItem );
 			}
 			else
 			{
@@ -84,16 +84,16 @@ public class UIGameHall : MonoBehaviour
 		{
 			for( int i = this.fightingitems.Count - 1 ; i >= index ; i-- )
 			{
-				ItemBasis itemBasis = this.fightingitems[ i ];
+				ItemBasis roomItem = this.fightingitems[ i ];
 				this.fightingitems.RemoveAt( i );
-				UnityEngine.Object.Destroy( itemBasis.gameObject );
+				UnityEngine.Object.Destroy( roomItem.gameObject );
 			}
 		}
 	}
 
-	public void joinRoom( string roomId , object[] index )
+	public void joinRoom( string roomId , object[] parameters )
 	{
-		int state = ( int )index[ 0 ];
+		int state = ( int )parameters[ 0 ];
 		if( state == 0 )
 		{
 			UImanage.instance.CreateOrLoadDialog( multiLanguageText.instance.Get( "TITLE_JOIN_GAME" ) , multiLanguageText.instance.Get( "PROMPT_NEW_GAME1" ) , true , false );

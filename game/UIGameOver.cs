@@ -118,9 +118,9 @@ public class UIGameOver : MonoBehaviour
 
 	public void SetGameOverPanel()
 	{
-		GameObject gameObject = GameObject.Find( "GameOverData" );
-		gameObject.GetComponent<GameOverData>().GetGameOverData( out this._isVictory , out this._rewardGold , out this._rewardRank , out this._rewardExp );
-		UnityEngine.Object.Destroy( gameObject );
+		GameObject gameOverData = GameObject.Find( "GameOverData" );
+		gameOverData.GetComponent<GameOverData>().GetGameOverData( out this._isVictory , out this._rewardGold , out this._rewardRank , out this._rewardExp );
+		UnityEngine.Object.Destroy( gameOverData );
 		int[] exp = this.GetExp( this._currentExp , this._rewardExp , this._currentLV );
 		this._finalExp = exp[ 0 ];
 		this._finalMaxExp = exp[ 1 ];

@@ -14,48 +14,48 @@ namespace SevenZip.Compression.RangeCoder
 
 		public void Init()
 		{
-			for (uint num = 1u; (ulong)num < (ulong)(1 << NumBitLevels); num++)
+			for (uint i = 1u; (ulong)i < (ulong)(1 << NumBitLevels); i++)
 			{
-				Models[num].Init();
+				Models[i].Init();
 			}
 		}
 
 		public uint Decode(Decoder rangeDecoder)
 		{
-			uint num = 1u;
-			for (int num2 = NumBitLevels; num2 > 0; num2--)
+			uint index = 1u;
+			for (int bitIndex = NumBitLevels; bitIndex > 0; bitIndex--)
 			{
-				num = (num << 1) + Models[num].Decode(rangeDecoder);
+				index = (index << 1) + Models[index].Decode(rangeDecoder);
 			}
-			return num - (uint)(1 << NumBitLevels);
+			return index - (uint)(1 << NumBitLevels);
 		}
 
 		public uint ReverseDecode(Decoder rangeDecoder)
 		{
-			uint num = 1u;
-			uint num2 = 0u;
+			uint index = 1u;
+			uint symbol = 0u;
 			for (int i = 0; i < NumBitLevels; i++)
 			{
-				uint num3 = Models[num].Decode(rangeDecoder);
-				num <<= 1;
-				num += num3;
-				num2 |= num3 << (i & 0x1F);
+				uint bit = Models[index].Decode(rangeDecoder);
+				index <<= 1;
+				index += bit;
+				symbol |= bit << (i & 0x1F);
 			}
-			return num2;
+			return symbol;
 		}
 
 		public static uint ReverseDecode(BitDecoder[] Models, uint startIndex, Decoder rangeDecoder, int NumBitLevels)
 		{
-			uint num = 1u;
-			uint num2 = 0u;
+			uint index = 1u;
+			uint symbol = 0u;
 			for (int i = 0; i < NumBitLevels; i++)
 			{
-				uint num3 = Models[startIndex + num].Decode(rangeDecoder);
-				num <<= 1;
-				num += num3;
-				num2 |= num3 << (i & 0x1F);
+				uint bit = Models[startIndex + index].Decode(rangeDecoder);
+				index <<= 1;
+				index += bit;
+				symbol |= bit << (i & 0x1F);
 			}
-			return num2;
+			return symbol;
 		}
 	}
 }
