@@ -203,14 +203,14 @@ public class UIInventoryAndShop : MonoBehaviour {
 			unitButtonImage.sprite = UILobby.instance.GetButtonSpriteByIndex (0);
 			weaponButtonImage.sprite = UILobby.instance.GetButtonSpriteByIndex (0);
 			// Same row rule as the inventory: 5 gold goods give 2 rows and a height of 400.
-			int lines2, goodsNumber = _goldGoodsList.Count;
+			int lines, goodsNumber = _goldGoodsList.Count;
 
 			if (goodsNumber % 4 == 0) {
-				lines2 = goodsNumber / 4;			
+				lines = goodsNumber / 4;			
 			} else {
-				lines2 = goodsNumber / 4 + 1;		
+				lines = goodsNumber / 4 + 1;		
 			}
-			shopList.GetComponent<RectTransform> ().sizeDelta = new Vector2 (shopList.GetComponent<RectTransform> ().sizeDelta.x, lines2 * 200);
+			shopList.GetComponent<RectTransform> ().sizeDelta = new Vector2 (shopList.GetComponent<RectTransform> ().sizeDelta.x, lines * 200);
 			ClearList (1);
 			for (int i = 0; i<goodsNumber; i++) {
 				GameObject goodsItem = UILobby.instance.AddChild (shopList, itemGoodsPref);
@@ -230,9 +230,9 @@ public class UIInventoryAndShop : MonoBehaviour {
 			// must hold at least one key.
 			shopList.GetComponent<RectTransform> ().sizeDelta = new Vector2 (shopList.GetComponent<RectTransform> ().sizeDelta.x, 200);
 			ClearList (1);
-			GameObject goodsItem5 = UILobby.instance.AddChild (shopList, itemGoodsPref);
-			goodsItem5.GetComponent<InventoryItem> ().SetItemData (_tabGoodsList[0], InventoryItem.ItemType.TYPE_GOODS_NORMAL);
-			_shopList.Add (goodsItem5.GetComponent<InventoryItem> ());
+			GameObject tabGoodsItem = UILobby.instance.AddChild (shopList, itemGoodsPref);
+			tabGoodsItem.GetComponent<InventoryItem> ().SetItemData (_tabGoodsList[0], InventoryItem.ItemType.TYPE_GOODS_NORMAL);
+			_shopList.Add (tabGoodsItem.GetComponent<InventoryItem> ());
 			break;
 		case 2:
 			Debug.Log ("打开兵种页面");

@@ -89,13 +89,13 @@ public class UILevelSelect : MonoBehaviour {
 
         // Chapters are laid out three per row at 270 units per row, so the count is rounded up.
         // For example, 7 chapters give 3 rows and a height of 810.
-        int tempSize = 0;
-        tempSize = _levelChapterList.Count / 3;
+        int rowCount = 0;
+        rowCount = _levelChapterList.Count / 3;
         if (_levelChapterList.Count % 3 > 0)
         {
-            tempSize++;
+            rowCount++;
         }
-        levelChapterParent.GetComponent<RectTransform>().sizeDelta = new Vector2(levelChapterParent.GetComponent<RectTransform>().sizeDelta.x, tempSize * 270);
+        levelChapterParent.GetComponent<RectTransform>().sizeDelta = new Vector2(levelChapterParent.GetComponent<RectTransform>().sizeDelta.x, rowCount * 270);
 
         levelChpterPanel.SetActive(true);
         levelSubPanel.SetActive(false);
@@ -219,19 +219,19 @@ public class UILevelSelect : MonoBehaviour {
         {
             for (int i = 0; i < missionList.Count; i++)
             {
-                GameObject obj = UILobby.instance.AddChild(levelMissioParent, levelMissionPref);
-                obj.GetComponent<MissionText>().SetText(multiLanguageText.instance.GetLATDescribe(missionList[i]));
-                _levelMissionEnemyList.Add(obj);
+                GameObject missionItem = UILobby.instance.AddChild(levelMissioParent, levelMissionPref);
+                missionItem.GetComponent<MissionText>().SetText(multiLanguageText.instance.GetLATDescribe(missionList[i]));
+                _levelMissionEnemyList.Add(missionItem);
             }
         }
         
         string[] enemyList = TaskDataManage.instance.getEnemyList(_selectLevelID);
         for (int i = 0; i < enemyList.Length; i++)
         {
-            GameObject obj3 = UILobby.instance.AddChild(levelEnemyParent, levelEnemyIconPref);
-            _levelMissionEnemyList.Add(obj3);
+            GameObject enemyIcon = UILobby.instance.AddChild(levelEnemyParent, levelEnemyIconPref);
+            _levelMissionEnemyList.Add(enemyIcon);
             // The enemy icon prefab must have an Image on its second child.
-            obj3.transform.GetChild(1).GetComponent<Image>().sprite = GetEnemySpriteByID(enemyList[i]);
+            enemyIcon.transform.GetChild(1).GetComponent<Image>().sprite = GetEnemySpriteByID(enemyList[i]);
         }
     }
 
@@ -270,18 +270,18 @@ public class UILevelSelect : MonoBehaviour {
         // CH000 never gets a tile, so it is not counted in the chapter row layout either.
         if (chapterID != "CH000")
         {
-            GameObject temp = UILobby.instance.AddChild(levelChapterParent, levelChapterPref);
-            temp.GetComponent<LevelChapterSingleUI>().SetChapterID(chapterID);
-            _levelChapterList.Add(temp.GetComponent<LevelChapterSingleUI>());
+            GameObject chapterItem = UILobby.instance.AddChild(levelChapterParent, levelChapterPref);
+            chapterItem.GetComponent<LevelChapterSingleUI>().SetChapterID(chapterID);
+            _levelChapterList.Add(chapterItem.GetComponent<LevelChapterSingleUI>());
         }
     }
 
     //添加一个副本细节ICON
     public void AddLevelSubUI(string subID,int layerIndex)
 	{
-        GameObject temp = UILobby.instance.AddChild(levelSubParent, levelSubPref);
-        _levelSubList.Add(temp.GetComponent<LevelSubSingleUI>());
-        temp.GetComponent<LevelSubSingleUI>().SetSubID(subID, layerIndex);
+        GameObject subItem = UILobby.instance.AddChild(levelSubParent, levelSubPref);
+        _levelSubList.Add(subItem.GetComponent<LevelSubSingleUI>());
+        subItem.GetComponent<LevelSubSingleUI>().SetSubID(subID, layerIndex);
     }
 	
 	public Sprite GetChapterSpriteByID(string chapterID)

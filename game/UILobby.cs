@@ -145,13 +145,13 @@ public class UILobby : MonoBehaviour
                 return;
             }
 
-            TimeSpan _passTime = _fightPointRecoverTime - DateTime.Now;
+            TimeSpan _remainTime = _fightPointRecoverTime - DateTime.Now;
             // Under one day shows H:M:S without zero padding, so 1 hour 5 minutes 3 seconds reads
             // "1:5:3"; longer waits show whole days only.
-            if (_passTime.Days <= 0)
-                PlayerFightPointRecoverTimeText.text = multiLanguageText.instance.Get("MENU_COMMAND_RESTORE") + " " + _passTime.Hours + ":" + _passTime.Minutes + ":" + _passTime.Seconds;
+            if (_remainTime.Days <= 0)
+                PlayerFightPointRecoverTimeText.text = multiLanguageText.instance.Get("MENU_COMMAND_RESTORE") + " " + _remainTime.Hours + ":" + _remainTime.Minutes + ":" + _remainTime.Seconds;
             else
-                PlayerFightPointRecoverTimeText.text = multiLanguageText.instance.Get("MENU_COMMAND_RESTORE") + " " + _passTime.Days + "Days";
+                PlayerFightPointRecoverTimeText.text = multiLanguageText.instance.Get("MENU_COMMAND_RESTORE") + " " + _remainTime.Days + "Days";
         }
     }
 
@@ -240,8 +240,8 @@ public class UILobby : MonoBehaviour
         {
             for (int i = 0; i < _army.Count; i++)
             {
-                GameObject _armyArray = AddChild(buttomTabParent, buttomTabPref);
-                _buttomTab.Add(_armyArray.GetComponent<SelectArmyItem>());
+                GameObject _tabObj = AddChild(buttomTabParent, buttomTabPref);
+                _buttomTab.Add(_tabObj.GetComponent<SelectArmyItem>());
 
                 _buttomTab[i].IndexID = i;
 				_buttomTab[i].SetInventroyTabData(_army[i]);

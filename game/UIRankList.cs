@@ -325,9 +325,9 @@ public class UIRankList : MonoBehaviour
     {
         // Destroys every row and empties the list, so the next load creates rows again from index
         // 0.
-        for (int rankListAmount = 0; rankListAmount < _rankList.Count; rankListAmount++)
+        for (int rankListCounter = 0; rankListCounter < _rankList.Count; rankListCounter++)
         {
-            Destroy(_rankList[rankListAmount].gameObject);
+            Destroy(_rankList[rankListCounter].gameObject);
         }
 
         _rankList.Clear();

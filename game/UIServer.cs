@@ -30,19 +30,19 @@ public class UIServer : MonoBehaviour {
         }
     }
     public void serverListShow() {
-        string roomName, RevolverID ;
-        int gameUser;
+        string roomId, roomName ;
+        int userCount;
         ItemBasis item;
         int length = 0;
 
         // Rows are reused by position. getRoomData is asked for index 0, 1, 2 and so on until it
         // returns false, and existing rows are overwritten instead of recreated.
-        while(yahooNetwork.instance.getRoomData(out roomName, out RevolverID, out gameUser, length)) {
+        while(yahooNetwork.instance.getRoomData(out roomId, out roomName, out userCount, length)) {
             if (serveritems.Count <= length) {
-                serveritems.Add(createItem(serverListItem, serverListGroup, roomName, RevolverID, gameUser, 0, null));
+                serveritems.Add(createItem(serverListItem, serverListGroup, roomId, roomName, userCount, 0, null));
             } else {
                 item = serveritems[length];
-                item.setAttribute(roomName, RevolverID, gameUser, 0, null);
+                item.setAttribute(roomId, roomName, userCount, 0, null);
             }
             length++;
         }
@@ -52,9 +52,9 @@ public class UIServer : MonoBehaviour {
         // row goes.
         if (serveritems.Count >= length) {
             for (int i = serveritems.Count - 1; i >= length; i--) {
-                ItemBasis temp = serveritems[i];
+                ItemBasis removedItem = serveritems[i];
                 serveritems.RemoveAt(i);
-                Destroy(temp.gameObject);
+                Destroy(removedItem.gameObject);
             }
         }
     }
@@ -100,9 +100,9 @@ public class UIServer : MonoBehaviour {
                 UImanage.instance.CreateOrLoadDialog(title, prompt2, true, false);
                 break;
             case 1010:
-                string title2;
-                title2 = multiLanguageText.instance.Get("PROMPT_SERVER1");
-                UImanage.instance.CreateOrLoadDialog( title2,key, false, true);
+                string errorTitle;
+                errorTitle = multiLanguageText.instance.Get("PROMPT_SERVER1");
+                UImanage.instance.CreateOrLoadDialog( errorTitle,key, false, true);
                 break;
             default:
                 break;

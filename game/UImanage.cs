@@ -13,7 +13,7 @@ public class UImanage : MonoBehaviour {
 
 
     private GameObject myCanvas;    //UICanvas
-    private GameObject hintDialogPrefab;   //提示对话框
+    private GameObject hintDialog;   //提示对话框
     /// <summary>
     /// Records which overload last set up the dialog; NullType means none has yet.
     /// </summary>
@@ -37,14 +37,14 @@ public class UImanage : MonoBehaviour {
     /// </summary>
     private GameObject CreateOrLoadDialog() {
 
-        if (hintDialogPrefab == null) {
-            hintDialogPrefab = AddChild(myCanvas, Resources.Load("models/UI/PromptPanel") as GameObject);
+        if (hintDialog == null) {
+            hintDialog = AddChild(myCanvas, Resources.Load("models/UI/PromptPanel") as GameObject);
         }
-        hintDialogPrefab.GetComponent<Prompt>().restore();
-        hintDialogPrefab.GetComponent<Canvas>().overrideSorting = true;
-        hintDialogPrefab.GetComponent<Canvas>().sortingOrder = 7;
-        hintDialogPrefab.SetActive(true);
-        return hintDialogPrefab;
+        hintDialog.GetComponent<Prompt>().restore();
+        hintDialog.GetComponent<Canvas>().overrideSorting = true;
+        hintDialog.GetComponent<Canvas>().sortingOrder = 7;
+        hintDialog.SetActive(true);
+        return hintDialog;
     }
 
     /// <summary>
@@ -58,18 +58,18 @@ public class UImanage : MonoBehaviour {
     public GameObject CreateOrLoadDialog(string dialogTitle, string dialogBody, bool isShowLoading, bool isShowButton) {
         // A repeat of the same kind reuses the dialog without restore. Switching kinds goes
         // through restore, clearing what the previous kind set.
-        if (hintDialogPrefab != null && hintDialogType == DialogType.simpleType) {
+        if (hintDialog != null && hintDialogType == DialogType.simpleType) {
 
-            hintDialogPrefab.GetComponent<Prompt>().setPrompt(dialogTitle, dialogBody, isShowLoading, isShowButton, false);
-            hintDialogPrefab.SetActive(true);
-            return hintDialogPrefab;
+            hintDialog.GetComponent<Prompt>().setPrompt(dialogTitle, dialogBody, isShowLoading, isShowButton, false);
+            hintDialog.SetActive(true);
+            return hintDialog;
         } else {
             // The kind is stored before setup so the next call of this kind takes the reuse path.
             hintDialogType = DialogType.simpleType;
-            GameObject temp = CreateOrLoadDialog();
+            GameObject dialog = CreateOrLoadDialog();
 
-            temp.GetComponent<Prompt>().setPrompt(dialogTitle, dialogBody, isShowLoading, isShowButton, false);
-            return temp;
+            dialog.GetComponent<Prompt>().setPrompt(dialogTitle, dialogBody, isShowLoading, isShowButton, false);
+            return dialog;
         }
     }
     /// <summary>
@@ -81,16 +81,16 @@ public class UImanage : MonoBehaviour {
     /// <param name="callback">回调</param>
     /// <returns></returns>
     public GameObject CreateOrLoadDialog(string key, string dialogTitle, string dialogBody, CallBackSingle callback) {
-        if (hintDialogPrefab != null && hintDialogType == DialogType.callbackType) {
+        if (hintDialog != null && hintDialogType == DialogType.callbackType) {
 
-            hintDialogPrefab.GetComponent<Prompt>().setPrompt(key, dialogTitle, dialogBody, callback);
-            hintDialogPrefab.SetActive(true);
-            return hintDialogPrefab;
+            hintDialog.GetComponent<Prompt>().setPrompt(key, dialogTitle, dialogBody, callback);
+            hintDialog.SetActive(true);
+            return hintDialog;
         } else {
             hintDialogType = DialogType.callbackType;
-            GameObject temp = CreateOrLoadDialog();
-            temp.GetComponent<Prompt>().setPrompt(key, dialogTitle, dialogBody, callback);
-            return temp;
+            GameObject dialog = CreateOrLoadDialog();
+            dialog.GetComponent<Prompt>().setPrompt(key, dialogTitle, dialogBody, callback);
+            return dialog;
         }
     }
     /// <summary>
@@ -101,15 +101,15 @@ public class UImanage : MonoBehaviour {
     /// <param name="isShowProgress">是否显示进度条</param>
     /// <returns></returns>
     public GameObject CreateOrLoadDialog(string dialogTitle, string dialogBody, bool isShowProgress) {
-        if (hintDialogPrefab != null && hintDialogType == DialogType.progressType) {
-            hintDialogPrefab.GetComponent<Prompt>().setPrompt(dialogTitle, dialogBody, false, false, isShowProgress);
-            hintDialogPrefab.SetActive(true);
-            return hintDialogPrefab;
+        if (hintDialog != null && hintDialogType == DialogType.progressType) {
+            hintDialog.GetComponent<Prompt>().setPrompt(dialogTitle, dialogBody, false, false, isShowProgress);
+            hintDialog.SetActive(true);
+            return hintDialog;
         } else {
             hintDialogType = DialogType.progressType;
-            GameObject temp = CreateOrLoadDialog();
-            temp.GetComponent<Prompt>().setPrompt(dialogTitle, dialogBody, false, false, isShowProgress);
-            return temp;
+            GameObject dialog = CreateOrLoadDialog();
+            dialog.GetComponent<Prompt>().setPrompt(dialogTitle, dialogBody, false, false, isShowProgress);
+            return dialog;
         }
     }
     /// <summary>
@@ -120,8 +120,8 @@ public class UImanage : MonoBehaviour {
     public bool setDialogProgressBar(float progress) {
         // Progress is applied only when the dialog was last set up as the progress kind.
         // Otherwise, including when no dialog exists, nothing changes and false is returned.
-        if (hintDialogPrefab != null && hintDialogType == DialogType.progressType) {
-            hintDialogPrefab.GetComponent<Prompt>().SetProgressBar(progress);
+        if (hintDialog != null && hintDialogType == DialogType.progressType) {
+            hintDialog.GetComponent<Prompt>().SetProgressBar(progress);
             return true;
         } else {
             return false;
@@ -129,9 +129,9 @@ public class UImanage : MonoBehaviour {
     }
 
     public void hideDialog() {
-        if (hintDialogPrefab != null) {
+        if (hintDialog != null) {
             // Only hides; the instance is kept for reuse.
-            hintDialogPrefab.SetActive(false);
+            hintDialog.SetActive(false);
         }
     }
 
@@ -190,14 +190,13 @@ public class UImanage : MonoBehaviour {
 
                 // Rows are matched to names by position in the dictionary's enumeration order.
                 // Existing rows keep their callback and button flag.
-                foreach (string i in userName.Keys) {
+                foreach (string userId in userName.Keys) {
                     if (_PItem.Count <= length) {
-                        GameObject prefab = AddChild(_OnlineGroup, _OnlinePrefab);
-                        PersonnelItem item = prefab.GetComponent<PersonnelItem>();
-                        item.setInitialize(i, userName[i], _invite, _isShowButton);
+                        PersonnelItem item = AddChild(_OnlineGroup, _OnlinePrefab).GetComponent<PersonnelItem>();
+                        item.setInitialize(userId, userName[userId], _invite, _isShowButton);
                         _PItem.Add(item);
                     } else {
-                        _PItem[length].setAttribute(i, userName[i]);
+                        _PItem[length].setAttribute(userId, userName[userId]);
                     }
 
                     length++;
@@ -207,9 +206,9 @@ public class UImanage : MonoBehaviour {
                 // destroyed; an empty userName clears them all.
                 if (length <= _PItem.Count) {
                     for (int i = _PItem.Count - 1; i >= length; i--) {
-                        PersonnelItem temp = _PItem[i];
+                        PersonnelItem removedItem = _PItem[i];
                         _PItem.RemoveAt(i);
-                        Destroy(temp.gameObject);
+                        Destroy(removedItem.gameObject);
                     }
 
                 }

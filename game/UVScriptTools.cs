@@ -8,13 +8,13 @@ public class UVScriptTools : MonoBehaviour
 	public bool isAlpha;
 	
 	private float _startTime;
-	private UnityEngine.UI.Image _myMaterial;
+	private UnityEngine.UI.Image _myImage;
 	private bool _turn;
 
 	// Use this for initialization
 	void Start ()
 	{
-		_myMaterial=GetComponent<UnityEngine.UI.Image>();
+		_myImage=GetComponent<UnityEngine.UI.Image>();
 	}
 	
 	// Update is called once per frame
@@ -25,11 +25,11 @@ public class UVScriptTools : MonoBehaviour
 
 		if(isAlpha)
 		{
-			_myMaterial.color=new Vector4(_myMaterial.color.r,_myMaterial.color.g,_myMaterial.color.b,_Offset);
+			_myImage.color=new Vector4(_myImage.color.r,_myImage.color.g,_myImage.color.b,_Offset);
 		}
 		else
 		{
-			_myMaterial.color=new Vector4(_Offset,_Offset,_Offset,_myMaterial.color.a);
+			_myImage.color=new Vector4(_Offset,_Offset,_Offset,_myImage.color.a);
 		}
 
 		// The time can overshoot slightly before it turns, so a value can fall just outside the

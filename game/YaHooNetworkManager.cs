@@ -25,7 +25,7 @@ public class YaHooNetworkManager : MonoBehaviour {
 	private bool _connected;//是否已經連線到PlayerIO server
 	private bool _joinedroom;//是否已經進入房間
 
-	private GameObject g;
+	private GameObject _buildPrefab;
 
 	private ChatWindowsText _logText;
 
@@ -345,10 +345,10 @@ public static readonly YaHooNetworkManager instance = new YaHooNetworkManager();
 	//產生出生訊息
 	public void InstantieObj(string UID, string ObjName , Vector3 bornPosition, Quaternion bornRotation)
 	{
-		Vector3 temp = bornRotation.eulerAngles;
+		Vector3 bornAngles = bornRotation.eulerAngles;
 
 		float[] nPos = {bornPosition.x, bornPosition.y, bornPosition.z};
-		float[] nRotation = {temp.x, temp.y, temp.z};
+		float[] nRotation = {bornAngles.x, bornAngles.y, bornAngles.z};
 
 		string unitLoad = _countries + "/" + ObjName;
 
@@ -468,14 +468,12 @@ public static readonly YaHooNetworkManager instance = new YaHooNetworkManager();
 			
 		case "Fighting":
 			
-			NewAttackData attackDataTemp = Serialization.P_Deserialize<NewAttackData>(m.GetByteArray(0));
-			UnitMessageEvent("Fighting", attackDataTemp);
+			UnitMessageEvent("Fighting", Serialization.P_Deserialize<NewAttackData>(m.GetByteArray(0)));
 
 			break;
 			
 		case "FightMove":
-			NewMoveData moveDataTemp = Serialization.P_Deserialize<NewMoveData>(m.GetByteArray(0));
-			UnitMessageEvent("FightMove" ,moveDataTemp );
+			UnitMessageEvent("FightMove" ,Serialization.P_Deserialize<NewMoveData>(m.GetByteArray(0)) );
 			break;
 			
 		case "FightDamage":
@@ -735,41 +733,41 @@ public static readonly YaHooNetworkManager instance = new YaHooNetworkManager();
 
 	void InstantieObjEventSend(CreateUnit CItem){
 
-		g = LoadBuildObjByName(CItem.instantieName);
-		g.transform.position = new Vector3(CItem.PointX,CItem.PointY+1,CItem.PointZ);
-		g.transform.eulerAngles = new Vector3(0, CItem.AngleY, 0);
+		_buildPrefab = LoadBuildObjByName(CItem.instantieName);
+		_buildPrefab.transform.position = new Vector3(CItem.PointX,CItem.PointY+1,CItem.PointZ);
+		_buildPrefab.transform.eulerAngles = new Vector3(0, CItem.AngleY, 0);
 
-		g.GetComponent<NetworkViewOBJ>().myOwnerID = CItem.CreatorID;
-		g.GetComponent<NetworkViewOBJ>().networkViewID = CItem.UnitID;
+		_buildPrefab.GetComponent<NetworkViewOBJ>().myOwnerID = CItem.CreatorID;
+		_buildPrefab.GetComponent<NetworkViewOBJ>().networkViewID = CItem.UnitID;
 
-		GameObject temp = Instantiate(g,g.transform.position, g.transform.rotation) as GameObject;
+		GameObject unitObj = Instantiate(_buildPrefab,_buildPrefab.transform.position, _buildPrefab.transform.rotation) as GameObject;
 
 		if(CItem.instantieName.Substring(4,CItem.instantieName.Length - 4) != "Base_01" && CItem.CreatorID != _userID)
 		{
-			temp.AddComponent<teamUnit>().isSelect = false;
+			unitObj.AddComponent<teamUnit>().isSelect = false;
 			
-			_netAI[CItem.CreatorID].GetTeamControlOBJ(CItem.TeamID).AddTeamUnit(temp);
-			temp.GetComponent<unitManager>().NetWorkCreateInitialize(CItem.HP, CItem.MovementSpeed);
+			_netAI[CItem.CreatorID].GetTeamControlOBJ(CItem.TeamID).AddTeamUnit(unitObj);
+			unitObj.GetComponent<unitManager>().NetWorkCreateInitialize(CItem.HP, CItem.MovementSpeed);
 
 		}
 		else if(CItem.instantieName.Substring(4,CItem.instantieName.Length - 4) != "Base_01" && CItem.CreatorID == _userID)
 		{
 			if(teamControllerList.ContainsKey(CItem.TeamID)){
-				teamControllerList[CItem.TeamID].AddTeamUnit(temp);
+				teamControllerList[CItem.TeamID].AddTeamUnit(unitObj);
 			}
 			else{
-				teamControl temp2 =((mainCamera)mainCamera.temp).gameObject.AddComponent<teamControl>();
-				temp2.AddTeamUnit(temp);
-				temp2.SetupTeamControl(g.name);
-				teamControllerList.Add(CItem.TeamID, temp2);
+				teamControl newTeam =mainCamera.temp.gameObject.AddComponent<teamControl>();
+				newTeam.AddTeamUnit(unitObj);
+				newTeam.SetupTeamControl(_buildPrefab.name);
+				teamControllerList.Add(CItem.TeamID, newTeam);
 			}
 			
-			temp.GetComponent<unitManager>().NetWorkCreateInitialize(CItem.HP, CItem.MovementSpeed);
-			temp.GetComponent<Movement>().justBeenCreated = true;
+			unitObj.GetComponent<unitManager>().NetWorkCreateInitialize(CItem.HP, CItem.MovementSpeed);
+			unitObj.GetComponent<Movement>().justBeenCreated = true;
 		}
 		else if(CItem.instantieName.Substring(4,CItem.instantieName.Length - 4) == "Base_01" && CItem.CreatorID == _userID)
 		{
-			mainCamera.temp.startPoint = temp;
+			mainCamera.temp.startPoint = unitObj;
 			mainCamera.temp.ReStart();
 			
 			_pioconnection.Send("InitGame");

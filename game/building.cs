@@ -91,28 +91,28 @@ public class building : MonoBehaviour
 		}
 	}
 
-	public void takeDamage(float d,string attackName)
+	public void takeDamage(float damage,string attackName)
 	{		
 		if(health>0)
 		{
 			// Layer 15 scores the attacker if this hit will bring health to zero or below.
 			if(gameObject.layer==15)
 			{
-				if(health-d/armour<=0)
+				if(health-damage/armour<=0)
 				{
 					ScoreCardUI.instance.UpdatePlayerScore(attackName);
 				}
-				takeDamage(d);
+				takeDamage(damage);
 			}
 			else
 			{
-				if(d<=0)
+				if(damage<=0)
 				{
 					ScoreCardUI.instance.UpdatePlayerScore(attackName);
 				}
-				// This passes (health - d) * armour, which takeDamage then divides by armour
+				// This passes (health - damage) * armour, which takeDamage then divides by armour
 				// again.
-				takeDamage((health-d)*armour);
+				takeDamage((health-damage)*armour);
 			}
 		}
 	}
@@ -120,9 +120,9 @@ public class building : MonoBehaviour
 	/// <summary>
 	/// Damage is divided by armour: for example, 50 damage against armour 10 removes 5 health.
 	/// </summary>
-	public void takeDamage(float d)
+	public void takeDamage(float damage)
 	{			
-		health -= d/armour;
+		health -= damage/armour;
 		
 		if (health <= 0)
 		{

@@ -11,13 +11,13 @@ public class encryption
 
 	public static string Encode( string data )
 	{
-		string s = "CHANGEME";
-		string s2 = "CHANGEME";
-		byte[] bytes = Encoding.ASCII.GetBytes( s );
-		byte[] bytes2 = Encoding.ASCII.GetBytes( s2 );
+		string keyText = "CHANGEME";
+		string ivText = "CHANGEME";
+		byte[] keyBytes = Encoding.ASCII.GetBytes( keyText );
+		byte[] ivBytes = Encoding.ASCII.GetBytes( ivText );
 		DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
 		MemoryStream memoryStream = new MemoryStream();
-		CryptoStream cryptoStream = new CryptoStream( memoryStream , dESCryptoServiceProvider.CreateEncryptor( bytes , bytes2 ) , CryptoStreamMode.Write );
+		CryptoStream cryptoStream = new CryptoStream( memoryStream , dESCryptoServiceProvider.CreateEncryptor( keyBytes , ivBytes ) , CryptoStreamMode.Write );
 		StreamWriter streamWriter = new StreamWriter( cryptoStream );
 		streamWriter.Write( data );
 		streamWriter.Flush();
@@ -28,10 +28,10 @@ public class encryption
 
 	public static string Decode( string data )
 	{
-		string s = "CHANGEME";
-		string s2 = "CHANGEME";
-		byte[] bytes = Encoding.ASCII.GetBytes( s );
-		byte[] bytes2 = Encoding.ASCII.GetBytes( s2 );
+		string keyText = "CHANGEME";
+		string ivText = "CHANGEME";
+		byte[] keyBytes = Encoding.ASCII.GetBytes( keyText );
+		byte[] ivBytes = Encoding.ASCII.GetBytes( ivText );
 		byte[] buffer;
 		try
 		{
@@ -43,7 +43,7 @@ public class encryption
 		}
 		DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
 		MemoryStream memoryStream = new MemoryStream( buffer );
-		CryptoStream stream = new CryptoStream( memoryStream , dESCryptoServiceProvider.CreateDecryptor( bytes , bytes2 ) , CryptoStreamMode.Read );
+		CryptoStream stream = new CryptoStream( memoryStream , dESCryptoServiceProvider.CreateDecryptor( keyBytes , ivBytes ) , CryptoStreamMode.Read );
 		StreamReader streamReader = new StreamReader( stream );
 		return streamReader.ReadToEnd();
 	}

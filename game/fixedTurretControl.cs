@@ -115,20 +115,20 @@ public class fixedTurretControl : MonoBehaviour
 		{
 			PoolManager.Pools["Particles"].Spawn(this.Muzzle, this.bulletPosition[0].position, base.transform.rotation);
 		}
-		Transform transform = this._spawnPool.Spawn(this.Shell, this.bulletPosition[0].position, Quaternion.identity);
+		Transform shellTransf = this._spawnPool.Spawn(this.Shell, this.bulletPosition[0].position, Quaternion.identity);
 		// Offline the shell carries damage with an empty owner; on the network only the master
 		// passes the owner ID and view ID, and other clients pass false for the fifth argument.
 		if (!this._isNetwork)
 		{
-			transform.GetComponent<v3missileTrajectory>().setTarget(targetPos, this.damage, base.gameObject.layer, false, true, string.Empty, 0, "building");
+			shellTransf.GetComponent<v3missileTrajectory>().setTarget(targetPos, this.damage, base.gameObject.layer, false, true, string.Empty, 0, "building");
 		}
 		else if (this._isNetwork && YaHooNetworkManager.instance.IsMaster)
 		{
-			transform.GetComponent<v3missileTrajectory>().setTarget(targetPos, this.damage, base.gameObject.layer, false, true, base.transform.parent.GetComponent<NetworkViewOBJ>().myOwnerID, base.transform.parent.GetComponent<NetworkViewOBJ>().networkViewID, "building");
+			shellTransf.GetComponent<v3missileTrajectory>().setTarget(targetPos, this.damage, base.gameObject.layer, false, true, base.transform.parent.GetComponent<NetworkViewOBJ>().myOwnerID, base.transform.parent.GetComponent<NetworkViewOBJ>().networkViewID, "building");
 		}
 		else
 		{
-			transform.GetComponent<v3missileTrajectory>().setTarget(targetPos, this.damage, base.gameObject.layer, false, false, string.Empty, 0, "building");
+			shellTransf.GetComponent<v3missileTrajectory>().setTarget(targetPos, this.damage, base.gameObject.layer, false, false, string.Empty, 0, "building");
 		}
 	}
 
@@ -141,16 +141,16 @@ public class fixedTurretControl : MonoBehaviour
 	private void MachineGunFire(GameObject target)
 	{
 		this.Muzzle.SetActive(true);
-		Transform transform = this._spawnPool.Spawn(this.bullet, this.bulletPosition[0].position, this.bulletPosition[0].rotation);
-		transform.GetComponent<bulletTrajectory>().target = target.transform;
+		Transform bulletTransf = this._spawnPool.Spawn(this.bullet, this.bulletPosition[0].position, this.bulletPosition[0].rotation);
+		bulletTransf.GetComponent<bulletTrajectory>().target = target.transform;
 		this.setBulletDamage();
 	}
 
 	private void AntiaircraftGunFire(GameObject target)
 	{
 		this.Muzzle.SetActive(true);
-		Transform transform = this._spawnPool.Spawn(this.bullet, this.bulletPosition[this.bulletPositionNumber].position, this.bulletPosition[this.bulletPositionNumber].rotation);
-		transform.GetComponent<bulletTrajectory>().target = target.transform;
+		Transform bulletTransf = this._spawnPool.Spawn(this.bullet, this.bulletPosition[this.bulletPositionNumber].position, this.bulletPosition[this.bulletPositionNumber].rotation);
+		bulletTransf.GetComponent<bulletTrajectory>().target = target.transform;
 		this.Muzzle.transform.position = this.bulletPosition[this.bulletPositionNumber].position;
 		this.setBulletDamage();
 		// Cycles through barrels 0 to 3, so bulletPosition needs at least four entries for this
@@ -218,22 +218,22 @@ public class fixedTurretControl : MonoBehaviour
 		{
 			layerMask = 13056;
 		}
-		Collider[] array = Physics.OverlapSphere(base.transform.position, this.range, layerMask);
+		Collider[] colliders = Physics.OverlapSphere(base.transform.position, this.range, layerMask);
 		// With nothing in range the target is dropped, which also turns off looping muzzle
 		// effects.
-		if (array.Length <= 0)
+		if (colliders.Length <= 0)
 		{
 			this.targetLost();
 			return;
 		}
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < colliders.Length; i++)
 		{
 			// A dot product over 0.85 on an unnormalized offset is not an angle test; it mixes
 			// distance and direction, so a target close to the base can fail it even when straight
 			// ahead.
-			if (Vector3.Dot(base.transform.forward, array[i].transform.position - base.transform.position) > 0.85f)
+			if (Vector3.Dot(base.transform.forward, colliders[i].transform.position - base.transform.position) > 0.85f)
 			{
-				this.target = array[i].gameObject;
+				this.target = colliders[i].gameObject;
 				this.targetAquired = true;
 				break;
 			}
