@@ -18,19 +18,19 @@ public class formTools : MonoBehaviour {
 
         switch(type){
             case FormationsType.disperse:
-                int disPersArry =0;
+                int groupCount =0;
                 float x,y;
 
                 // Units are grouped congestion per spot, rounding up. For example, 12 units with
                 // congestion 5 give 3 groups.
                 if(number % congestion > 0){
-                    disPersArry = number/congestion +1;
+                    groupCount = number/congestion +1;
                 }
                 else{
-                    disPersArry = number/congestion;
+                    groupCount = number/congestion;
                 }
 
-                autoLineNumber = getLineAndList(disPersArry);
+                autoLineNumber = getLineAndList(groupCount);
 
                 for(int i = 0 ; i < number ; i++){
                     positions.Add(pos);
@@ -84,15 +84,15 @@ public class formTools : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns the smallest res ≥ 2 whose square is at least num. So 10 gives 4, and 1 gives 2.
+    /// Returns the smallest res ≥ 2 whose square is at least count. So 10 gives 4, and 1 gives 2.
     /// </summary>
-    private int getLineAndList(int num){     
+    private int getLineAndList(int count){     
         int res=1;
 
         do{
             res++;
         }
-        while(num - (res*res)>0);
+        while(count - (res*res)>0);
 
         return res;
     }

@@ -112,7 +112,7 @@ public class holdTrigger : MonoBehaviour {
 				}
 				else{
 					if(_holdUI != null)
-						_holdUI.SetFillAount((float)_startTime/holdTime);
+						_holdUI.SetFillAount(_startTime/holdTime);
 				}		
 			}
 			else{
@@ -147,7 +147,7 @@ public class holdTrigger : MonoBehaviour {
 				}
 				else{
 					if(_holdUI != null)
-						_holdUI.SetFillAount((float)_startTime/holdTime);
+						_holdUI.SetFillAount(_startTime/holdTime);
 				}		
 			}
 		}
@@ -175,7 +175,7 @@ public class holdTrigger : MonoBehaviour {
                 case HoldState.State_Holding:
                     // Fill shows progress as a fraction. For example, 6 s of a 15 s hold gives
                     // 0.4.
-                    _holdUI.SetFillAount((float)_startTime / holdTime);
+                    _holdUI.SetFillAount(_startTime / holdTime);
 
                     if(_isActiveHolding) {
                         if(_startTime < holdTime) {
@@ -270,8 +270,8 @@ public class holdTrigger : MonoBehaviour {
                     GetComponent<NetworkViewOBJ>().SendSetHoldingPlayerID("Holding", _ObjInRange[0].GetComponent<NetworkViewOBJ>().myOwnerID, true);
                 }
                 else {
-                    string s = string.Empty;
-                    bool b = false, b2=false;
+                    string rivalID = string.Empty;
+                    bool rivalInRange = false, holderInRange=false;
 
                     for(int i = 0; i < _ObjInRange.Length; i++) {
                          
@@ -279,31 +279,31 @@ public class holdTrigger : MonoBehaviour {
                         // owner's units is in range. The loop breaks as soon as one of the owner's
                         // units is found.
                         if(_holdState == HoldState.State_Holded) {
-                            if(!b && _ObjInRange[i].GetComponent<NetworkViewOBJ>().myOwnerID != _holdedPlayerID) {
-                                b = true;
-                                s = _ObjInRange[i].GetComponent<NetworkViewOBJ>().myOwnerID;
+                            if(!rivalInRange && _ObjInRange[i].GetComponent<NetworkViewOBJ>().myOwnerID != _holdedPlayerID) {
+                                rivalInRange = true;
+                                rivalID = _ObjInRange[i].GetComponent<NetworkViewOBJ>().myOwnerID;
                             }
 
-                            if(!b2 && _ObjInRange[i].GetComponent<NetworkViewOBJ>().myOwnerID == _holdedPlayerID) {
-                                b2 = true;
+                            if(!holderInRange && _ObjInRange[i].GetComponent<NetworkViewOBJ>().myOwnerID == _holdedPlayerID) {
+                                holderInRange = true;
                                 break;
                             }
                         }
                         else if(_holdState == HoldState.State_Holding) {
                             if(_ObjInRange[i].GetComponent<NetworkViewOBJ>().myOwnerID == _holdingPlayerID) {
-                                b2 = true;
+                                holderInRange = true;
                                 break;
                             }
                         }
                     }
-                    if(b && !b2 && _holdState == HoldState.State_Holded) {
+                    if(rivalInRange && !holderInRange && _holdState == HoldState.State_Holded) {
                         
-                        GetComponent<NetworkViewOBJ>().SendSetHoldingPlayerID("Holding", s, false);
+                        GetComponent<NetworkViewOBJ>().SendSetHoldingPlayerID("Holding", rivalID, false);
                     }
                       
                     // The holder has left but other units remain, so the timer is reversed via
                     // Back and the state pauses.
-                    if( !b2 && _holdState == HoldState.State_Holding) {
+                    if( !holderInRange && _holdState == HoldState.State_Holding) {
                         _isPause = true;
                         
                         GetComponent<NetworkViewOBJ>().SendSetHoldingPlayerID("Back",string.Empty, false);
@@ -360,20 +360,20 @@ public class holdTrigger : MonoBehaviour {
         _holdUI.TColor(YaHooNetworkManager.instance.teamColor[holdedID]);
 
 
-        bool b = false;
+        bool isFriendly = false;
 
         for(int i = 0; i < YaHooNetworkManager.instance.FriendsID.Count; i++) {
             if(YaHooNetworkManager.instance.FriendsID[i] == holdedID) {
-                b = true;
+                isFriendly = true;
             }
         }
 
 		if(YaHooNetworkManager.instance.MyClient.ConnectUserId == holdedID){
-            b = true;
+            isFriendly = true;
 			gameObject.SendMessage("CaptureBuilding", null, SendMessageOptions.DontRequireReceiver);
 		}
 
-		if(b) {
+		if(isFriendly) {
             UIGeneratorControll.temp.AddNoticeText(multiLanguageText.instance.Get("NOTICE_CAPTURE_OILRIG"), 3f, new Vector2(Screen.width / 2, Screen.height / 2), true);
 			_fowRev.enabled = true;
 		}
@@ -389,8 +389,7 @@ public class holdTrigger : MonoBehaviour {
 	/// </summary>
 	public void SetupHoldUI(){
 		if(_holdUI== null){
-			GameObject hu = UIGeneratorControll.temp.AddNewHoldUI(_myTransf.position);
-			_holdUI = hu.GetComponent<HoldUI>();		
+			_holdUI = UIGeneratorControll.temp.AddNewHoldUI(_myTransf.position).GetComponent<HoldUI>();		
 		}
 		_isActiveHolding = true;
 	}

@@ -132,17 +132,17 @@ public class item {
 		}
 
 		for(int i = 0; i < TeamUnitNumber; i++){
-			GameObject g = Object.Instantiate(prefab, positions[i], Quaternion.identity) as GameObject;
+			GameObject newUnit = Object.Instantiate(prefab, positions[i], Quaternion.identity) as GameObject;
 			// A new unit: a player's walks a little way out of the spawn point, an AI's keeps the
 			// order its squad gives it in this frame (Movement.InitData).
-			g.GetComponent<Movement>().justBeenCreated = true;
+			newUnit.GetComponent<Movement>().justBeenCreated = true;
 			if(builtByAI){
 				// The AI unit joins the squad that asked for it first.
-				g.GetComponent<unitManager>().SetAIData(unitLv);
-				buildAI.RequestAIControl(g);
-				g.GetComponent<unitManager>().Initialize();
+				newUnit.GetComponent<unitManager>().SetAIData(unitLv);
+				buildAI.RequestAIControl(newUnit);
+				newUnit.GetComponent<unitManager>().Initialize();
 			}else{
-				team.AddTeamUnit(g);
+				team.AddTeamUnit(newUnit);
 			}
 		}
 

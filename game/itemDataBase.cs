@@ -20,19 +20,19 @@ public class itemDataBase : MonoBehaviour {
 	}
 	void initialize(){
 		string dataName=null;
-		List<string> list=DataManger.instance.getDataNameList("CreateUnit");
-		item it;
-		for(int i=0;i<list.Count;i++){
-			dataName=list[i];
-			it=new item();
+		List<string> dataNames=DataManger.instance.getDataNameList("CreateUnit");
+		item itemData;
+		for(int i=0;i<dataNames.Count;i++){
+			dataName=dataNames[i];
+			itemData=new item();
 			// Only data that loads gets an Items entry. Prefabs are registered regardless, and a
 			// missing one is stored as null.
-			if(DataManger.instance.getItemData(dataName, it)) {
-				Items.Add(dataName, it);
+			if(DataManger.instance.getItemData(dataName, itemData)) {
+				Items.Add(dataName, itemData);
 			}
 			// load unit objects
-			unitObjs.Add("GER"+list[i], Resources.Load("GER/"+list[i])as GameObject);
-			unitObjs.Add("USA"+list[i], Resources.Load("USA/"+list[i])as GameObject);
+			unitObjs.Add("GER"+dataNames[i], Resources.Load("GER/"+dataNames[i])as GameObject);
+			unitObjs.Add("USA"+dataNames[i], Resources.Load("USA/"+dataNames[i])as GameObject);
 		}
 	}
 	

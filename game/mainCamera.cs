@@ -260,23 +260,23 @@ public class mainCamera : MonoBehaviour
         }
     }
 
-    public void unitSelected(GameObject g)
+    public void unitSelected(GameObject unit)
     {          //select Unit
         // Deselecting first keeps the object from being listed twice.
-        if(g.GetComponent<selected>().isSelected)
+        if(unit.GetComponent<selected>().isSelected)
         {
-            unitDeselected(g);
+            unitDeselected(unit);
         }
-        selectedManager.temp.objects.Add(g);
-        g.GetComponent<selected>().isSelected = true;
+        selectedManager.temp.objects.Add(unit);
+        unit.GetComponent<selected>().isSelected = true;
         objectSelected = true;
         tUnitSelected = true;
     }
 
-    public void unitDeselected(GameObject g)
+    public void unitDeselected(GameObject unit)
     {    //deselect Unit
-        selectedManager.temp.objects.Remove(g);
-        g.GetComponent<selected>().isSelected = false;
+        selectedManager.temp.objects.Remove(unit);
+        unit.GetComponent<selected>().isSelected = false;
         if(selectedManager.temp.objects.Count == 0)
         {
             objectSelected = false;
@@ -419,10 +419,10 @@ public class mainCamera : MonoBehaviour
         mat = new Material(fogShader);
     }
 
-    public void groupObjects(bool b)    //popup info unit
+    public void groupObjects(bool isSelected)    //popup info unit
     {
-        objectSelected = b;
-        tUnitSelected = b;
+        objectSelected = isSelected;
+        tUnitSelected = isSelected;
     }
 
     private void TeamMoveTo(Vector3 postion)
@@ -435,18 +435,18 @@ public class mainCamera : MonoBehaviour
             int i = 0;
 
             List<GameObject> soldiers = new List<GameObject>();
-            foreach(GameObject c in selectedManager.temp.objects)
+            foreach(GameObject unit in selectedManager.temp.objects)
             {
-                if(c.GetComponent<teamUnit>().UnitType == UnitType.UNIT_TYPE_LEADER)
+                if(unit.GetComponent<teamUnit>().UnitType == UnitType.UNIT_TYPE_LEADER)
                 {
                     i++;
-                    soldiers.Add(c); 
+                    soldiers.Add(unit); 
                 }
                 // Every selected unit stops chasing and attacking, but only soldiers get a
                 // formation slot.
-                c.GetComponent<unitManager>().setIsChase(false);
+                unit.GetComponent<unitManager>().setIsChase(false);
 
-                c.GetComponent<unitManager>().stopAttack(false);
+                unit.GetComponent<unitManager>().stopAttack(false);
             }
 
             // Lays out one slot per soldier in a rectangle around the tapped ground point.
@@ -462,18 +462,18 @@ public class mainCamera : MonoBehaviour
 
 
             i = 0;
-            foreach(GameObject c in soldiers)
+            foreach(GameObject soldier in soldiers)
             {
                 // In single play the move is applied here; in network play only the target is
                 // sent, for the network side to apply.
                 if(GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single)
                 {
-                    c.GetComponent<unitManager>().MoveToTargetPosition(positions[i]);
-                    c.GetComponent<teamUnit>().teamController.NewCalculatePosition(positions[i]);
+                    soldier.GetComponent<unitManager>().MoveToTargetPosition(positions[i]);
+                    soldier.GetComponent<teamUnit>().teamController.NewCalculatePosition(positions[i]);
                 }
                 else if(GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Network)
                 {
-                    c.GetComponent<NetworkViewOBJ>().SendTargetPosition(positions[i]);
+                    soldier.GetComponent<NetworkViewOBJ>().SendTargetPosition(positions[i]);
                 }
                 i++;
             }
@@ -513,15 +513,15 @@ public class mainCamera : MonoBehaviour
                         // Layer 8 marks the player's own units; nothing else is given orders.
                         if(selectedManager.temp.objects[0].layer == 8)
                         {
-                            foreach(GameObject c in selectedManager.temp.objects)
+                            foreach(GameObject unit in selectedManager.temp.objects)
                             {
                                 if(GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single)
                                 {
-                                    c.GetComponent<unitManager>().attack(TouchHit.collider.gameObject, true);
+                                    unit.GetComponent<unitManager>().attack(TouchHit.collider.gameObject, true);
                                 }
                                 else if(GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Network)
                                 {
-                                    c.GetComponent<NetworkViewOBJ>().SendAttackTarget(TouchHit.collider.gameObject, true);
+                                    unit.GetComponent<NetworkViewOBJ>().SendAttackTarget(TouchHit.collider.gameObject, true);
                                 }
 
                                 UIGeneratorControll.temp.DispalyTargetIcon(TouchHit.collider.gameObject.transform.position, 1);

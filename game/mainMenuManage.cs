@@ -121,13 +121,13 @@ public class mainMenuManage : MonoBehaviour
     }
      public menuCombatRoom menuCombatRoomText = new menuCombatRoom();
 
-    public void OnSetLanguage(string index)
+    public void OnSetLanguage(string fileName)
     {
         // Labels are rebuilt only when the language actually changes; choosing the current
         // language does nothing.
-        if (multiLanguageText.instance.FileName != index)
+        if (multiLanguageText.instance.FileName != fileName)
         {
-            multiLanguageText.instance.FileName = index;
+            multiLanguageText.instance.FileName = fileName;
             SetGameText();
         }
     }

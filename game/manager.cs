@@ -68,28 +68,28 @@ public class manager : MonoBehaviour {
 
 		int i = 0;
 
-		List<string> tempList;
+		List<string> armySlots;
 
 		// Mission CH000XA uses the guided unit list. Every other mission uses the player's
 		// selection.
 		if(GameNetworkType.instance.gameType == GameNetworkType.GNType.Type_Single 
 		   && TaskDataManage.instance.Mission == "CH000XA")
 		{
-			tempList = GuideLevelManager.Instance().LoadGuideLevelBuildUnit();
+			armySlots = GuideLevelManager.Instance().LoadGuideLevelBuildUnit();
 		}
 		else
 		{
-			tempList = SelectArmyList.instance.SelectArmyArray;		
+			armySlots = SelectArmyList.instance.SelectArmyArray;		
 		}
 	
 		List<string> finalResList = new List<string> ();
 
-		for(i = 0 ; i < tempList.Count; i ++)
+		for(i = 0 ; i < armySlots.Count; i ++)
 		{
 			// "Empty" and "Lock" slots are skipped, so one button is made per filled slot.
-			if(tempList[i] != "Empty" && tempList[i] != "Lock")
+			if(armySlots[i] != "Empty" && armySlots[i] != "Lock")
 			{
-				finalResList.Add(tempList[i]);
+				finalResList.Add(armySlots[i]);
 			}
 		}
 
@@ -144,7 +144,7 @@ public class manager : MonoBehaviour {
 				this.BroadcastMessage("EndGameWon",SendMessageOptions.DontRequireReceiver);
 			}
 
-			bool tempLost = true;
+			bool isLost = true;
 
 			r_user = GameObject.FindGameObjectsWithTag("Player");
 			r_building = GameObject.FindGameObjectsWithTag("fBuilding");
@@ -154,7 +154,7 @@ public class manager : MonoBehaviour {
 				// Online, the player is alive while any Player unit or fBuilding is on layer 8.
 				if(r_user[i].layer == 8)
 				{
-					tempLost = false;
+					isLost = false;
 					break;
 				}
 			}
@@ -162,11 +162,11 @@ public class manager : MonoBehaviour {
 			{
 				if(r_building[i].layer == 8)
 				{
-					tempLost = false;
+					isLost = false;
 					break;
 				}
 			}
-			if(tempLost == true && !_lost)
+			if(isLost == true && !_lost)
 			{
 				_lost = true;
 				this.BroadcastMessage("EndGameLost",SendMessageOptions.DontRequireReceiver);
@@ -174,7 +174,7 @@ public class manager : MonoBehaviour {
 		}
 		else if (_isNetwork == false && TaskDataManage.instance.Mission != "CH000XA")
 		{
-			bool tempLost = true;
+			bool isLost = true;
 			
 			GameObject[] r_user = GameObject.FindGameObjectsWithTag("Player");
 			GameObject[] r_building = GameObject.FindGameObjectsWithTag("fBuilding");
@@ -183,7 +183,7 @@ public class manager : MonoBehaviour {
 			{
 				if(r_user[i].layer == 8)
 				{
-					tempLost = false;
+					isLost = false;
 					break;
 				}
 			}
@@ -192,11 +192,11 @@ public class manager : MonoBehaviour {
 				// Offline, friendly buildings count on layer 12, not layer 8.
 				if(r_building[i].layer == 12)
 				{
-					tempLost = false;
+					isLost = false;
 					break;
 				}
 			}
-			if(tempLost == true && !_lost)
+			if(isLost == true && !_lost)
 			{
 				_lost = true;
 				this.BroadcastMessage("EndGameLost",SendMessageOptions.DontRequireReceiver);

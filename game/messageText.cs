@@ -76,23 +76,23 @@ public class messageText : MonoBehaviour
 
 	public void OnListeningFightingMessage( string userName , string textInfo , bool isMy )
 	{
-		string text = userName + ": " + textInfo + "\n";
+		string message = userName + ": " + textInfo + "\n";
 		if( this._FightingChatText != null && UIGeneratorControll.temp != null )
 		{
 			Debug.Log( userName + "可以考虑淡出对话显示了 " );
 			if( Camera.main.WorldToViewportPoint( this._FightingChatText.transform.position ).x > 3f )
 			{
 				Debug.Log( "试试淡出对话显示" );
-				UIGeneratorControll.temp.AddNoticeText( "<color=#ffffff>" + text + "</color>" , 3f , new Vector2( ( float )Screen.width * 0.25f , ( float )Screen.height * 0.75f ) , true );
+				UIGeneratorControll.temp.AddNoticeText( "<color=#ffffff>" + message + "</color>" , 3f , new Vector2( ( float )Screen.width * 0.25f , ( float )Screen.height * 0.75f ) , true );
 			}
 		}
 		if( isMy )
 		{
-			this.FightingChatList.Add( "<color=#F47920>" + text + "</color>" );
+			this.FightingChatList.Add( "<color=#F47920>" + message + "</color>" );
 		}
 		else
 		{
-			this.FightingChatList.Add( text );
+			this.FightingChatList.Add( message );
 		}
 		this.setFightingText();
 	}

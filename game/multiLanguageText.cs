@@ -65,15 +65,15 @@ public class multiLanguageText
 
 	public Dictionary<string , string> GetLanguageItem()
 	{
-		Dictionary<string , string> dictionary = new Dictionary<string , string>();
-		foreach( string current in this._myConfig.Inst_Object.Keys )
+		Dictionary<string , string> languageNames = new Dictionary<string , string>();
+		foreach( string key in this._myConfig.Inst_Object.Keys )
 		{
-			if( this._myConfig[ current ].Contains( "Name" ) )
+			if( this._myConfig[ key ].Contains( "Name" ) )
 			{
-				dictionary.Add( current , ( string )this._myConfig[ current ][ "Name" ] );
+				languageNames.Add( key , ( string )this._myConfig[ key ][ "Name" ] );
 			}
 		}
-		return dictionary;
+		return languageNames;
 	}
 
 	public void Init()
@@ -94,8 +94,7 @@ public class multiLanguageText
 		else
 		{
 			string configText = FileHelper.OpenFile( Application.persistentDataPath + "/assets/Language/" , "LanguageConfig.txt" );
-			JsonData config = JsonMapper.ToObject( configText );
-			this._myConfig = config;
+			this._myConfig = JsonMapper.ToObject( configText );
 		}
 		if( PlayerPrefs.HasKey( "Language" ) )
 		{
@@ -123,11 +122,11 @@ public class multiLanguageText
 	public string[] ComparisonConfig( string netConfig , List<string> nodes )
 	{
 		this._netConfig = JsonMapper.ToObject( netConfig );
-		foreach( string current in this._netConfig.Inst_Object.Keys )
+		foreach( string key in this._netConfig.Inst_Object.Keys )
 		{
-			if( !( ( IDictionary )this._myConfig ).Contains( current ) || ( int )this._netConfig[ current ][ "version" ] != ( int )this._myConfig[ current ][ "version" ] )
+			if( !( ( IDictionary )this._myConfig ).Contains( key ) || ( int )this._netConfig[ key ][ "version" ] != ( int )this._myConfig[ key ][ "version" ] )
 			{
-				nodes.Add( current );
+				nodes.Add( key );
 			}
 		}
 		return nodes.ToArray();
@@ -221,18 +220,18 @@ public class multiLanguageText
 
 	public void OpenChapterData( string Chapter )
 	{
-		string text = this._FileName + "_LAT_DETAIL_" + Chapter;
-		if( !text.Equals( this._ChapterFileName ) )
+		string chapterFileName = this._FileName + "_LAT_DETAIL_" + Chapter;
+		if( !chapterFileName.Equals( this._ChapterFileName ) )
 		{
-			if( this._myConfig.Contains( text ) )
+			if( this._myConfig.Contains( chapterFileName ) )
 			{
-				this.ChapterData = JsonMapper.ToObject( FileHelper.OpenFile( Application.persistentDataPath + ( string )this._myConfig[ text ][ "FilePath" ] , ( string )this._myConfig[ text ][ "FileName" ] ) )[ "Language" ];
+				this.ChapterData = JsonMapper.ToObject( FileHelper.OpenFile( Application.persistentDataPath + ( string )this._myConfig[ chapterFileName ][ "FilePath" ] , ( string )this._myConfig[ chapterFileName ][ "FileName" ] ) )[ "Language" ];
 			}
 			else
 			{
 				this.ChapterData = new JsonData();
 			}
-			this._ChapterFileName = text;
+			this._ChapterFileName = chapterFileName;
 		}
 	}
 

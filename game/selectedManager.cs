@@ -42,19 +42,19 @@ public class selectedManager : MonoBehaviour {
 		buildingObjects.Clear();
 	}
 
-	public void addObject (GameObject g) {
-		objects.Add(g);
-		g.GetComponent<selected>().isSelected = true;
+	public void addObject (GameObject unit) {
+		objects.Add(unit);
+		unit.GetComponent<selected>().isSelected = true;
 		// A unit of the player's own squad brings its whole squad, so the leader is there to take
 		// move orders and gui draws the squad.
-		teamUnit team = g.GetComponent<teamUnit>();
+		teamUnit team = unit.GetComponent<teamUnit>();
 		if (team != null && team.isSelect) {
 			team.teamController.SelectTeam();
 		}
 	}
 
-	public void addBuilding (GameObject g) {
-		buildingObjects.Add(g);
-		g.GetComponent<selectedBuilding>().isSelected = true;
+	public void addBuilding (GameObject buildingObject) {
+		buildingObjects.Add(buildingObject);
+		buildingObject.GetComponent<selectedBuilding>().isSelected = true;
 	}
 }

@@ -99,32 +99,32 @@ public class teamControl : MonoBehaviour {
 		}
 	}
 
-	public void AddTeamUnit(GameObject g) {
-		teamUnits.Add(g);
+	public void AddTeamUnit(GameObject unit) {
+		teamUnits.Add(unit);
 		// Joining units lose their own steering and follow the leader.
-		g.GetComponent<RVOController>().enabled = false;
-		g.GetComponent<Movement>().enabled = false;
-		g.GetComponent<FollowMove>().enabled = true;
+		unit.GetComponent<RVOController>().enabled = false;
+		unit.GetComponent<Movement>().enabled = false;
+		unit.GetComponent<FollowMove>().enabled = true;
 
 		// The player's units come without a teamUnit; YaHooNetworkManager adds one only to other
 		// players' units.
-		teamUnit t = g.GetComponent<teamUnit>();
-		if(t == null) {
-			t = g.AddComponent<teamUnit>();
+		teamUnit teamMember = unit.GetComponent<teamUnit>();
+		if(teamMember == null) {
+			teamMember = unit.AddComponent<teamUnit>();
 		}
-		t.teamController = this;
-		g.GetComponent<unitManager>().SetUnitToTeam(true);
+		teamMember.teamController = this;
+		unit.GetComponent<unitManager>().SetUnitToTeam(true);
 
 		// The first unit added becomes leader. Later units just get the existing leader.
 		if(!_isLeader) {
 			ChooseLeader();
 		}
 		else {
-			g.GetComponent<FollowMove>().leader = _leader.GetComponent<unitManager>();
+			unit.GetComponent<FollowMove>().leader = _leader.GetComponent<unitManager>();
 		}
-		t.leader = _leader;
+		teamMember.leader = _leader;
 
-		t.offset = SetOffsetPosition(indexOffset);
+		teamMember.offset = SetOffsetPosition(indexOffset);
 		indexOffset++;
 	}
 
@@ -239,12 +239,12 @@ public class teamControl : MonoBehaviour {
 
 	private void SetTeamUnits() {
 		// One formation slot per unit around the squad's object.
-		List<Vector3> resultList = formTools._instance.setFormation(teamUnitNum, transform.position, 2.5f, 2.5f, FormationsType.triangle, 5);
+		List<Vector3> positions = formTools._instance.setFormation(teamUnitNum, transform.position, 2.5f, 2.5f, FormationsType.triangle, 5);
 
 		GameObject unitObj = Resources.Load("USA/" + iconName) as GameObject;
 
 		for(int i = 0; i < teamUnitNum; i++) {
-			GameObject newTeamUnit = Instantiate(unitObj, resultList[i], Quaternion.identity) as GameObject;
+			GameObject newTeamUnit = Instantiate(unitObj, positions[i], Quaternion.identity) as GameObject;
 			AddTeamUnit(newTeamUnit);
 		}
 	}

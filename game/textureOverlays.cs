@@ -20,7 +20,7 @@ public class textureOverlays : MonoBehaviour {
 	
 	//draw a pie chart overlay for objects
 
-	Texture2D createTexture(int i)
+	Texture2D createTexture(int angle)
 	{
 		Color newColor = new Color(0.0f,0.0f,0.0f,0.0f);
 		// The pixel loops below use 25 as the centre, which holds only while the texture is 50
@@ -32,23 +32,23 @@ public class textureOverlays : MonoBehaviour {
 			{
 				// Each 90-degree band fills its finished quadrants whole, then splits the current
 				// quadrant along a line through the centre (25,25).
-				if(i<90)
+				if(angle<90)
 				{
 					if(x<25 || y<25)
 					{
 						newTexture.SetPixel(x,y,maskColor);				
 					}else
-						if(i==0)
+						if(angle==0)
 						{
 							newTexture.SetPixel(x,y,maskColor);	
 						}else
 					{ 
-						// The line has slope tan(90-i). For i=45 that slope is 1, so tempH is 0
+						// The line has slope tan(90-angle). For angle=45 that slope is 1, so intercept is 0
 						// and the split runs along y=x.
-						float tanB=Mathf.Tan((90-i)*Mathf.Deg2Rad);
-						float tempH = 25 - 25*tanB;
-						float tempH2 = tanB*x +tempH;
-						if(y<tempH2)
+						float tanB=Mathf.Tan((90-angle)*Mathf.Deg2Rad);
+						float intercept = 25 - 25*tanB;
+						float lineY = tanB*x +intercept;
+						if(y<lineY)
 						{
 							newTexture.SetPixel(x,y,maskColor);	
 						}else
@@ -57,7 +57,7 @@ public class textureOverlays : MonoBehaviour {
 						}
 					}
 				}else
-				if(i<180)
+				if(angle<180)
 				{
 					if(x<25)
 					{
@@ -68,15 +68,15 @@ public class textureOverlays : MonoBehaviour {
 						{
 						newTexture.SetPixel(x,y,newColor);
 						}else
-							if(i==90)
+							if(angle==90)
 							{
 							newTexture.SetPixel(x,y,maskColor);
 							}else
 							{
-							float tanB=Mathf.Tan((90-i)*Mathf.Deg2Rad);
-							float tempH = 25 - 25*tanB;
-							float tempH2 = tanB*x +tempH;
-							if(y<tempH2)
+							float tanB=Mathf.Tan((90-angle)*Mathf.Deg2Rad);
+							float intercept = 25 - 25*tanB;
+							float lineY = tanB*x +intercept;
+							if(y<lineY)
 							{
 							newTexture.SetPixel(x,y,maskColor);	
 							}else
@@ -85,7 +85,7 @@ public class textureOverlays : MonoBehaviour {
 							}
 						}
 				}else
-				if(i<270)
+				if(angle<270)
 						{	
 							if(x<25 && y>25)
 							{
@@ -95,17 +95,17 @@ public class textureOverlays : MonoBehaviour {
 							{
 							newTexture.SetPixel(x,y,newColor);
 							}else
-							if(i==180)
+							if(angle==180)
 							{
 							newTexture.SetPixel(x,y,maskColor);
 							}else
 							{
-							float tanB=Mathf.Tan((90-i)*Mathf.Deg2Rad);
-							float tempH = 25 - 25*tanB;
-							float tempH2 = tanB*x +tempH;
+							float tanB=Mathf.Tan((90-angle)*Mathf.Deg2Rad);
+							float intercept = 25 - 25*tanB;
+							float lineY = tanB*x +intercept;
 							// Between 180 and 270 the line is on the other side of the centre, so
 							// the mask takes the region above it.
-							if(y<tempH2)
+							if(y<lineY)
 							{
 							newTexture.SetPixel(x,y,newColor);	
 							}else
@@ -118,15 +118,15 @@ public class textureOverlays : MonoBehaviour {
 							{
 							newTexture.SetPixel(x,y,newColor);
 							}else
-							if(i==270)
+							if(angle==270)
 							{
 							newTexture.SetPixel(x,y,maskColor);
 							}else
 							{
-							float tanB=Mathf.Tan((90-i)*Mathf.Deg2Rad);
-							float tempH = 25 - 25*tanB;
-							float tempH2 = tanB*x +tempH;
-							if(y<tempH2)
+							float tanB=Mathf.Tan((90-angle)*Mathf.Deg2Rad);
+							float intercept = 25 - 25*tanB;
+							float lineY = tanB*x +intercept;
+							if(y<lineY)
 							{
 							newTexture.SetPixel(x,y,newColor);	
 							}else

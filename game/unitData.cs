@@ -23,7 +23,7 @@ public class unitData
 	/// </summary>
 	public void setScheme(string[] attackScheme, int[] weights)
 	{
-		List<string> list = new List<string>();
+		List<string> weightedSchemes = new List<string>();
 		switch (this.schemeType)
 		{
 		case 1:
@@ -32,10 +32,10 @@ public class unitData
 			{
 				for (int j = 0; j < weights[i]; j++)
 				{
-					list.Add(attackScheme[i]);
+					weightedSchemes.Add(attackScheme[i]);
 				}
 			}
-			this.weightSchemes = list.ToArray();
+			this.weightSchemes = weightedSchemes.ToArray();
 			break;
 		case 2:
 			break;

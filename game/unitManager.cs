@@ -63,15 +63,15 @@ public class unitManager : MonoBehaviour
 		return this.data.attackRange;
 	}
 
-	public void attack(GameObject g, bool attackToDie)
+	public void attack(GameObject target, bool attackToDie)
 	{
 		if (this.data._isNetwork)
 		{
-			NetWorkActingManager.instance.attack(g, attackToDie, this.data);
+			NetWorkActingManager.instance.attack(target, attackToDie, this.data);
 		}
 		else
 		{
-			ActingManager.instance.attack(g, attackToDie, this.data);
+			ActingManager.instance.attack(target, attackToDie, this.data);
 		}
 	}
 
@@ -106,14 +106,14 @@ public class unitManager : MonoBehaviour
 		this.data.moveMent.SetTargetPosition(pos);
 	}
 
-	public void takeDamage(float d, string attackName)
+	public void takeDamage(float damage, string attackName)
 	{
-		DamageManager.instance.takeDamage(d, attackName, this.data);
+		DamageManager.instance.takeDamage(damage, attackName, this.data);
 	}
 
-	public void takeDamage(float d)
+	public void takeDamage(float damage)
 	{
-		DamageManager.instance.takeDamage(d, this.data);
+		DamageManager.instance.takeDamage(damage, this.data);
 	}
 
 	public float getMaxHealth()
@@ -188,11 +188,11 @@ public class unitManager : MonoBehaviour
 			// run for user units.
 			this.data.team.SetTeamLv(this.data.level);
 		}
-		GrenadeAnimation component = base.GetComponent<GrenadeAnimation>();
-		if (component != null)
+		GrenadeAnimation grenadeAnimation = base.GetComponent<GrenadeAnimation>();
+		if (grenadeAnimation != null)
 		{
 			// A grenade deals 3.5 times the unit's damage, so 20 becomes 70.
-			component.damage = this.data.damage * 3.5f;
+			grenadeAnimation.damage = this.data.damage * 3.5f;
 		}
 		// The health just loaded becomes the maximum, so the unit starts at a health ratio of 1.
 		this.data.maxHealth = this.data.health;
@@ -201,9 +201,8 @@ public class unitManager : MonoBehaviour
 		base.GetComponent<FollowMove>().AttackRange = this.data.attackRange;
 		base.GetComponent<Movement>().AttackRange = this.data.attackRange;
 		base.GetComponent<FOWRevealer>().range = new Vector2(2f, this.data.sightRange);
-		int teamUnitType = this.TeamUnitType;
 		// The default of 3, or any other value, leaves isTeamUnit as it is.
-		switch (teamUnitType)
+		switch (this.TeamUnitType)
 		{
 		case 1:
 			this.data.isTeamUnit = true;

@@ -48,8 +48,8 @@ public class v3missileTrajectory : BaseShell {
 		}
 	}
 	
-	public void setTarget(Vector3 v,float damage,int layer,bool isLine,bool isDamage,string ownerID,int attackID,string AttackTypes){
-		this.targetPos = v;
+	public void setTarget(Vector3 targetPosition,float damage,int layer,bool isLine,bool isDamage,string ownerID,int attackID,string AttackTypes){
+		this.targetPos = targetPosition;
 		this.damage = damage;
 		this._myLayer = layer;
 		this._isLine = isLine;

@@ -410,12 +410,11 @@ public class yahooNetwork
         {
             this._myClient.BigDB.Load("UserState", RoomId, delegate(DatabaseObject obj)
             {
-                DatabaseObject userDic = obj;
                 userName.Clear();
 
                 userName.Add(_myClient.ConnectUserId, "<color=#FF0033>" + _MyUserName + "</color>");
 
-                foreach (KeyValuePair<string, object> kvp in userDic)
+                foreach (KeyValuePair<string, object> kvp in obj)
                 {
                     name = (kvp.Value as string);
                     userId = kvp.Key;
@@ -448,9 +447,7 @@ public class yahooNetwork
                 {
                     this._myClient.BigDB.LoadMyPlayerObject(delegate(DatabaseObject myDB)
                     {
-                        DatabaseObject ss = myDB;
-
-                        _MyUserName = ss.GetString("GameName");
+                        _MyUserName = myDB.GetString("GameName");
                         if (ListeningJoin != null) ListeningJoin(null, 1006);
                     }, delegate(PlayerIOError error)
                     {
